@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to Job.
+/// </summary>
+public class Job_Test : Job
+{
+}

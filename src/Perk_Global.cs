@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own beyond PerkManager.
+/// </summary>
+public class Perk_Global : PerkManager
+{
+
+}

@@ -1,0 +1,116 @@
+using Keiwando.BigInteger;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Stage_Stat_SoulAtk_2 : StatManager
+{
+    public BigInteger total_amount;
+
+    private int base_cost;
+
+    private int increase_cost;
+
+    private int increase_lv;
+
+    public int lvup_cost;
+
+    public Stage_Stat_SoulAtk_2()
+    {
+    }
+
+    private void Awake()
+    {
+        gm = GameManager.instance;
+        max_lv = 500;
+        increase_lv = 10;
+        menu.txt_head = menu.obj_menu.transform.Find("Text_Head").GetComponent<Text>();
+        menu.txt_info = menu.obj_menu.transform.Find("Text_Info").GetComponent<Text>();
+        menu.txt_cost = menu.obj_menu.transform.Find("Button_Buy").transform.Find("Text_Cost").GetComponent<Text>();
+    }
+
+    private void Start()
+    {
+        stat_num = 2;
+        base_cost = 1000;
+        increase_cost = 100;
+        gm.Language_Changer(gm.ep.ld_stage_point_stat_name, 3, ref item_name);
+        // The key is "stage_stat_soulatk_dmg_lv_2" from stat_num; keep stat_num unique across soul
+        // attack tiers.
+        savename = "stage_stat_soulatk_dmg_lv_" + stat_num;
+        Load(0);
+        Refresh();
+        active_counter = true;
+    }
+
+    public override void LvUp()
+    {
+        if (gm.ssm.lm == lvup_mod.x50 && this.lv > this.max_lv - 50)
+        {
+            return;
+        }
+        if (gm.ssm.lm == lvup_mod.x10 && this.lv > this.max_lv - 10)
+        {
+            return;
+        }
+        if (this.lv < this.max_lv && gm.stage_point_mgr.stage_point >= this.lvup_cost)
+        {
+            gm.stage_point_mgr.stage_point -= this.lvup_cost;
+            switch (gm.ssm.lm)
+            {
+                case lvup_mod.x1:
+                    {
+                        this.lv++;
+                        break;
+                    }
+                case lvup_mod.x10:
+                    {
+                        if (lv + 10 <= max_lv)
+                        {
+                            this.lv += 10;
+                        }
+                        break;
+                    }
+                case lvup_mod.x50:
+                    {
+                        if (lv + 50 <= max_lv)
+                        {
+                            this.lv += 50;
+                        }
+                        break;
+                    }
+            }
+            PlayerPrefs.SetInt(this.savename, this.lv);
+            this.Refresh();
+            this.Buy_Sound();
+            gm.cloud.SaveData();
+        }
+    }
+
+    public override void Refresh()
+    {
+        // The bonus is read from stg_soul_atk at index lv, valid from 0 to 500.
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_atk);
+        menu.txt_head.text = string.Format("Lv{0} {1} {2}", lv, item_name, stat_num);
+        gm.nc.Changer(gm.lm.soulatk_dmg + " +", total_amount, menu.txt_info);
+        menu.txt_info.text += "%";
+        if (lv < max_lv)
+        {
+            // Base 1000, step 100: lv 0 at x50 sums 10 levels each at 1000, 1100, 1200, 1300 and
+            // 1400, totalling 60000.
+            gm.stage_point_mgr.Count_lvUp_Cost(ref lvup_cost, lv, max_lv, base_cost, increase_cost, increase_lv, menu.txt_cost);
+        }
+
+        else
+        {
+            menu.txt_cost.text = "MAX";
+            gm.stage_point_mgr.Count_Stat_UI(ref gm.stage_point_mgr.stat_soulAtk);
+        }
+        // Skipped on the first Refresh from Start, because active_counter is set only afterwards.
+        if (active_counter)
+        {
+            gm.Count_SoulAtk();
+        }
+        // totalCost kept current here is the refund amount used by a soul stat reset.
+        this.CountTotalCost(base_cost, increase_cost, lv, increase_lv);
+    }
+}

@@ -1,0 +1,111 @@
+using Keiwando.BigInteger;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Stage_Stat_Soul_5 : StatManager
+{
+    public BigInteger total_amount;
+
+    private int base_cost;
+
+    private int increase_cost;
+
+    private int increase_lv;
+
+    public int lvup_cost;
+
+    private int num;
+
+    public Stage_Stat_Soul_5()
+    {
+    }
+
+    private void Start()
+    {
+        gm = GameManager.instance;
+        max_lv = 500;
+        increase_lv = 10;
+        menu.txt_head = menu.obj_menu.transform.Find("Text_Head").GetComponent<Text>();
+        menu.txt_info = menu.obj_menu.transform.Find("Text_Info").GetComponent<Text>();
+        menu.txt_cost = menu.obj_menu.transform.Find("Button_Buy").transform.Find("Text_Cost").GetComponent<Text>();
+        num = 5;
+        base_cost = 1500;
+        increase_cost = 150;
+        gm.Language_Changer(gm.ep.ld_stage_point_stat_name, 1, ref item_name);
+        gm.Language_Changer(gm.ep.ld_stage_point_stat_info, 1, ref item_info);
+        savename = "stage_stat_soul_lv_" + num;
+        Load(0);
+        Refresh();
+        active_counter = true;
+    }
+
+    public override void LvUp()
+    {
+        if (gm.ssm.lm == lvup_mod.x50 && this.lv > this.max_lv - 50)
+        {
+            return;
+        }
+        if (gm.ssm.lm == lvup_mod.x10 && this.lv > this.max_lv - 10)
+        {
+            return;
+        }
+        if (this.lv < this.max_lv && gm.stage_point_mgr.stage_point >= this.lvup_cost)
+        {
+            // The subtraction goes through the stage_point setter, which clamps at zero, saves and
+            // updates the text.
+            gm.stage_point_mgr.stage_point -= this.lvup_cost;
+            switch (gm.ssm.lm)
+            {
+                case lvup_mod.x1:
+                    {
+                        this.lv++;
+                        break;
+                    }
+                case lvup_mod.x10:
+                    {
+                        if (lv + 10 <= max_lv)
+                        {
+                            this.lv += 10;
+                        }
+                        break;
+                    }
+                case lvup_mod.x50:
+                    {
+                        if (lv + 50 <= max_lv)
+                        {
+                            this.lv += 50;
+                        }
+                        break;
+                    }
+            }
+            // savename is "stage_stat_soul_lv_5"; changing num or the prefix orphans saved
+            // progress under the old key.
+            PlayerPrefs.SetInt(this.savename, this.lv);
+            this.Refresh();
+            this.Buy_Sound();
+            gm.cloud.SaveData();
+        }
+    }
+
+    public override void Refresh()
+    {
+        // The stg_atk value at index lv is shown as a percentage; the array must have a row for lv
+        // 500.
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        menu.txt_head.text = string.Format("Lv{0:N0} {1} {2}", lv, item_name, num);
+        gm.nc.Changer(item_info + " +", total_amount, menu.txt_info);
+        menu.txt_info.text += "%";
+        if (lv < max_lv)
+        {
+            // Base 1500, step 150: lv 10 at x1 costs 1500 + 1 * 150 = 1650.
+            gm.stage_point_mgr.Count_lvUp_Cost(ref lvup_cost, lv, max_lv, base_cost, increase_cost, increase_lv, menu.txt_cost);
+        }
+
+        else
+        {
+            menu.txt_cost.text = "MAX";
+            // When maxed, the next stat_soul tier's menu may become visible.
+            gm.stage_point_mgr.Count_Stat_UI(ref gm.stage_point_mgr.stat_soul);
+        }
+    }
+}
