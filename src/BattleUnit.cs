@@ -83,7 +83,7 @@ public class BattleUnit : MonoBehaviour
         AvatarForPvp.EffController.PlaySoulAtkEffect();
 
         // Damage always goes to the opposite team.
-        PvpTeamType attackTeam = TeamType == PvpTeamType.Probul ? PvpTeamType.Evul : PvpTeamType.Probul;
+        PvpTeamType attackTeam = TeamType == PvpTeamType.Player ? PvpTeamType.Enemy : PvpTeamType.Player;
         PvpBattleManager.instance.SubmitAttack(soulAtkBigInt, attackTeam, EDamageType.SoulAtk);
     }
 
@@ -92,7 +92,7 @@ public class BattleUnit : MonoBehaviour
         // 모션 진행
         AvatarForPvp.PlayAttackMotionRandomly();
 
-        PvpTeamType attackTeam = TeamType == PvpTeamType.Probul ? PvpTeamType.Evul : PvpTeamType.Probul;
+        PvpTeamType attackTeam = TeamType == PvpTeamType.Player ? PvpTeamType.Enemy : PvpTeamType.Player;
         // 데미지 정산 생성 및 결정
         EDamageType attackType = EDamageType.Normal;
         BigInteger pendingAttackPower = StatForBattle.AttackPower;

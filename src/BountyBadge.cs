@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Keiwando.BigInteger;
-using BigIntTest;
 
 /// <summary>
 /// One bounty badge slot; num picks the stat it boosts and its data_bounty column, badge_lv indexes

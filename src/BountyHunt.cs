@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Keiwando.BigInteger;
-using BigIntTest;
 
 /// <summary>
 /// Data for one bounty level; lv and mob_hp_savename are filled by BountyHuntManager.Load.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Keiwando.BigInteger;
-using BigIntTest;
 using UnityEngine.Events;
 
 /// <summary>

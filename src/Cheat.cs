@@ -933,7 +933,7 @@ public class Cheat : MonoBehaviour
     {
         for (int i = 0; i < gm.rm.relic.Length; i++)
         {
-            if (gm.rm.relic[i].rs == RELIC_STATE.NONE)
+            if (gm.rm.relic[i].rs == relic_state.empty)
             {
                 PlayerPrefs.SetInt("relic_grade_" + i, 6);
                 PlayerPrefs.SetInt("relic_type_" + i, ms_num);

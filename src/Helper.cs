@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Keiwando.BigInteger;
-using SaveDataV4;
 
 /// <summary>
 /// One helper's stats and saved progress; the piece, grade and lv setters each write to PlayerPrefs

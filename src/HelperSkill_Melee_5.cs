@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Keiwando.BigInteger;
-using BackEnd;
-using Firebase.Analytics;
 using UnityEngine.Purchasing;
-using BayatGames.SaveGamePro;
 using UnityEngine.Advertisements;
 using UnityEngine.SocialPlatforms;
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Detectors;
 using JsonFx.Json;
 using Firebase;
 using Firebase.Messaging;

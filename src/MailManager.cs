@@ -172,7 +172,7 @@ public class MailManager : MonoBehaviour {
         // Only the normal game type schedules mail. In other modes the icon and window stay
         // hidden.
         switch (gm.sm.gt) {
-            case SpawnManager.game_type.normal:
+            case SpawnManager.game_type.field:
                 ran_mail_time = Random.Range(min_time, max_time);
                 Cor_Current_Mail_Timer = Cor_Mail_Timer();
                 StartCoroutine(Cor_Current_Mail_Timer);

@@ -166,7 +166,7 @@ public class PerkFunctionHandler
                 Debug.LogError(stat_1_type +" ,.  "+(ParseToCalcType(equippedPerk.stat_1_opreator) +",lv : "+(perk_lv + 1).ToString())+ ", value "+ equippedPerk.stat_1_value+",, ");
                 // The factor is built from (perk_lv + 1) times the table value: level 0 with value
                 // 5 gives 5, level 2 gives 15.
-                StatFactor factor = new StatFactor(ParseToStatType(equippedPerk.stat_1_type), OriginSystemType.EpicSwordPerk, ParseToCalcType(equippedPerk.stat_1_opreator), 
+                StatFactor factor = new StatFactor(ParseToStatType(equippedPerk.stat_1_type), OriginSystemType.EpicSword_EquipSwordPerk, ParseToCalcType(equippedPerk.stat_1_opreator), 
                     // Lv --> 강화 수치 
                     // Value 는 퍼센트 , 혹은 증감치 
                     new NumericOperation().Set((perk_lv+1).ToString(),CalculationType.AddCalculation),
@@ -201,7 +201,7 @@ public class PerkFunctionHandler
             #region 보조기능 퍽 스텟의 처리
             if (IsNormalPerkPerkType(stat_2_type))// 현재까지는 하드코딩되어있음.
             {
-                StatFactor factor = new StatFactor(ParseToStatType(equippedPerk.stat_2_type), OriginSystemType.EpicSwordPerk, ParseToCalcType(equippedPerk.stat_2_opreator), 
+                StatFactor factor = new StatFactor(ParseToStatType(equippedPerk.stat_2_type), OriginSystemType.EpicSword_EquipSwordPerk, ParseToCalcType(equippedPerk.stat_2_opreator), 
                     new NumericOperation().Set((perk_lv+1).ToString(),CalculationType.AddCalculation),
                     new NumericOperation().Set(equippedPerk.stat_2_value, CalculationType.MulitplyCalculation)
                     );

@@ -287,7 +287,7 @@ public class RelicManager : MonoBehaviour {
                     }
                 }
 
-                if (relic[i].rs == relic_state.none) {
+                if (relic[i].rs == relic_state.empty) {
                     relic[i].img_icon.sprite = Resources.Load<Sprite>("Relic/stone_empty");
                 }
 
@@ -825,7 +825,7 @@ public class RelicManager : MonoBehaviour {
                 // Searches only the first 4 + slot_lv * 4 inventory slots and takes the first
                 // empty, active one.
                 for (int i = 0; i < 4 + (gm.ri.slot_lv * 4); i++) {
-                    if (gm.ri.relic[i].rs == relic_state.none && gm.ri.relic[i].gameObject.activeSelf) {
+                    if (gm.ri.relic[i].rs == relic_state.empty && gm.ri.relic[i].gameObject.activeSelf) {
                         gm.ruby -= take_off_cost;
                         // The equip keys are cleared first. The inventory keys are filled from
                         // relic[current_relic], which still holds its old values until Load_Relic

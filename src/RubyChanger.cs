@@ -30,7 +30,7 @@ public class RubyChanger : MonoBehaviour
     public void Start_Check()
     {
         // The check runs only for a known account and only in the normal dungeon.
-        if (PlayerPrefs.HasKey("id") && gm.sm.gt == SpawnManager.game_type.normal_dungeon)
+        if (PlayerPrefs.HasKey("id") && gm.sm.gt == SpawnManager.game_type.field)
         {
             StartCoroutine(Check_Ruby_Change());
         }

@@ -24,7 +24,7 @@ public class RubyFly : MonoBehaviour
         botCheckerChance = 5f;
         gm = GameManager.instance;
 
-        if (gm.sm.gt == SpawnManager.game_type.normal_dungeon)
+        if (gm.sm.gt == SpawnManager.game_type.field)
         {
             Reset();
         }
@@ -52,7 +52,7 @@ public class RubyFly : MonoBehaviour
         {
             // Values run 0 to 99, so a chance of 5 means 5%.
             int rand2 = Random.Range(0, 100);
-            if (botCheckerChance > rand2 && gm.sm.gt == SpawnManager.game_type.normal_dungeon)
+            if (botCheckerChance > rand2 && gm.sm.gt == SpawnManager.game_type.field)
             {
                 gm.bc.Open_BotChecker(BotCheckerType.ruby_fly);
             }
@@ -64,7 +64,7 @@ public class RubyFly : MonoBehaviour
     {
         switch (gm.sm.gt)
         {
-            case SpawnManager.game_type.normal_dungeon:
+            case SpawnManager.game_type.field:
                 // The next gem appears after 60 to 69 ticks.
                 flytime_origin = Random.Range(60, 70);
                 flytime = flytime_origin;

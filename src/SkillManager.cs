@@ -271,7 +271,7 @@ public class SkillManager : MonoBehaviour
 
     public void MoveToUnlockWindow()
     {
-        if (gm.sm.gt == gametype.field)
+        if (gm.sm.gt == SpawnManager.game_type.field)
         {
             gm.mm.win_sword.gameObject.SetActive(true);
             gm.mm.win_sword.GetComponent<Menu>().Open_Menu(gm.mm.win_sword.transform.Find("Tab_SKILL").gameObject);

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 using System.IO;
 using System;
-using Stores;
 using System.Collections.Generic;
 
 public class SpecialEventManager : MonoBehaviour

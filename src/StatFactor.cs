@@ -100,7 +100,7 @@ public class StatFactor
             {
                 Answer += Operation.Get<int>();
             }
-            else if (WhatCalcuType == CalculationType.MultiplyCalculation)
+            else if (WhatCalcuType == CalculationType.MulitplyCalculation)
             {
                 Answer *= Operation.Get<int>();
             }
@@ -134,7 +134,7 @@ public class StatFactor
             {
                 Answer += operation.Get<float>();
             }
-            else if (WhatCalcuType == CalculationType.MultiplyCalculation)
+            else if (WhatCalcuType == CalculationType.MulitplyCalculation)
             {
                 Answer *= operation.Get<float>();
             }
@@ -167,7 +167,7 @@ public class StatFactor
             {
                 Answer += Operation.Get<ulong>();
             }
-            else if (WhatCalcuType == CalculationType.MultiplyCalculation)
+            else if (WhatCalcuType == CalculationType.MulitplyCalculation)
             {
                 // ulong arithmetic here wraps silently on overflow in an unchecked context.
                 Answer *= Operation.Get<ulong>();
@@ -204,7 +204,7 @@ public class StatFactor
             {
                 Answer += Operation.Get<BigInteger>();
             }
-            else if (WhatCalculType == CalculationType.MultiplyCalculation)
+            else if (WhatCalculType == CalculationType.MulitplyCalculation)
             {
                 Answer *= Operation.Get<BigInteger>();
             }

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using BreadNamespace;
-using GoogleMobileAds.Api;
 using UnityEngine.Purchasing;
 using UnityEngine.Networking;
 using Newtonsoft.Json.Linq;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using BreadNamespace;
-using GoogleMobileAds.Api;
 using UnityEngine.Purchasing;
 using UnityEngine.Networking;
 using Newtonsoft.Json.Linq;

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using BreadNamespace;
-using GoogleMobileAds.Api;
 using UnityEngine.Purchasing;
 using UnityEngine.Networking;
 using Newtonsoft.Json.Linq;

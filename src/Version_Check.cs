@@ -25,13 +25,13 @@ public class Version_Check : MonoBehaviour
         gm = GameManager.instance;
         instance = this;
         
-        if (gm.sm.gt == GSFlag.Play)
+        if (gm.sm.gt == SpawnManager.game_type.field)
             StartCoroutine(Cor_Get_Version());
     }
 
     public void CheckVersion()
     {
-        if(gm.sm.gt == GSFlag.Play)
+        if(gm.sm.gt == SpawnManager.game_type.field)
         StartCoroutine(Cor_Get_Version());
     }
 

@@ -1,0 +1,6 @@
+public enum AtkStatType
+{
+    Field,
+    Pvp,
+    Passive
+}

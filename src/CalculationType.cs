@@ -1,0 +1,7 @@
+public enum CalculationType
+{
+    AddCalculation,
+    MulitplyCalculation,
+    DivideCalculation,
+    PercentIncrease
+}

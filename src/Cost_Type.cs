@@ -1,0 +1,9 @@
+public enum Cost_Type
+{
+    soul,
+    rp,
+    ms,
+    rfp,
+    ruby,
+    sp
+}

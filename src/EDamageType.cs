@@ -1,0 +1,8 @@
+public enum EDamageType
+{
+    Normal,
+    Critical,
+    SoulAtk,
+    SoulAtk_Crit,
+    Skill
+}

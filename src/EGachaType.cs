@@ -1,0 +1,6 @@
+public enum EGachaType
+{
+    normal,
+    bonus,
+    normalx5
+}

@@ -1,0 +1,30 @@
+public enum EInstantStatType
+{
+    // none..food_atk mirror EFoodType: Food casts its type to this enum
+    none,
+    food_dash_speed,
+    food_crit_chance,
+    food_drop_soul,
+    food_atk,
+    potion_atk,
+    potion_auto,
+    potion_time,
+    skill_atk,
+    skill_auto_atk,
+    skill_crit,
+    skill_drop_soul,
+    skill_soul_atk,
+    perk_rage,
+    perk_execute,
+    perk_shadow_2,
+    perk_shadow_4,
+    perk_duel_1,
+    perk_duel_3,
+    perk_duel_4,
+    epicSword_AutoCritBlade,
+    epicSword_AutoSoulBlade,
+    epicSword_AutoBuffAtk,
+    epicSword_AutoBuffSoul,
+    epicSword_Dash_AtkBuff,
+    epicSword_StageJump_AtkBuff
+}

@@ -1,0 +1,8 @@
+public enum EPlayerAnimPartType
+{
+    Body,
+    Helemt,
+    Back,
+    Sword,
+    Sword_Sub
+}

@@ -1,0 +1,8 @@
+public enum EWorldEffectType
+{
+    hammering,
+    fireWork,
+    lightPop,
+    pop,
+    square
+}

@@ -1,0 +1,6 @@
+public enum EventBasedPerkFunctionType
+{
+    dash_atkbuff,
+    stage_jump_atkbuff,
+    atkskill_double
+}

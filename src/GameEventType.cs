@@ -1,0 +1,6 @@
+public enum GameEventType
+{
+    OnDashAtkNotExecute,
+    OnStageJump,
+    OnAtkSkill
+}

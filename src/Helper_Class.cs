@@ -1,0 +1,4 @@
+public enum Helper_Class
+{
+    crusader
+}

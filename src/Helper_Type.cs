@@ -1,0 +1,5 @@
+public enum Helper_Type
+{
+    melee,
+    range
+}

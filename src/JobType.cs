@@ -1,0 +1,6 @@
+public enum JobType
+{
+    str,
+    dex,
+    wis
+}

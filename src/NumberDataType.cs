@@ -1,0 +1,7 @@
+public enum NumberDataType
+{
+    Int,
+    Ulong,
+    Float,
+    BigInteger
+}

@@ -1,0 +1,5 @@
+public enum PvpTeamType
+{
+    Player,
+    Enemy
+}

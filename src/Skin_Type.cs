@@ -1,0 +1,8 @@
+public enum Skin_Type
+{
+    helmet,
+    costume,
+    back,
+    effect,
+    sword
+}

@@ -1,0 +1,8 @@
+public enum buy_message_type
+{
+    buy,
+    upgrade,
+    enter,
+    use,
+    equip
+}

@@ -1,0 +1,3 @@
+public enum daily_quest_type
+{
+}

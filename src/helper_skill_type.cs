@@ -1,0 +1,4 @@
+public enum helper_skill_type
+{
+    buff
+}

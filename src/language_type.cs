@@ -1,0 +1,8 @@
+public enum language_type
+{
+    none,
+    main,
+    job,
+    helper,
+    option
+}

@@ -1,0 +1,6 @@
+public enum lvup_mod
+{
+    x1,
+    x10,
+    x50
+}

@@ -1,0 +1,6 @@
+public enum pet_element
+{
+    fire,
+    water,
+    earth
+}

@@ -1,0 +1,5 @@
+public enum pet_grade
+{
+    normal,
+    rare
+}

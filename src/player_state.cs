@@ -1,0 +1,8 @@
+public enum player_state
+{
+    battle,
+    move,
+    idle,
+    none,
+    stop
+}

@@ -1,0 +1,19 @@
+public enum playreward_type
+{
+    touch,
+    mob_kill,
+    play_time,
+    rebirth,
+    quest,
+    mail,
+    skill,
+    ruby_fly,
+    potion,
+    ads,
+    boss_kill,
+    stage,
+    swordsmanship,
+    riftDungeon,
+    dungeon,
+    epicSwordGacha
+}

@@ -1,0 +1,6 @@
+public enum relic_state
+{
+    empty,
+    have,
+    locked
+}

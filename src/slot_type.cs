@@ -1,0 +1,5 @@
+public enum slot_type
+{
+    equip,
+    inventory
+}
