@@ -29,18 +29,18 @@ public class BattleStat
         // Current HP starts at max, so each conversion yields a fresh full-health unit; the
         // strings must parse as integers.
         InstantBattleStat targetStat = new InstantBattleStat( 
-            attackPower : new BigInteger(AttackPower),
-            hpMax : new BigInteger(HpMax),
-            hpCur : new BigInteger(HpMax),
-            evasionChance : EvasionChance,
+            attackPowerinput : new BigInteger(AttackPower),
+            hpMaxinput : new BigInteger(HpMax),
+            hpCurinput : new BigInteger(HpMax),
+            evasionPercentinput : EvasionChance,
             defencePercent : DefencePercent,
-            attackDelay : AttackDelay,
-            criticalChance : CriticalChance,
-            criticalMult : CriticalMult,
-            soulAtkCharge : SoulAtkCharge,
-            soulAtkMult : SoulAtkMult,
-            soulAtkCritChance : SoulAtkCritChance,
-            soulAtkCritMult : SoulAtkCritMult
+            attackDelayinput : AttackDelay,
+            criticalChanceinput : CriticalChance,
+            cirticalMultinput : CriticalMult,
+            soulAtkChargeinput : SoulAtkCharge,
+            soulAtkMultinput : SoulAtkMult,
+            soulAtkCritChanceinput : SoulAtkCritChance,
+            soulAtkCritMultinput : SoulAtkCritMult
             );
         return targetStat;
     }

@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour {
 	public RelicInventory ri;
 	public JobManager jm;
 	public RankingManager rank_mgr; // 랭킹을 기능에 대한 ui 등이 존재하는 곳
-	public MyBehaviour server;
+	public ServerBehaviour server;
 	public SkinManager skin_helmet; // 스킨 머리 에 대한 기능이 존재하는 곳
 	public SkinManager skin_costume; // 스킨 몸통 에 대한 기능이 존재하는 곳
 	public SkinManager skin_back; // 스킨 배경 에 대한 기능이 존재하는 곳
@@ -2595,7 +2595,7 @@ public class GameManager : MonoBehaviour {
 	/// <summary>
 	/// Writes the default first when the key is missing, so num always gets a stored value.
 	/// </summary>
-	public void Load_Int_v2 ( ref string loadname, ref int num, int default_num ) {
+	public void Load_Int_v2 ( ref string loadname, ref int num, int default_num = 0 ) {
 		if (!PlayerPrefs.HasKey( loadname )) {
 			PlayerPrefs.SetInt ( loadname, default_num );
 		}
@@ -2842,7 +2842,7 @@ public class GameManager : MonoBehaviour {
 		Run_Job_Wis_5();
 	}
 	
-	public void Effect_Get_Item(string img_path, string sound_path) {
+	public void Effect_Get_Item(string img_path, string sound_path = null) {
 		if (mm.obj_main_canvas.activeSelf) {
 			obj_get_item.SetActive(false);
 			obj_get_item.SetActive(true);

@@ -95,7 +95,7 @@ public class PetAttack : MonoBehaviour
             {
                 // 대미지 팝업창 이펙트
                 gm.dmgpop = ObjectPoolManager.GetInstance().dmgpop_pool.PopObject() as Eff_DmgPop;
-                gm.nc.Changer(txt_zero: gm.pet_atk, txt: gm.dmgpop.txt_dmg);
+                gm.nc.Changer(null, gm.pet_atk, gm.dmgpop.txt_dmg);
                 gm.dmgpop.txt_dmg.color = new Color(0f, 0.47f, 0.8f);
                 gm.dmgpop.img_critical.SetActive(false);
             }

@@ -6,6 +6,21 @@ using UnityEngine.SceneManagement;
 
 public class ServerBehaviour : MonoBehaviour
 {
+    public string id
+    {
+        get { return PlayerPrefs.GetString("id"); }
+    }
+
+    public string current_language;
+
+    /// <summary>
+    /// Loads the record the server keeps for this user and, if there is one, applies it.
+    /// </summary>
+    public void Ban_Check()
+    {
+        StartCoroutine(CorutineDataLoad(OnCompleteLoadData, id));
+    }
+
     void OnCompleteLoadData(string jsonData)
     {
         // The data is applied by a coroutine, so the scene load below is requested before any

@@ -856,7 +856,7 @@ public class EventQuestPanelManager
                 {
                     int countInt = int.Parse(ibundle.Count);
                     Resourse_Type resourceType = ibundle.GetItemTypeAsResources_Type();
-                    Manager.Get_Item(resourceType, countInt, 0);
+                    Manager.Get_Item(resourceType, 0, countInt);
 
                     // This runs inside the reward loop, so the quest is marked and the UI
                     // refreshed once per reward bundle.

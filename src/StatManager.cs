@@ -50,7 +50,7 @@ public class StatManager : MonoBehaviour
     /// <summary>
     /// A missing key is written with default_lv first, so later loads always find a saved value.
     /// </summary>
-    public void Load(int default_lv)
+    public void Load(int default_lv = 0)
     {
         if (PlayerPrefs.HasKey(savename))
         {

@@ -197,10 +197,10 @@ public class TowerDungeonManager : MonoBehaviour
                 {
                     // First-clear reward is indexed by floor. Enum.Parse throws if rewardKind
                     // names no Resourse_Type.
-                    Manager.GetItem(
+                    Manager.Get_Item(
                         (Resourse_Type)System.Enum.Parse(
                             typeof(Resourse_Type), gm.ep.data_TowerDungeonReward[curFloor].rewardKind),
-                        int.Parse(gm.ep.data_TowerDungeonReward[curFloor].rewardAmount), 0);
+                        0, int.Parse(gm.ep.data_TowerDungeonReward[curFloor].rewardAmount));
 
                     // Floors below 100 raise the record. Clearing 100 resets it to 0 and raises
                     // the grade.
@@ -223,7 +223,7 @@ public class TowerDungeonManager : MonoBehaviour
                 else
                 {
                     // Floors already cleared pay a fixed 50000 exp.
-                    Manager.GetItem(Resourse_Type.exp, CountRepeatReward(), 0);
+                    Manager.Get_Item(Resourse_Type.exp, 0, CountRepeatReward());
 
                     var count = PlayerPrefs.GetInt(REPEAT_REWARD_GET_COUNT_SAVENAME) + 1;
                     PlayerPrefs.SetInt(REPEAT_REWARD_GET_COUNT_SAVENAME, count);

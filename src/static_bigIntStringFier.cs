@@ -209,7 +209,7 @@ public class BigIntStringfier
             {
                 if (i == abridgedBigintStr.Length - 1)
                 {
-                    return new BigInteger(divIndex);
+                    return new BigInteger(abridgedBigintStr);
                 }
             }
         }
