@@ -558,6 +558,11 @@ public class ExcelParser : MonoBehaviour
 		Debug.Log("data_pet" + getsize(data_pet));
 		data_stage_point = reader.ReadList<Data_Stage_Point>("Stage_Point");
 		Debug.Log("data_stage_point" + getsize(data_stage_point));
+		data_quest_reward = reader.ReadList<Quest_Reward>("Quest_Reward");
+		foreach (Quest_Reward _row in data_quest_reward)
+		{
+			_row.reward_grade = new string[] { _row.quest_grade_0, _row.quest_grade_1, _row.quest_grade_2, _row.quest_grade_3 };
+		}
 	}
 
 	/// <summary>
