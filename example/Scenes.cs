@@ -1,0 +1,166 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The scenes the scripts load, as the scene files would build them: the game's components,
+/// wired by SceneWiring, then what the editor set beyond that, grouped per component type.
+/// </summary>
+public static partial class Scenes
+{
+    public static void Register()
+    {
+        EngineHost.RegisterScene("title", TitleScene);
+        EngineHost.RegisterScene("opening", OpeningScene);
+        EngineHost.RegisterScene("LoadingScene", LoadingScene);
+        EngineHost.RegisterScene("main", MainScene);
+    }
+
+    static void TitleScene()
+    {
+        SceneWiring.Clear();
+        SceneWiring.Add<TitleManager>();
+        SceneWiring.WireAll();
+    }
+
+    static void OpeningScene()
+    {
+        SceneWiring.Clear();
+        var opening = SceneWiring.Add<OpeningManager_v2>();
+        SceneWiring.Add<ExcelParser_Cartoon>();
+        // OpeningManager_v2: eight cartoon pages with a line each; each page clears the last.
+        opening.cut = new GameObject[8];
+        opening.page_reset = new bool[] { true, true, true, true, true, true, true, true };
+        opening.str_line = new string[8];
+        opening.txt_line = new Text[8];
+        SceneWiring.WireAll();
+    }
+
+    static void LoadingScene()
+    {
+        SceneWiring.Clear();
+        var loading = SceneWiring.Add<LoadingSceneManager>();
+        SceneWiring.Add<ExcelParser_loading>();
+        // LoadingSceneManager: a slot per tip of the loading_tip sheet, and the monsters drawn.
+        loading.tip = new string[10];
+        loading.monster_code = new string[] { "dragon_red", "king_skull", "hunter" };
+        SceneWiring.WireAll();
+    }
+
+    static void MainScene()
+    {
+        SceneWiring.Clear();
+        // Awake runs in the order the objects are made: the data first, then GameManager, whose
+        // instance the other components read in their Awake.
+        var ep = SceneWiring.Add<ExcelParser>();
+        var gm = SceneWiring.Add<GameManager>();
+        foreach (Type type in MainSingletons)
+        {
+            SceneWiring.Get(type);
+        }
+        var player = SceneWiring.Get<Player>();
+        // Monster: the one fought, the one waiting ahead and a spare.
+        player.mob = SceneWiring.Add<Monster>();
+        player.wait_mob = SceneWiring.Add<Monster>();
+        player.void_mob = SceneWiring.Add<Monster>();
+        SceneWiring.WireAll();
+
+        SetupCore(gm);
+        SetupStatsAndGear(gm);
+        SetupModesAndMeta(gm);
+        // Components the setups added get their empty fields filled too.
+        SceneWiring.WireAll();
+    }
+
+    // The setups of the main scene's components, per area; each runs after the wiring.
+    static partial void SetupStatsAndGear(GameManager gm);
+    static partial void SetupModesAndMeta(GameManager gm);
+
+    static void SetupCore(GameManager gm)
+    {
+        Player player = gm.player;
+
+        // ExcelParser: loads the data and the texts.
+        gm.ep.excel_mgr.load_data = true;
+        gm.ep.excel_mgr.load_language = true;
+
+        // GameManager: the language key the parsers read; three slash, crit, soul attack and
+        // death sounds; the monster whose info panel shows.
+        gm.language_savename = "current_language";
+        gm.as_slash = Sources(3, gm.gameObject);
+        gm.as_crit = Sources(3, gm.gameObject);
+        gm.as_soulAtk = Sources(3, gm.gameObject);
+        gm.as_dead = Sources(3, gm.gameObject);
+        gm.mob = player.mob;
+
+        // OptionManager: the same language key.
+        gm.om.language_savename = "current_language";
+
+        // Player: the dash speed and the two dash slash effects.
+        player.dash_speed = 10f;
+        player.eff_dash_slash = new GameObject[] { new GameObject("eff_dash_slash0"), new GameObject("eff_dash_slash1") };
+        player.eff_dash_slash_size_origin = new Vector3[2];
+
+        // Monster: one info panel for whichever monster is fought.
+        player.wait_mob.obj_monster_info = player.mob.obj_monster_info;
+        player.void_mob.obj_monster_info = player.mob.obj_monster_info;
+
+        // Resetter: the two monsters that take turns.
+        gm.resetter.mob = new Monster[] { player.mob, player.wait_mob };
+
+        // SpawnManager: thirteen worlds, each with its boss and its monsters.
+        SpawnManager sm = gm.sm;
+        sm.mob = player.mob;
+        sm.bossinfo = new BossInfo[13];
+        sm.world_name = new string[13];
+        sm.world_color = new Color[13];
+        sm.wml = new world_mob_list[13];
+        var kinds = (mob_list[])Enum.GetValues(typeof(mob_list));
+        for (int i = 0; i < 13; i++)
+        {
+            sm.bossinfo[i] = new BossInfo { mob_kind = kinds[i % kinds.Length] };
+            sm.wml[i] = new world_mob_list { mob = new mob_list[] { kinds[i % kinds.Length], kinds[(i + 1) % kinds.Length] } };
+        }
+        foreach (world_mob_list list in new[] { sm.rp_dun_mob_list, sm.rift_mob_list, sm.bounty_mob_list, sm.jewel_mob_list,
+            sm.pet_fire_mob_list, sm.pet_water_mob_list, sm.pet_earth_mob_list })
+        {
+            list.mob = kinds;
+        }
+
+        // NumberChanger: 26 steps in each built tier, the letters of the tiers C to K.
+        NumberChanger nc = gm.nc;
+        foreach (string tier in new[] { "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O" })
+        {
+            var nums = new BIG_NUM[26];
+            for (int i = 0; i < 26; i++)
+            {
+                nums[i] = new BIG_NUM { tail = tier + (char)('A' + i) };
+            }
+            typeof(NumberChanger).GetField("NUM_" + tier).SetValue(nc, nums);
+        }
+
+        // Eff_DmgPop: the damage number flies off with a body.
+        gm.obj_pool_mgr.dmgpop_prefab.gameObject.AddComponent<Rigidbody>();
+    }
+
+    // The main scene's components that others reach through a static instance rather than a field.
+    static readonly Type[] MainSingletons =
+    {
+        typeof(EscapeKeyHandler), typeof(MonthCheck), typeof(ObjectPoolManager), typeof(EpicSwordManager),
+        typeof(EpicSwordGachaManager), typeof(EpicSwordGachaShop), typeof(EpicSwordGachaPercentSheet),
+        typeof(EpicSwordUiEffect), typeof(EpicSwordPerkEffectManager), typeof(EpicSwordAutoSkinChanger),
+        typeof(TowerDungeonManager), typeof(TowerUISystem), typeof(AudioManager), typeof(SoulAttack), typeof(WorldEffect),
+        typeof(Event201902), typeof(SpecialEventManager), typeof(PerkQuestManager), typeof(PlayCloudDataManager),
+        typeof(RandomSeedManager), typeof(FCM), typeof(NumberChanger)
+    };
+
+    static AudioSource[] Sources(int count, GameObject owner)
+    {
+        var sources = new AudioSource[count];
+        for (int i = 0; i < count; i++)
+        {
+            sources[i] = owner.AddComponent<AudioSource>();
+        }
+        return sources;
+    }
+}
