@@ -102,6 +102,17 @@ public static class SceneWiring
     }
 
     /// <summary>
+    /// A component of type T on an object the scene already has, as the scene's one of that type.
+    /// </summary>
+    public static T AddTo<T>(GameObject obj) where T : Component
+    {
+        T c = obj.AddComponent<T>();
+        components[typeof(T)] = new List<Component> { c };
+        unwired.Enqueue(c);
+        return c;
+    }
+
+    /// <summary>
     /// The scene's component of type T, made if the scene has none yet.
     /// </summary>
     public static T Get<T>() where T : Component
@@ -173,6 +184,10 @@ public static class SceneWiring
                 field.SetValue(target, IsSaveKey(field.Name) ? owner.name + "." + field.Name : "");
             }
         }
+        else if (type.IsArray && !IsKept(type.GetElementType()))
+        {
+            // The editor keeps no array of a class it can't save.
+        }
         else if (type.IsArray)
         {
             Type element = type.GetElementType();
@@ -216,6 +231,14 @@ public static class SceneWiring
         }
     }
 
+    // Whether the editor saves a value of this type: numbers, strings, enums, its own objects and
+    // serializable classes.
+    static bool IsKept(Type type)
+    {
+        return !type.IsClass || type == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(type)
+            || type.IsDefined(typeof(SerializableAttribute));
+    }
+
     static bool IsSaveKey(string name)
     {
         return name.Contains("savename") || name.EndsWith("_save");
@@ -228,10 +251,11 @@ public static class SceneWiring
         return value == null || (obj is UnityEngine.Object && obj == null);
     }
 
+    // A class the editor keeps by value: the game's own serializable classes, and big numbers.
     static bool IsPlainSerializable(Type type)
     {
         return type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute))
-            && type.Assembly == game;
+            && (type.Assembly == game || type == typeof(Keiwando.BigInteger.BigInteger));
     }
 
     // What the editor would have put in an empty field of this type, or null if it can't be made.
@@ -267,9 +291,12 @@ public static class SceneWiring
             asset.name = name;
             return asset;
         }
-        if (IsPlainSerializable(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < 4)
+        if (IsPlainSerializable(type) && depth < 4)
         {
-            object item = Activator.CreateInstance(type);
+            // Made as the editor makes it: its constructor if it has one, else blank (a big
+            // number is then 0).
+            object item = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             Wire(item, owner, depth + 1);
             return item;
         }

@@ -58,6 +58,8 @@ public static partial class Scenes
         {
             SceneWiring.Get(type);
         }
+        // EpicSwordManager finds its UI system on its own object.
+        SceneWiring.AddTo<EpicSwordUISystem>(SceneWiring.Get<EpicSwordManager>().gameObject);
         var player = SceneWiring.Get<Player>();
         // Monster: the one fought, the one waiting ahead and a spare.
         player.mob = SceneWiring.Add<Monster>();
@@ -92,6 +94,9 @@ public static partial class Scenes
         gm.as_soulAtk = Sources(3, gm.gameObject);
         gm.as_dead = Sources(3, gm.gameObject);
         gm.mob = player.mob;
+
+        // GameManager's got-item effect shows the item's icon.
+        gm.obj_get_item.AddComponent<Image>();
 
         // OptionManager: the same language key.
         gm.om.language_savename = "current_language";
@@ -138,6 +143,12 @@ public static partial class Scenes
             }
             typeof(NumberChanger).GetField("NUM_" + tier).SetValue(nc, nums);
         }
+
+        // Attack: up to two fingers tap at once (the code sets it only once hold-to-attack is owned).
+        gm.am.touch_limit = 2;
+
+        // SoulAttack: the gauge fills to 100 percent.
+        SceneWiring.Get<SoulAttack>().percent_origin = 100f;
 
         // Eff_DmgPop: the damage number flies off with a body.
         gm.obj_pool_mgr.dmgpop_prefab.gameObject.AddComponent<Rigidbody>();

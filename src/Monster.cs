@@ -62,7 +62,14 @@ public class Monster : MonoBehaviour
         set
         {
             _hp = value;
-            hp_percent = hp_origin > 0 ? (float)BigInteger.ToInt64(_hp * 10000 / hp_origin) / 10000f : 0f;
+            if (_hp <= 0 || hp_origin <= 0)
+            {
+                hp_percent = 0f;
+            }
+            else
+            {
+                hp_percent = _hp >= hp_origin ? 1f : (float)BigInteger.ToInt64(_hp * 10000 / hp_origin) / 10000f;
+            }
             low_hp = hp_percent <= low_hp_percent;
             if (_hp <= 0 && gm != null && this == gm.sm.mob)
             {

@@ -190,7 +190,7 @@ public class RpDungeonManager : MonoBehaviour
                 // The ticket is spent before the scene change, and the saved game type tells the
                 // main scene to open this dungeon.
                 rp_ticket--;
-                PlayerPrefs.SetInt(gm.gt_savename, (int)SpawnManager.game_type.rp_dungeon);
+                PlayerPrefs.SetInt(gm.gt_savename, 3);
                 gm.GoToMain();
             }
             else

@@ -11,4 +11,12 @@ static class TestWorld
         Directory.CreateDirectory(path);
         Application.persistentDataPath = path;
     }
+
+    // The program started again on the same save folder.
+    public static void Restart()
+    {
+        string path = Application.persistentDataPath;
+        EngineHost.Reset();
+        Application.persistentDataPath = path;
+    }
 }
