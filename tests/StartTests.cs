@@ -59,13 +59,7 @@ public class StartTests
         int kills = gm.sm.kill_count;
 
         // A restart: the same save folder, the title straight into the field.
-        EngineHost.Quit();
-        TestWorld.Restart();
-        Scenes.Register();
-        SceneManager.LoadScene("title");
-        Commands.Press("TitleManager.GoToMain", null);
-        EngineHost.Run(5);
-        gm = GameManager.instance;
+        gm = TestWorld.RestartField();
         Assert.Equal(1, gm.sm.monster_lv);
         Assert.Equal(kills, gm.sm.kill_count);
         Assert.Equal(soul, gm.soul.ToString());

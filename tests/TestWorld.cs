@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // A fresh engine world for each test, with its own save folder.
 static class TestWorld
@@ -18,5 +19,31 @@ static class TestWorld
         string path = Application.persistentDataPath;
         EngineHost.Reset();
         Application.persistentDataPath = path;
+    }
+
+    // The start into the field for a player who has seen the opening: the title's button, then
+    // the loading scene into main.
+    public static GameManager StartField()
+    {
+        Reset();
+        PlayerPrefs.SetInt("return_user", 1);
+        return EnterField();
+    }
+
+    // The program quit and started again into the field, on the same save.
+    public static GameManager RestartField()
+    {
+        EngineHost.Quit();
+        Restart();
+        return EnterField();
+    }
+
+    static GameManager EnterField()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("title");
+        Commands.Press("TitleManager.GoToMain", null);
+        EngineHost.Run(5);
+        return GameManager.instance;
     }
 }
