@@ -241,7 +241,7 @@ public static class SceneWiring
 
     static bool IsSaveKey(string name)
     {
-        return name.Contains("savename") || name.EndsWith("_save");
+        return name.Contains("save");
     }
 
     // Unity's null: a destroyed object counts as empty too.

@@ -54,6 +54,8 @@ public static partial class Scenes
         // instance the other components read in their Awake.
         var ep = SceneWiring.Add<ExcelParser>();
         var gm = SceneWiring.Add<GameManager>();
+        // LanguageManager: the other components read its texts in their Awake, so it wakes next.
+        SceneWiring.Get<LanguageManager>();
         foreach (Type type in MainSingletons)
         {
             SceneWiring.Get(type);
@@ -95,11 +97,24 @@ public static partial class Scenes
         gm.as_dead = Sources(3, gm.gameObject);
         gm.mob = player.mob;
 
+        // GameManager: normal game speed (the speed potion doubles these).
+        gm.time_mult = 1f;
+        gm.ani_speed = 1f;
+
         // GameManager's got-item effect shows the item's icon.
         gm.obj_get_item.AddComponent<Image>();
 
         // OptionManager: the same language key.
         gm.om.language_savename = "current_language";
+
+        // MainManager: the notice, review, message, confirm and reward windows, the sleep screen
+        // and the bag list are closed until the scripts open them.
+        MainManager mm = gm.mm;
+        foreach (GameObject window in new[] { mm.win_current_ad, mm.win_review, mm.win_instance_message, mm.win_message,
+            mm.win_get_msg, mm.win_buymsg, mm.win_get_item_list, mm.obj_sleep_screen, mm.obj_baglist })
+        {
+            window.SetActive(false);
+        }
 
         // Player: the dash speed and the two dash slash effects.
         player.dash_speed = 10f;
@@ -144,8 +159,10 @@ public static partial class Scenes
             typeof(NumberChanger).GetField("NUM_" + tier).SetValue(nc, nums);
         }
 
-        // Attack: up to two fingers tap at once (the code sets it only once hold-to-attack is owned).
+        // Attack: up to two fingers tap at once (the code sets it only once hold-to-attack is owned);
+        // the hold-to-attack switch is hidden until it is owned.
         gm.am.touch_limit = 2;
+        gm.am.btn_push_atk.SetActive(false);
 
         // SoulAttack: the gauge fills to 100 percent.
         SceneWiring.Get<SoulAttack>().percent_origin = 100f;

@@ -176,10 +176,15 @@ public static partial class Scenes
         dm.data_dialog_boobs = new string[3];
         dm.data_dialog_use = new string[] { "Done already? Here you go.", "A quick run, well spent." };
 
+        // GameManager: the cover that holds off input during a dungeon's quick run is an Image.
+        gm.img_cover.AddComponent<Image>();
+
         // RiftDungeonManager, RpDungeonManager: a ticket-level mark per level 0..4 (the mailbox's
-        // rpdun_0..4).
+        // rpdun_0..4); the rift's stage up and stage down are two hold buttons of their own.
         RiftDungeonManager rift = gm.rift_mgr;
         rift.obj_ticket_lvup = ModesObjects(rift, "obj_ticket_lvup", 5);
+        rift.btn_next_start_stage = SceneWiring.Add<Button_Over>();
+        rift.btn_prev_start_stage = SceneWiring.Add<Button_Over>();
         RpDungeonManager rp = gm.rp_dun_mgr;
         rp.obj_ticket_lvup = ModesObjects(rp, "obj_ticket_lvup", 5);
 
@@ -199,13 +204,18 @@ public static partial class Scenes
         jd.data_jewel_package_ulti_stone = new int[] { 0, 30, 60, 90, 120 };
         jd.data_refill_cost = new int[] { 50, 100, 150, 200, 250 };
 
+        // WorldEffect: an effect object per EWorldEffectType (hammering, firework, light pop, pop,
+        // square), turned on to play.
+        WorldEffect we = SceneWiring.Get<WorldEffect>();
+        we.effect = ModesObjects(we, "effect", Enum.GetValues(typeof(EWorldEffectType)).Length);
+
         // TowerDungeonManager: the tower's guards (the kinds SpawnManager sizes for the tower).
         SceneWiring.Get<TowerDungeonManager>().towerDungeonMonsters = new mob_list[] { mob_list.mimic_rp, mob_list.angel, mob_list.towerGuard };
 
         // BountyHuntManager: six targets (the bounty_mob sheet's rows), each its own BountyHunt
         // drawn at plain size; a pack button per ticket level 1..5 and the next pack's contents
         // (chosen like the pet packs); the five refills' rubies; the clerk's lines (use, enter,
-        // tip, touch, as their sheets hold them).
+        // tip, touch, as their sheets hold them); two tabs, the hunting board and the badge store.
         BountyHuntManager bhm = gm.bhm;
         bhm.bounty = new BountyHunt[6];
         bhm.mob_size = new Vector3[6];
@@ -218,6 +228,7 @@ public static partial class Scenes
         bhm.data_bounty_package_ruby = new int[] { 0, 35, 70, 105, 140 };
         bhm.data_bounty_package_coin = new int[] { 0, 500, 1000, 1500, 2000 };
         bhm.refill_cost = new int[] { 50, 100, 150, 200, 250 };
+        bhm.tab = ModesObjects(bhm, "tab", 2);
         bhm.npc_talk.data_dialog_use = new string[3];
         bhm.npc_talk.data_dialog_enter = new string[4];
         bhm.npc_talk.data_dialog_tip = new string[3];

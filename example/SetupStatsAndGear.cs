@@ -91,6 +91,10 @@ public static partial class Scenes
         }
         ssm.tab_ability = GearObjects(ssm.gameObject, "tab_ability", 3);
 
+        // Stat_Swordsmanship, Stat_AutoSoul: the save keys that the rebirth resets by name.
+        gm.st_swordsmanship.savename = "swordsmanship_lv";
+        gm.st_autosoul.savename = "stat_auto_soul_lv";
+
         // Stat_Swordsmanship: the skip window's text is its third child.
         GameObject loading = gm.st_swordsmanship.win_LvUpLoading;
         SceneWiring.Child(loading, "Image_Back", typeof(Image));

@@ -37,6 +37,8 @@ public class Stat_AutoSoul : StatManager
         // active_counter is set before this Refresh, so the very first Refresh already recounts
         // gm.autosoul.
         Refresh();
+        Cor_Current_AutoSoul = Cor_AutoSoul();
+        StartCoroutine(Cor_Current_AutoSoul);
     }
 
     public override void Refresh() {
