@@ -14,6 +14,8 @@ public static class Program
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         Scenes.Register();
         SceneManager.LoadScene("title");
+        // The title shows for a frame before the first command, so its Start has run.
+        EngineHost.Step();
 
         string line;
         while ((line = input.ReadLine()) != null)

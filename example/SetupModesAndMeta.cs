@@ -25,9 +25,10 @@ public static partial class Scenes
         audio.AddRange(gm.as_soulAtk);
         gm.om.all_audio = audio.ToArray();
 
-        // BotChecker: the four digits of the code and the twelve keys of the pad, shuffled over
-        // twelve places (three columns, four rows).
+        // BotChecker: its window closed until a check opens it; the four digits of the code and
+        // the twelve keys of the pad, shuffled over twelve places (three columns, four rows).
         BotChecker bc = gm.bc;
+        bc.win_bot_checker.SetActive(false);
         bc.txt_answer_num = ModesParts<Text>(bc, "txt_answer_num", 4);
         bc.btn_num_key = ModesObjects(bc, "btn_num_key", 12);
         bc.keypad_pos = new Vector3[12];
@@ -35,6 +36,11 @@ public static partial class Scenes
         {
             bc.keypad_pos[i] = new Vector3(-100f + 100f * (i % 3), 150f - 100f * (i / 3), 0f);
         }
+
+        // Arti_Swordsmanship, Arti_UnderStagePowerUp: their unlock keys (the other artifacts keep
+        // their "arti_*_open" defaults).
+        gm.arti_swordsmanship.lockname = "arti_swordsmanship_open";
+        gm.arti_understagepowerup.lockname = "arti_understagepowerup_open";
 
         // ShopManager: the small and the large hourglass (ruby price, souls of that many kills;
         // chosen).
@@ -93,7 +99,11 @@ public static partial class Scenes
         cash.data_monthly_pack_sp_boost = new int[] { 1, 2, 5, 8, 15 };
         cash.data_monthly_pack_potion = new int[] { 1, 2, 6, 10, 20 };
         cash.data_monthly_pack_pet_elemental = new int[] { 0, 0, 30, 60, 120 };
-        // The one-time packs: ruby, ogre potion and time potion, in the order their texts show.
+        // The one-time packs: ruby, ogre potion and time potion, in the order their texts show;
+        // their lockers hidden until bought.
+        cash.newbie_pack_locker.SetActive(false);
+        cash.vet_pack_locker.SetActive(false);
+        cash.hero_legacy_locker.SetActive(false);
         cash.data_newbie_pack = ModesPack(300, 3, 3);
         cash.data_veteran_pack = ModesPack(1100, 10, 10);
 
@@ -120,9 +130,9 @@ public static partial class Scenes
         check.check_mark = ModesObjects(check, "check_mark", 21);
         check.txt_reward = ModesParts<Text>(check, "txt_reward", 3);
 
-        // DailyQuest: three quest slots; a goal per quest type (tap, kill, boss, quest clear,
-        // skill, stage, mail, ad, rebirth, ruby fly, as the names from ach_info say; chosen for a
-        // day's play).
+        // DailyQuest: three quest slots, their reward buttons hidden until a goal is reached; a
+        // goal per quest type (tap, kill, boss, quest clear, skill, stage, mail, ad, rebirth, ruby
+        // fly, as the names from ach_info say; chosen for a day's play).
         DailyQuest dq = gm.daily_quest;
         dq.data_quest_name = new string[10];
         dq.data_quest_goal = new int[] { 1000, 500, 10, 3, 30, 10, 5, 3, 1, 5 };
@@ -131,10 +141,16 @@ public static partial class Scenes
         dq.txt_reward = ModesParts<Text>(dq, "txt_reward", 3);
         dq.img_count_gauge = ModesParts<Image>(dq, "img_count_gauge", 3);
         dq.btn_get_reward = ModesObjects(dq, "btn_get_reward", 3);
+        foreach (GameObject btn in dq.btn_get_reward)
+        {
+            btn.SetActive(false);
+        }
 
-        // QuestManager: the goal of each quest kind per grade 0..3 (chosen, doubling; rebirth
-        // only uses grade 2; play time in seconds).
+        // QuestManager: its reward button hidden until the goal is reached; the goal of each
+        // quest kind per grade 0..3 (chosen, doubling; rebirth only uses grade 2; play time in
+        // seconds).
         QuestManager qm = gm.qm;
+        qm.obj_reward.SetActive(false);
         qm.data_tap_count = new int[] { 500, 1000, 2000, 4000 };
         qm.data_monster_hunt = new int[] { 100, 200, 400, 800 };
         qm.data_boss_hunt = new int[] { 5, 10, 20, 40 };
@@ -142,8 +158,10 @@ public static partial class Scenes
         qm.data_get_mail = new int[] { 3, 5, 10, 20 };
         qm.data_rebirth = new int[] { 1, 1, 1 };
 
-        // MainManager: the notice of the current update, a title and three lines.
+        // MainManager: the notice of the current update, a title and three lines; the got-item
+        // message closed until something is got.
         MainManager mm = gm.mm;
+        mm.win_get_msg.SetActive(false);
         mm.str_current_ad_info = new string[3];
         mm.txt_current_ad_info = ModesParts<Text>(mm, "txt_current_ad_info", 3);
 
@@ -356,14 +374,26 @@ public static partial class Scenes
             "rpdun_3", "rpdun_4", "gemdun_1", "gemdun_2", "gemdun_3", "gemdun_4", "gemdun_5", "petdun_0",
             "petdun_1", "petdun_2", "petdun_3", "bless", "resetpackage", "hon" };
 
-        // The scene's other managers, reached by its buttons: town, PvP, gem corrections, the
-        // version check, the temple counter, VIP.
+        // The scene's other managers, reached by its buttons: town, PvP, the version check, the
+        // temple counter, VIP.
         SceneWiring.Get<TownManager>();
         SceneWiring.Get<PvpManager>();
-        SceneWiring.Get<RubyChanger>();
         SceneWiring.Get<Version_Check>();
         SceneWiring.Get<TempleManager>();
         SceneWiring.Get<VipManager>();
+
+        // RubyChanger: the gem correction's claim button and window hidden until the server has
+        // one.
+        RubyChanger changer = SceneWiring.Get<RubyChanger>();
+        changer.btn_get_ruby = SceneWiring.Child(changer.gameObject, "btn_get_ruby");
+        changer.btn_get_ruby.SetActive(false);
+        changer.win_get_ruby = SceneWiring.Child(changer.gameObject, "win_get_ruby");
+        changer.win_get_ruby.SetActive(false);
+
+        // DialogManager: the dialog window closed until a dialog starts; its typewriter types into
+        // the dialog's line.
+        gm.dm.obj_dialog.SetActive(false);
+        gm.dm.texting.txt_line = gm.dm.txt_line;
 
         // Loading_Door: the loading door's first child, closed (inactive) until GoToMain turns it
         // on; its OnEnable resets the scene for the saved game type.

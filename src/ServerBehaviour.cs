@@ -24,7 +24,8 @@ public class ServerBehaviour : MonoBehaviour
     void OnCompleteLoadData(string jsonData)
     {
         // The data is applied by a coroutine, so the scene load below is requested before any
-        // value has been written.
+        // value has been written; this object outlives that load to run it.
+        DontDestroyOnLoad(gameObject);
         StartCoroutine(WaitToApplyLoadData(jsonData));
         LoadingSceneManager.LoadScene("main");
     }
@@ -45,6 +46,7 @@ public class ServerBehaviour : MonoBehaviour
         yield return null;
         Debug.Log(" wait... end");
         ApplyData(jsonData);
+        Destroy(gameObject);
     }
 
     IEnumerator CorutineDataLoad(System.Action<string> act, string id)

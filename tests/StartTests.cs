@@ -13,6 +13,7 @@ public class StartTests
         TestWorld.Reset();
         Scenes.Register();
         SceneManager.LoadScene("title");
+        EngineHost.Step();
         Commands.Press("TitleManager.GoToMain", null);
         EngineHost.Run(3);
         for (int page = 0; page < 8; page++)

@@ -42,6 +42,7 @@ static class TestWorld
     {
         Scenes.Register();
         SceneManager.LoadScene("title");
+        EngineHost.Step();
         Commands.Press("TitleManager.GoToMain", null);
         EngineHost.Run(5);
         return GameManager.instance;
