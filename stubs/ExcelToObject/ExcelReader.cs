@@ -15,6 +15,10 @@ namespace ExcelToObject
         readonly byte[] workbook;
         readonly List<string> sheetNames;
 
+        // The rows read from each sheet, kept while the file stays the same: the game reads the
+        // same workbooks again on every scene load and language change.
+        static readonly Dictionary<string, List<IDictionary<string, object>>> sheets = new Dictionary<string, List<IDictionary<string, object>>>();
+
         /// <summary>
         /// Opens the workbook; a missing file throws FileNotFoundException.
         /// </summary>
@@ -45,7 +49,7 @@ namespace ExcelToObject
             List<T> result = new List<T>();
             Dictionary<string, FieldInfo> columns = null;
             int rowNumber = 0;
-            foreach (IDictionary<string, object> row in MiniExcel.Query(new MemoryStream(workbook), false, sheetName, ExcelType.XLSX))
+            foreach (IDictionary<string, object> row in Rows(sheetName))
             {
                 rowNumber++;
                 if (columns == null)
@@ -80,6 +84,26 @@ namespace ExcelToObject
                 result.Add(item);
             }
             return result;
+        }
+
+        List<IDictionary<string, object>> Rows(string sheetName)
+        {
+            FileInfo file = new FileInfo(path);
+            string key = file.FullName + "|" + file.LastWriteTimeUtc.Ticks + "|" + file.Length + "|" + sheetName;
+            List<IDictionary<string, object>> rows;
+            lock (sheets)
+            {
+                if (!sheets.TryGetValue(key, out rows))
+                {
+                    rows = new List<IDictionary<string, object>>();
+                    foreach (IDictionary<string, object> row in MiniExcel.Query(new MemoryStream(workbook), false, sheetName, ExcelType.XLSX))
+                    {
+                        rows.Add(row);
+                    }
+                    sheets[key] = rows;
+                }
+            }
+            return rows;
         }
 
         /// <summary>
