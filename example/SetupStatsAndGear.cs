@@ -101,6 +101,12 @@ public static partial class Scenes
         SceneWiring.Child(loading, "Image_Loading", typeof(Image));
         SceneWiring.Child(loading, "Text_Loading", typeof(Text));
 
+        // Buff_*: the potions' ruby prices; the auto-attack potion's gauge runs over its 180 s.
+        gm.buff_atkspeed.cost = 100;
+        gm.buff_pwup.cost = 100;
+        gm.buff_tm100.cost = 100;
+        gm.buff_atkspeed.time_origin = 180f;
+
         // SwordManager: a slash and a laser animation for each of the four sword lines.
         gm.swm.animator_sword_line = new RuntimeAnimatorController[4];
         gm.swm.animator_laser_line = new RuntimeAnimatorController[4];
@@ -133,11 +139,15 @@ public static partial class Scenes
                 job.gameObject.AddComponent<Image>();
                 job.jk = kinds[k];
                 job.jt = (JobType)k;
+                // An item opens for every ten levels of its tree, as the tree's lines light.
+                job.require_lv = 10 * i;
                 kinds[k].item[i] = job;
             }
         }
-        // JobManager: a tab per tree.
+        // JobManager: a tab per tree; the invest button, held, is its own (the rift's start-stage
+        // buttons are others).
         gm.jm.menu = GearObjects(gm.jm.gameObject, "menu", 3);
+        gm.jm.btn_lvup = SceneWiring.Add<Button_Over>();
 
         // HelperManager x2: melee (helpers 1-6) and range (helpers 1-5) after the "none" helper 0,
         // as in helper_data.csv; grade tables for grades 0-10; a card per helper with its piece
@@ -198,6 +208,9 @@ public static partial class Scenes
         gm.helper_ex.txt_range_piece = GearArray<Text>(gm.helper_ex.gameObject, "txt_range_piece", 5);
         gm.helper_ex.input_helper = null;
         gm.helper_ex.output_helper = null;
+        // The give and get buttons shake when pressed with nothing picked.
+        gm.helper_ex.btn_input.gameObject.AddComponent<Shake_v2>();
+        gm.helper_ex.btn_output.gameObject.AddComponent<Shake_v2>();
 
         // PerkSuperManager: the trees in EPerkType order (None, Global, Rage, Execute, SoulCrit,
         // Shadow, DuelBlade), the global tree with 9 perks and the others with 6, each rooted in
@@ -239,6 +252,22 @@ public static partial class Scenes
         psm.img_icon = GearArray<Image>(psm.gameObject, "img_icon", 9);
         psm.radius = 120f;
         psm.gameObject.AddComponent<Menu>().windows = new GameObject[] { psm.win_perk_locker, psm.win_perk_system };
+        // Perk_DuelBlade: the sub sword is one object, animated and drawn; the stack count plays
+        // its animation.
+        psm.perk_DuelBlade.animSubSword = psm.perk_DuelBlade.imgSubSword.gameObject.AddComponent<Animator>();
+        psm.perk_DuelBlade.objStack.AddComponent<Animator>();
+
+        // PerkQuestManager: the quest window's four requirement slots, each its icon, its count, a
+        // frame and a check mark.
+        PerkQuestManager pqm = SceneWiring.Get<PerkQuestManager>();
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject slot = SceneWiring.Child(pqm.PekrQuestRqSlotParent, "Slot" + i);
+            SceneWiring.Child(slot, "Image_Icon", typeof(Image));
+            SceneWiring.Child(slot, "Text_Count", typeof(Text));
+            SceneWiring.Child(slot, "Image_Frame", typeof(Image));
+            SceneWiring.Child(slot, "Image_Check", typeof(Image));
+        }
 
         // SkillManager x2: the deal skills and the buff skills in the order of their name sheets,
         // with their cooldowns and run times in seconds.
@@ -257,6 +286,11 @@ public static partial class Scenes
             GearSkill<Skill_CritChance>(skill_type.buff, 2, 180f, 10f), GearSkill<Skill_SoulGauge>(skill_type.buff, 3, 180f, 10f),
             GearSkill<Skill_SoulMult>(skill_type.buff, 4, 180f, 10f)
         };
+        // The sword window (MainManager.win_sword): its Menu switches its tabs, the skill tab
+        // among them.
+        gm.mm.win_sword.AddComponent<Menu>().windows = new GameObject[] { SceneWiring.Child(gm.mm.win_sword, "Tab_SKILL") };
+        // The sonic slash's run counts its hits: a burst of ten.
+        gm.skill_mgr.skill[0].runtime_origin = 10f;
 
         // SkinManager x4: helmet, costume, back and effect, 20 skins each as the Skin sheet has,
         // in rows of five; the skin shown first is skin 0; each costume its hand colour.
@@ -473,6 +507,7 @@ public static partial class Scenes
             SceneWiring.Child(slot, "Text_Upgrade", typeof(Text));
             GameObject perk = SceneWiring.Child(win, "Tab_Perk/PerkControl/Perk_List/Perk" + i, typeof(Button));
             SceneWiring.Child(perk, "Mask/Image", typeof(Image));
+            SceneWiring.Child(perk, "Text_Lv", typeof(Text));
             SceneWiring.Child(win, "Tab_Perk/ExpControl/Required_Material/Image_Material" + i, typeof(Image));
             SceneWiring.Child(win, "Tab_Perk/ExpControl/Required_Material/Image_Material" + i + "/Text_Count", typeof(Text));
             foreach (string tab in new[] { "Tab_Main/Tab_Info", "Tab_Upgrade", "Tab_LvUp" })
@@ -507,6 +542,14 @@ public static partial class Scenes
             tabs.Add(SceneWiring.Child(win, tab));
         }
         win.GetComponent<Menu>().windows = tabs.ToArray();
+        // The main tab's upgrade, perk and story buttons open their tabs through the window's Menu
+        // (the code adds what each tab then shows).
+        foreach (string tab in new[] { "Upgrade", "Perk", "Story" })
+        {
+            GameObject target = tabs.Find(t => t.name == "Tab_" + tab);
+            win.transform.Find("Tab_Main/Button_" + tab).GetComponent<Button>().onClick.AddListener(
+                () => win.GetComponent<Menu>().Open_Menu(target));
+        }
         foreach (string origin in new[] { "SwordSlotOrigin", "HonSlotOrigin" })
         {
             GameObject slot = SceneWiring.Child(esu.gameObject, origin, typeof(Button));

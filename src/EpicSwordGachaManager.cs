@@ -204,12 +204,11 @@ public class EpicSwordGachaManager : MonoBehaviour
             UnityEngine.Random.seed = RandomSeedManager.instance.CurrentSeed(randomSeed);
 
             string result = "none";
-            // percent lies in 0 to 100 and is compared against running sums. The walk begins at
-            // index 1, so for the normal table the bounds are 15, 60 and 95. If percent is above
-            // the last bound, result stays "none" and the slot keeps its previous rank.
+            // percent lies in 0 to 100 and is compared against running sums. For the normal
+            // table the bounds are 5, 20, 65 and 100.
             float percent = UnityEngine.Random.Range(0f, 100f);
             float acc = 0f;
-            for (int i = 1; i < gradeChances.Length; i++)
+            for (int i = 0; i < gradeChances.Length; i++)
             {
                 acc += gradeChances[i];
                 if (percent <= acc)
@@ -429,6 +428,7 @@ public class EpicSwordGachaManager : MonoBehaviour
             totalGachaUseCount++;
 
             RecordGachaUseCount();
+            EpicSwordManager.instance.Save(true);
         }
         else
         {

@@ -25,7 +25,7 @@ public class EpicSwordGachaPercentSheet : MonoBehaviour
         switch ((EGachaType)typeNum)
         {
             case EGachaType.normal:
-                for (int i = 1; i < EpicSwordGachaManager.instance.dataNormalGachaGradeChance.Length; i++)
+                for (int i = 0; i < EpicSwordGachaManager.instance.dataNormalGachaGradeChance.Length; i++)
                 {
                     var POScale = EpicSwordGachaManager.instance.dataNormalGachaGradeChance[i];
                     txtPercentSheet.text += string.Format("\n--------------- {0}: {1}% ---------------\n", (EpicSwordRankType)i, POScale);
@@ -50,9 +50,9 @@ public class EpicSwordGachaPercentSheet : MonoBehaviour
                 break;
 
             case EGachaType.bonus:
-                // The bonus table walks from index 1, the same way the draw code does, and casts
-                // that index to a rank.
-                for (int i = 1; i < EpicSwordGachaManager.instance.dataBonusGachaGradeChance.Length; i++)
+                // The bonus table walks the same way the draw code does, and casts that index to a
+                // rank.
+                for (int i = 0; i < EpicSwordGachaManager.instance.dataBonusGachaGradeChance.Length; i++)
                 {
                     var POScale = EpicSwordGachaManager.instance.dataBonusGachaGradeChance[i];
                     txtPercentSheet.text += string.Format("\n--------------- {0}: {1}% ---------------\n", (EpicSwordRankType)i, POScale);

@@ -1499,10 +1499,10 @@ public class EpicSwordUISystem : MonoBehaviour
 
         if(epicSwordManager. IsHaveOrMoreHon(swordId, 1))
         {
-            epicSwordManager. CraftSword(swordId);
-            // The sword is crafted before its shard is removed. The window is then redrawn and
-            // reselected so the new sword shows the info tab.
+            // The shard is removed before the sword is crafted, so the craft's save keeps both.
+            // The window is then redrawn and reselected so the new sword shows the info tab.
             epicSwordManager. RemoveHon(swordId);
+            epicSwordManager. CraftSword(swordId);
             DisplaySwordListPanel();
 
             OnChangeView(windowState);

@@ -170,16 +170,17 @@ namespace UnityEngine
             }
         }
 
+        // As Unity: the object asked is always searched; below it, an inactive child (and what is
+        // under it) only with includeInactive.
         private static void CollectInChildren<T>(GameObject go, Type type, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy)
-            {
-                return;
-            }
             Collect(go, type, list);
             foreach (Transform child in go.trans.children)
             {
-                CollectInChildren(child.gameObject, type, includeInactive, list);
+                if (includeInactive || child.gameObject.activeSelf)
+                {
+                    CollectInChildren(child.gameObject, type, includeInactive, list);
+                }
             }
         }
 
