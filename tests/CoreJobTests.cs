@@ -12,28 +12,7 @@ public class CoreJobTests
     // The field for a returning player whose save holds these keys (int, float or string values).
     static GameManager StartWith(params (string key, object value)[] save)
     {
-        TestWorld.Reset();
-        PlayerPrefs.SetInt("return_user", 1);
-        foreach (var (key, value) in save)
-        {
-            if (value is int)
-            {
-                PlayerPrefs.SetInt(key, (int)value);
-            }
-            else if (value is float)
-            {
-                PlayerPrefs.SetFloat(key, (float)value);
-            }
-            else
-            {
-                PlayerPrefs.SetString(key, (string)value);
-            }
-        }
-        Scenes.Register();
-        SceneManager.LoadScene("title");
-        Commands.Press("TitleManager.GoToMain", null);
-        EngineHost.Run(5);
-        return GameManager.instance;
+        return TestWorld.StartField(save);
     }
 
     // Taps until the player's monster is another one (the dash to the next is under way).

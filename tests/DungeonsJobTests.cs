@@ -395,14 +395,7 @@ public class DungeonsJobTests
     // The start into the field of a returning player whose save holds what save() writes.
     static GameManager StartWithSave(Action save)
     {
-        TestWorld.Reset();
-        PlayerPrefs.SetInt("return_user", 1);
-        save();
-        Scenes.Register();
-        SceneManager.LoadScene("title");
-        Commands.Press("TitleManager.GoToMain", null);
-        EngineHost.Run(5);
-        return GameManager.instance;
+        return TestWorld.StartField(save);
     }
 
     // Taps as fast as the touch cap lets a finger until done.

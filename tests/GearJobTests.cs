@@ -12,28 +12,12 @@ public class GearJobTests
     // them), then the title into the field.
     static GameManager StartWith(Dictionary<string, object> save)
     {
-        TestWorld.Reset();
-        PlayerPrefs.SetInt("return_user", 1);
+        var pairs = new List<(string, object)>();
         foreach (KeyValuePair<string, object> pair in save)
         {
-            if (pair.Value is int)
-            {
-                PlayerPrefs.SetInt(pair.Key, (int)pair.Value);
-            }
-            else if (pair.Value is float)
-            {
-                PlayerPrefs.SetFloat(pair.Key, (float)pair.Value);
-            }
-            else
-            {
-                PlayerPrefs.SetString(pair.Key, (string)pair.Value);
-            }
+            pairs.Add((pair.Key, pair.Value));
         }
-        Scenes.Register();
-        SceneManager.LoadScene("title");
-        Commands.Press("TitleManager.GoToMain", null);
-        EngineHost.Run(5);
-        return GameManager.instance;
+        return TestWorld.StartField(pairs.ToArray());
     }
 
     static void Press(string target, object arg = null)

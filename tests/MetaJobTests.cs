@@ -722,28 +722,11 @@ public class MetaJobTests
     // A returning player's start on a saved game holding these keys (name, value pairs).
     static GameManager StartWith(params object[] save)
     {
-        TestWorld.Reset();
-        PlayerPrefs.SetInt("return_user", 1);
-        for (int i = 0; i < save.Length; i += 2)
+        var pairs = new (string, object)[save.Length / 2];
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (save[i + 1] is int)
-            {
-                PlayerPrefs.SetInt((string)save[i], (int)save[i + 1]);
-            }
-            else if (save[i + 1] is float)
-            {
-                PlayerPrefs.SetFloat((string)save[i], (float)save[i + 1]);
-            }
-            else
-            {
-                PlayerPrefs.SetString((string)save[i], (string)save[i + 1]);
-            }
+            pairs[i] = ((string)save[2 * i], save[2 * i + 1]);
         }
-        Scenes.Register();
-        SceneManager.LoadScene("title");
-        EngineHost.Run(0.1f);
-        Commands.Press("TitleManager.GoToMain", null);
-        EngineHost.Run(5);
-        return GameManager.instance;
+        return TestWorld.StartField(pairs);
     }
 }

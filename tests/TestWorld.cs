@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,12 +22,36 @@ static class TestWorld
         Application.persistentDataPath = path;
     }
 
-    // The start into the field for a player who has seen the opening: the title's button, then
-    // the loading scene into main.
-    public static GameManager StartField()
+    // The start into the field for a player who has seen the opening, whose save holds these
+    // keys (int, float or string values): the title's button, then the loading scene into main.
+    public static GameManager StartField(params (string key, object value)[] save)
+    {
+        return StartField(() =>
+        {
+            foreach (var (key, value) in save)
+            {
+                if (value is int)
+                {
+                    PlayerPrefs.SetInt(key, (int)value);
+                }
+                else if (value is float)
+                {
+                    PlayerPrefs.SetFloat(key, (float)value);
+                }
+                else
+                {
+                    PlayerPrefs.SetString(key, (string)value);
+                }
+            }
+        });
+    }
+
+    // The same, with a save that save() writes.
+    public static GameManager StartField(Action save)
     {
         Reset();
         PlayerPrefs.SetInt("return_user", 1);
+        save();
         return EnterField();
     }
 
