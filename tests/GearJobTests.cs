@@ -958,11 +958,13 @@ public class GearJobTests
         int uses = gm.info.total_skill;
         Press("Perk_DuelBlade.ActiveRiftBlade");
         Assert.Equal(uses + 1, gm.info.total_skill);
-        Assert.Equal(1, duel.stack_cur);
-        Assert.Equal(gm.perkSuperMgr.GetAmount<int>(EPerkType.DuelBlade, 4), duel.atkStatMult);
+        // One stack, or two when the double blade perk's roll hits.
+        int stacks = duel.stack_cur;
+        Assert.InRange(stacks, 1, 2);
+        Assert.Equal(stacks * gm.perkSuperMgr.GetAmount<int>(EPerkType.DuelBlade, 4), duel.atkStatMult);
         Assert.Equal(skill_State.cool, duel.riftBladeState);
         Press("Perk_DuelBlade.ActiveRiftBlade");
-        Assert.Equal(1, duel.stack_cur);
+        Assert.Equal(stacks, duel.stack_cur);
         EngineHost.Run(7);
         Assert.Equal(skill_State.ready, duel.riftBladeState);
     }
