@@ -128,7 +128,9 @@ public static partial class Scenes
         // Resetter: the two monsters that take turns.
         gm.resetter.mob = new Monster[] { player.mob, player.wait_mob };
 
-        // SpawnManager: thirteen worlds, each with its boss and its monsters.
+        // SpawnManager: thirteen worlds, each with its boss and its monsters, of the field's kinds
+        // (not the treasure monster nor the tower's guards, which their own scripts bring in); the
+        // world bosses are medium and big by turns (chosen; Refresh makes the other monsters small).
         SpawnManager sm = gm.sm;
         sm.mob = player.mob;
         sm.bossinfo = new BossInfo[13];
@@ -136,10 +138,13 @@ public static partial class Scenes
         sm.world_color = new Color[13];
         sm.wml = new world_mob_list[13];
         var kinds = (mob_list[])Enum.GetValues(typeof(mob_list));
+        mob_list[] field = { mob_list.dragon_red, mob_list.king_skull, mob_list.dragon_black, mob_list.time_keeper,
+            mob_list.hunter, mob_list.rp_golem };
         for (int i = 0; i < 13; i++)
         {
-            sm.bossinfo[i] = new BossInfo { mob_kind = kinds[i % kinds.Length] };
-            sm.wml[i] = new world_mob_list { mob = new mob_list[] { kinds[i % kinds.Length], kinds[(i + 1) % kinds.Length] } };
+            sm.bossinfo[i] = new BossInfo { mob_kind = field[i % field.Length],
+                size = i % 2 == 0 ? Mob_Size.medium : Mob_Size.big };
+            sm.wml[i] = new world_mob_list { mob = new mob_list[] { field[i % field.Length], field[(i + 1) % field.Length] } };
         }
         foreach (world_mob_list list in new[] { sm.rp_dun_mob_list, sm.rift_mob_list, sm.bounty_mob_list, sm.jewel_mob_list,
             sm.pet_fire_mob_list, sm.pet_water_mob_list, sm.pet_earth_mob_list })

@@ -25,6 +25,11 @@ public class Monster : MonoBehaviour
     public mob_list kind;
 
     /// <summary>
+    /// Set when the monster is made ready: a world boss takes its BossInfo's size, others are small.
+    /// </summary>
+    public Mob_Size size;
+
+    /// <summary>
     /// Remaining hp as a fraction of hp_origin, 0 to 1.
     /// </summary>
     public float hp_percent;

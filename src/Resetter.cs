@@ -39,6 +39,7 @@ public class Resetter : MonoBehaviour
             mob[i].is_rift_boss = false;
             mob[i].low_hp = false;
             mob[i].named = false;
+            mob[i].size = Mob_Size.small;
             mob[i].img.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 

@@ -530,6 +530,7 @@ public class SpawnManager : MonoBehaviour
         gm.player.encount = false;
         string drop_soul = GameManager.instance.ep.list_zip_data_monster[mob.lv].drop_soul;
         mob.drop_soul = new BigInteger(drop_soul);
+        mob.size = Mob_Size.small;
 
         // A kill_count of 10 is the boss slot of a stage. On levels that are multiples of 10 it is
         // a world boss, and on other levels an ordinary mob with boss hp.
@@ -547,6 +548,7 @@ public class SpawnManager : MonoBehaviour
                 current_mob = bossinfo[world].mob_kind;
                 mob_data.Chance_Mob_Data(current_mob, mob.m_ani);
                 mob.mob_name = bossinfo[world].mob_name;
+                mob.size = bossinfo[world].size;
                 mob.is_boss = true;
                 mob.named = true;
                 // These levels replace the world boss with a named mob, overriding the kind, name
@@ -1017,6 +1019,18 @@ public class SpawnManager : MonoBehaviour
         }
         gm.daily_quest.count[1]++;
         gm.qc.Add_Mob_Kill_Count();
+        switch (Player.instace.mob.size)
+        {
+            case Mob_Size.small:
+                gm.qc.Add_Small_Mob_Count();
+                break;
+            case Mob_Size.medium:
+                gm.qc.Add_Medium_Mob_Count();
+                break;
+            case Mob_Size.big:
+                gm.qc.Add_Big_Mob_Count();
+                break;
+        }
         gm.info.total_mob_kill++;
         PlaySoundEffectDead();
         gm.mob.obj_monster_info.SetActive(false);
