@@ -624,6 +624,8 @@ public class SpawnManager : MonoBehaviour
         // mob at the reduced full value.
         Count_Mob_Hp_Debuff();
         mob.hp = mob.hp_origin;
+        // A boss below the best stage may turn into the treasure monster.
+        gm.event_mob_mgr.Count_Event_Mob_Appear();
     }
     public void Refresh_Rift()
 	{
@@ -813,6 +815,8 @@ public class SpawnManager : MonoBehaviour
         switch (gt)
         {
             case game_type.field:
+                // The treasure monster pays while it is still the fought one.
+                gm.event_mob_mgr.Get_Reward();
                 // In loop mode kills never advance the stage counter. A successful skip counts as
                 // two kills, and the setter clamps the count at 10.
                 if (!spawn_loop)
