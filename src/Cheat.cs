@@ -999,36 +999,36 @@ public class Cheat : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes 0 to every skin's have flag in both PlayerPrefs and memory, then refreshes each
-    /// manager. Rift skins use the raw key prefix "rift_sword_skin_".
+    /// Writes 1 (owned) to every skin's have flag in both PlayerPrefs and memory, then refreshes
+    /// each manager. Rift skins use the raw key prefix "rift_sword_skin_".
     /// </summary>
     public void Unlock_All_Skins()
     {
         for (int i = 0; i < gm.skin_helmet.skin.Length; i++)
         {
-            PlayerPrefs.SetInt(gm.skin_helmet.skin[i].have_savename, 0);
-            gm.skin_helmet.skin[i].have = 0;
+            PlayerPrefs.SetInt(gm.skin_helmet.skin[i].have_savename, 1);
+            gm.skin_helmet.skin[i].have = 1;
         }
         gm.skin_helmet.Refresh();
 
         for (int i = 0; i < gm.skin_costume.skin.Length; i++)
         {
-            PlayerPrefs.SetInt(gm.skin_costume.skin[i].have_savename, 0);
-            gm.skin_costume.skin[i].have = 0;
+            PlayerPrefs.SetInt(gm.skin_costume.skin[i].have_savename, 1);
+            gm.skin_costume.skin[i].have = 1;
         }
         gm.skin_costume.Refresh();
 
         for (int i = 0; i < gm.skin_back.skin.Length; i++)
         {
-            PlayerPrefs.SetInt(gm.skin_back.skin[i].have_savename, 0);
-            gm.skin_back.skin[i].have = 0;
+            PlayerPrefs.SetInt(gm.skin_back.skin[i].have_savename, 1);
+            gm.skin_back.skin[i].have = 1;
         }
         gm.skin_back.Refresh();
 
         for (int i = 0; i < gm.skm.rift_skin.Length; i++)
         {
-            PlayerPrefs.SetInt("rift_sword_skin_" + i, 0);
-            gm.skm.rift_skin[i].have = 0;
+            PlayerPrefs.SetInt("rift_sword_skin_" + i, 1);
+            gm.skm.rift_skin[i].have = 1;
         }
         gm.skm.Refresh();
     }
