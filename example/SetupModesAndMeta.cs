@@ -402,9 +402,32 @@ public static partial class Scenes
         door.SetActive(false);
         door.AddComponent<Loading_Door>();
 
-        // SpecialEventManager: no event is running, so the dump pasted in the scene is empty.
+        // SpecialEventManager: the events dump pasted in the scene, kept as data in
+        // StreamingAssets/SpecialEventDump.json; the event panel closed until an icon opens it,
+        // with the parts the script finds by child index and name (child 0 holds the quest list).
         SpecialEventManager sem = SceneWiring.Get<SpecialEventManager>();
-        sem.JsonDataForPreEventDump = "{\"EventInfoArray\":[],\"EventShopArray\":[],\"EventQuestArray\":[],\"EventItemDataArray\":[]}";
+        sem.JsonDataForPreEventDump = System.IO.File.ReadAllText(System.IO.Path.Combine(Application.streamingAssetsPath,
+            "SpecialEventDump.json"));
+        SceneWiring.Child(sem.EventPanel, "Quests/Quest_Scroll_Panel");
+        SceneWiring.Child(sem.EventPanel, "cur_item_panel/Item/cur_item_count", typeof(Text));
+        SceneWiring.Child(sem.EventPanel, "event_title/title_text", typeof(Text));
+        sem.EventPanel.SetActive(false);
+        // Its prefabs (Resources SpecialEvent/ui_prefabs): the event icon, a button whose image
+        // (child 0) holds the title, and the quest slot: condition, rewards, progress, claim button.
+        var icon = new GameObject("icon_prefab");
+        icon.AddComponent<Button>();
+        SceneWiring.Child(icon, "Image", typeof(Image));
+        SceneWiring.Child(icon, "Image/Title", typeof(Text));
+        EngineHost.RegisterPrefab("SpecialEvent/ui_prefabs/icon_prefab", icon);
+        var slot = new GameObject("quest_slot");
+        SceneWiring.Child(slot, "condition_info/Icon", typeof(Image));
+        SceneWiring.Child(slot, "condition_info/Icon/condition_text", typeof(Text));
+        SceneWiring.Child(slot, "reward_info/Rewaord_Scroll");
+        SceneWiring.Child(slot, "progress", typeof(Image));
+        SceneWiring.Child(slot, "progress/complete");
+        SceneWiring.Child(slot, "progress_base", typeof(Image));
+        SceneWiring.Child(slot, "reward_btn", typeof(Button));
+        EngineHost.RegisterPrefab("SpecialEvent/ui_prefabs/quest_slot", slot);
 
         // Event201902: the event shop's eight items (cost in event items, buy limit; chosen, the
         // dearer the rarer), and the
