@@ -147,17 +147,8 @@ public static partial class Scenes
             list.mob = kinds;
         }
 
-        // NumberChanger: 26 steps in each built tier, the letters of the tiers C to K.
-        NumberChanger nc = gm.nc;
-        foreach (string tier in new[] { "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O" })
-        {
-            var nums = new BIG_NUM[26];
-            for (int i = 0; i < 26; i++)
-            {
-                nums[i] = new BIG_NUM { tail = tier + (char)('A' + i) };
-            }
-            typeof(NumberChanger).GetField("NUM_" + tier).SetValue(nc, nums);
-        }
+        // NumberChanger: the tiers' letters.
+        SetNumberTails(gm.nc);
 
         // Attack: up to two fingers tap at once (the code sets it only once hold-to-attack is owned);
         // the hold-to-attack switch is hidden until it is owned.
@@ -181,6 +172,20 @@ public static partial class Scenes
         typeof(Event201902), typeof(SpecialEventManager), typeof(PerkQuestManager), typeof(PlayCloudDataManager),
         typeof(RandomSeedManager), typeof(FCM), typeof(NumberChanger)
     };
+
+    // NumberChanger as the editor set it: 26 steps in each built tier, the letters of the tiers C to O.
+    public static void SetNumberTails(NumberChanger nc)
+    {
+        foreach (string tier in new[] { "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O" })
+        {
+            var nums = new BIG_NUM[26];
+            for (int i = 0; i < 26; i++)
+            {
+                nums[i] = new BIG_NUM { tail = tier + (char)('A' + i) };
+            }
+            typeof(NumberChanger).GetField("NUM_" + tier).SetValue(nc, nums);
+        }
+    }
 
     static AudioSource[] Sources(int count, GameObject owner)
     {

@@ -35,7 +35,7 @@ public class Monster : MonoBehaviour
     public float low_hp_percent = 0.3f;
 
     /// <summary>
-    /// Seconds left to kill a boss; the boss relic and pets add to boss_time_origin.
+    /// Seconds left to kill a boss: boss_time_origin, to which Run_Boss_Timer adds the boss relic and pets.
     /// </summary>
     public float boss_time;
     public float boss_time_origin = 30f;

@@ -1,15 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// reward_grade names the grade types, and quest_grade_0 to quest_grade_3 hold the reward for each
-/// grade.
+/// quest_grade_0 to quest_grade_3 hold the reward for each grade, and reward_grade holds them in
+/// that order.
 /// </summary>
 [System.Serializable]
 public class Quest_Reward
 {
     /// <summary>
-    /// 등급별 타입
-    /// #min(최소값), avg(평균값), median(중간값),max(최대값)
+    /// The reward per grade: min, avg, median, max (the four grade columns).
     /// </summary>
     public string[] reward_grade;
 

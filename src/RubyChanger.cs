@@ -29,7 +29,7 @@ public class RubyChanger : MonoBehaviour
 
     public void Start_Check()
     {
-        // The check runs only for a known account and only in the normal dungeon.
+        // The check runs only for a known account and only in the field.
         if (PlayerPrefs.HasKey("id") && gm.sm.gt == SpawnManager.game_type.field)
         {
             StartCoroutine(Check_Ruby_Change());

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shows a flying gem after a random delay in the normal dungeon. Catching it gives gems and may
+/// Shows a flying gem after a random delay in the field. Catching it gives gems and may
 /// open the bot check.
 /// </summary>
 public class RubyFly : MonoBehaviour

@@ -9,36 +9,10 @@ using Xunit;
 // windows and settings, and the stats bought with rp, soul, ruby and stage points.
 public class CoreJobTests
 {
-    // The field for a returning player whose save holds these keys (int, float or string values).
-    static GameManager StartWith(params (string key, object value)[] save)
-    {
-        return TestWorld.StartField(save);
-    }
-
-    // Taps until the player's monster is another one (the dash to the next is under way).
-    static void KillOne(GameManager gm)
-    {
-        Monster mob = gm.player.mob;
-        for (int i = 0; i < 200 && gm.player.mob == mob; i++)
-        {
-            Commands.Tap("Attack");
-            EngineHost.Run(0.1f);
-        }
-        Assert.NotSame(mob, gm.player.mob);
-    }
-
-    static void WaitForBattle(GameManager gm)
-    {
-        for (int i = 0; i < 100 && gm.player.ps != player_state.battle; i++)
-        {
-            EngineHost.Run(0.1f);
-        }
-    }
-
     [Fact]
     public void TapAttack_ChargesTheSoulGaugeWhoseFullTapAddsTheSoulAttackUpToTheTapCap()
     {
-        GameManager gm = StartWith(("monster_lv", 50), ("highest_lv", 50), ("kill_count", 3));
+        GameManager gm = TestWorld.StartField(("monster_lv", 50), ("highest_lv", 50), ("kill_count", 3));
         BigInteger hp = gm.player.mob.hp;
         BigInteger touches = gm.info.total_touch;
 
@@ -77,7 +51,7 @@ public class CoreJobTests
         Assert.False(gm.am.btn_push_atk.activeSelf);
         Assert.False(gm.push_attack);
 
-        gm = StartWith(("push_attack", 1), ("monster_lv", 50), ("highest_lv", 50), ("kill_count", 3));
+        gm = TestWorld.StartField(("push_attack", 1), ("monster_lv", 50), ("highest_lv", 50), ("kill_count", 3));
         Assert.True(gm.am.btn_push_atk.activeSelf);
         Commands.Press("Attack.Push_Atk_OnOff", null);
         Assert.True(gm.push_attack);
@@ -103,7 +77,7 @@ public class CoreJobTests
     public void AutoAttack_HitsOnceEachAttackSpeedWithoutUsingTheTapCapAndStopsWhenOff()
     {
         GameManager gm = TestWorld.StartField();
-        WaitForBattle(gm);
+        TestWorld.WaitForBattle(gm);
         BigInteger hp = gm.player.mob.hp;
         BigInteger touches = gm.info.total_touch;
         gm.tgl_auto_atk.isOn = true;
@@ -122,7 +96,7 @@ public class CoreJobTests
     [Fact]
     public void BossTimer_RunningOutTurnsTheFieldToTrainingUntilTheBossIsCalled()
     {
-        GameManager gm = StartWith(("monster_lv", 5), ("highest_lv", 5), ("kill_count", 10));
+        GameManager gm = TestWorld.StartField(("monster_lv", 5), ("highest_lv", 5), ("kill_count", 10));
         SpawnManager sm = gm.sm;
         Assert.True(gm.player.mob.is_boss);
         EngineHost.Run(gm.player.mob.boss_time + 1f);
@@ -132,12 +106,12 @@ public class CoreJobTests
         Assert.Equal(1, PlayerPrefs.GetInt("spawn_loop"));
 
         // Training: kills pay but move neither the count nor the stage.
-        WaitForBattle(gm);
-        KillOne(gm);
+        TestWorld.WaitForBattle(gm);
+        TestWorld.KillOne(gm);
         Assert.Equal(5, sm.monster_lv);
         Assert.Equal(gm.lm.training, sm.txt_killcount.text);
 
-        WaitForBattle(gm);
+        TestWorld.WaitForBattle(gm);
         Commands.Press("SpawnManager.Make_Boss", null);
         Assert.False(sm.spawn_loop);
         Assert.Equal("10 / 10", sm.txt_killcount.text);
@@ -150,7 +124,7 @@ public class CoreJobTests
     [Fact]
     public void BossKill_AtStage50GrantsItsArtifactOnceAndMovesToTheNextWorld()
     {
-        GameManager gm = StartWith(("monster_lv", 50), ("highest_lv", 50), ("kill_count", 10),
+        GameManager gm = TestWorld.StartField(("monster_lv", 50), ("highest_lv", 50), ("kill_count", 10),
             ("swordsmanship_lv", 141));
         SpawnManager sm = gm.sm;
         Assert.Equal("4", gm.bm.current_world);
@@ -182,7 +156,7 @@ public class CoreJobTests
     [Fact]
     public void SleepScreen_HidesTheFieldAndShowsTheStageUntilWoken()
     {
-        GameManager gm = StartWith(("monster_lv", 7), ("highest_lv", 7));
+        GameManager gm = TestWorld.StartField(("monster_lv", 7), ("highest_lv", 7));
         Commands.Press("MainManager.Active_Sleep_Move", null);
         Assert.False(gm.mm.obj_main_canvas.activeSelf);
         Assert.True(gm.mm.obj_sleep_screen.activeSelf);
@@ -211,7 +185,7 @@ public class CoreJobTests
     [Fact]
     public void ClearData_WipesTheSaveAndStartsAgainFromTheTitle()
     {
-        GameManager gm = StartWith(("monster_lv", 30), ("highest_lv", 30), ("ruby", 500), ("soul", "123456"));
+        GameManager gm = TestWorld.StartField(("monster_lv", 30), ("highest_lv", 30), ("ruby", 500), ("soul", "123456"));
         Commands.Press("GameManager.Clear_Data", null);
         EngineHost.Run(1);
         Assert.Equal("title", SceneManager.GetActiveScene().name);
@@ -232,10 +206,10 @@ public class CoreJobTests
     public void Statistics_CountTapsAndKillsAndAreKeptOverARestart()
     {
         GameManager gm = TestWorld.StartField();
-        WaitForBattle(gm);
+        TestWorld.WaitForBattle(gm);
         BigInteger touches = gm.info.total_touch;
         int kills = gm.info.total_mob_kill;
-        KillOne(gm);
+        TestWorld.KillOne(gm);
         Assert.Equal(kills + 1, gm.info.total_mob_kill);
         Assert.True(gm.info.total_touch > touches);
         Commands.Press("InfoManager.Refresh", null);
@@ -275,7 +249,7 @@ public class CoreJobTests
     [Fact]
     public void RiftTicketTimer_CountsDownAcrossTheSaveAndTheNextKillDropsATicket()
     {
-        GameManager gm = StartWith(("rift_ticket_time", 12f), ("RiftDungeonManager.rift_ticket_savename", 2));
+        GameManager gm = TestWorld.StartField(("rift_ticket_time", 12f), ("RiftDungeonManager.rift_ticket_savename", 2));
         // It goes on from the saved 12 s, saving what is left every 5 s.
         Assert.False(gm.mm.monster_rift_ticket_drop);
         float left = PlayerPrefs.GetFloat("rift_ticket_time");
@@ -285,8 +259,8 @@ public class CoreJobTests
         EngineHost.Run(10);
         Assert.True(gm.mm.monster_rift_ticket_drop);
 
-        WaitForBattle(gm);
-        KillOne(gm);
+        TestWorld.WaitForBattle(gm);
+        TestWorld.KillOne(gm);
         Assert.Equal(3, gm.rift_mgr.rift_ticket);
         Assert.False(gm.mm.monster_rift_ticket_drop);
         Assert.True(gm.mm.rift_ticket_time >= 300f);
@@ -295,7 +269,7 @@ public class CoreJobTests
     [Fact]
     public void GetItem_CreditsEachRewardAndListsItInTheWindow()
     {
-        GameManager gm = StartWith(("ruby", 100));
+        GameManager gm = TestWorld.StartField(("ruby", 100));
         gm.mm.Get_Item(Resourse_Type.ruby, 0, new BigInteger("250"));
         gm.mm.Get_Item(Resourse_Type.soul, 0, new BigInteger("800"));
         Assert.Equal(350, gm.ruby);
@@ -319,7 +293,7 @@ public class CoreJobTests
     [Fact]
     public void SwordStat_LvUpSpendsRpRaisesAttackAndTheTenStepOpensTheNextTier()
     {
-        GameManager gm = StartWith(("rp", "1000000000000"), ("Stat_Atk.savename", 95));
+        GameManager gm = TestWorld.StartField(("rp", "1000000000000"), ("Stat_Atk.savename", 95));
         Stat_Atk atk = gm.st_atk_mult;
         Assert.True(gm.st_atkmult.obj_locker.activeSelf);
         BigInteger rp = gm.rm.rp;
@@ -354,7 +328,7 @@ public class CoreJobTests
     [Fact]
     public void SwordStat_RefusesWhenRpIsShortOrTheStatIsAtItsCap()
     {
-        GameManager gm = StartWith(("rp", "150"), ("Stat_CritChance.savename", 50));
+        GameManager gm = TestWorld.StartField(("rp", "150"), ("Stat_CritChance.savename", 50));
         Commands.Press("Stat_Atk.LvUp", null);
         Assert.Equal(1, gm.st_atk_mult.lv);
         Assert.Equal("50", gm.rm.rp.ToString());
@@ -371,7 +345,7 @@ public class CoreJobTests
     [Fact]
     public void SwordStatWindow_HidesMaxedStatsByChoiceKeepsTheChoiceAndSwitchesTabs()
     {
-        GameManager gm = StartWith(("Stat_Atk.savename", 10000));
+        GameManager gm = TestWorld.StartField(("Stat_Atk.savename", 10000));
         SwordStatManager ssm = gm.ssm;
         Assert.Equal("MAX", gm.st_atk_mult.menu.txt_cost.text);
         Commands.Press("SwordStatManager.SwitchHideMaxLvStat", null);
@@ -394,7 +368,7 @@ public class CoreJobTests
     [Fact]
     public void Swordsmanship_LvUpAndBuyMaxSpendSoulUntilTheNextLevelIsUnaffordable()
     {
-        GameManager gm = StartWith(("soul", "1000000000"));
+        GameManager gm = TestWorld.StartField(("soul", "1000000000"));
         Stat_Swordsmanship sword = gm.st_swordsmanship;
         Assert.Equal(1, sword.lv);
         BigInteger power = gm.Attack_power;
@@ -417,7 +391,7 @@ public class CoreJobTests
     [Fact]
     public void AutoSoul_EachLevelPaysItsSoulEverySecond()
     {
-        GameManager gm = StartWith(("soul", "1000"));
+        GameManager gm = TestWorld.StartField(("soul", "1000"));
         Commands.Press("Stat_AutoSoul.LvUp", null);
         Assert.Equal(1, gm.st_autosoul.lv);
         Assert.True(gm.autosoul > 0);
@@ -429,7 +403,7 @@ public class CoreJobTests
     [Fact]
     public void RubyTraining_AttackSpeedMobSkipAndRpMultSpendRubyUntilItRunsShort()
     {
-        GameManager gm = StartWith(("ruby", 430));
+        GameManager gm = TestWorld.StartField(("ruby", 430));
         float speed = gm.atk_speed;
         Commands.Press("Stat_AtkSpeed.LvUp", null);
         Assert.Equal(1, gm.st_atk_speed.lv);
@@ -458,7 +432,7 @@ public class CoreJobTests
     [Fact]
     public void StageStats_LvUpSpendsStagePointsAndTheRubyResetRefundsThem()
     {
-        GameManager gm = StartWith(("stage_point", 2000), ("ruby", 600));
+        GameManager gm = TestWorld.StartField(("stage_point", 2000), ("ruby", 600));
         StagePointManager spm = gm.stage_point_mgr;
         BigInteger power = gm.Attack_power;
         Commands.Press("Stage_Stat_Atk.LvUp", null);
@@ -489,7 +463,7 @@ public class CoreJobTests
     [Fact]
     public void StagePoints_ARebirthFromStage2000GrantsThemDoubledByABoost()
     {
-        GameManager gm = StartWith(("monster_lv", 2000), ("highest_lv", 2000), ("swordsmanship_lv", 300),
+        GameManager gm = TestWorld.StartField(("monster_lv", 2000), ("highest_lv", 2000), ("swordsmanship_lv", 300),
             ("stat_auto_soul_lv", 3), ("sp_boost", 2), ("sp_boost_state", 1), ("stage_point", 10));
         Commands.Press("RebirthManager.Open", null);
         Assert.Equal("400+(200)", gm.stage_point_mgr.txt_get_stage_point.text);
@@ -505,7 +479,7 @@ public class CoreJobTests
     [Fact]
     public void BuffHud_ShowsARunningPotionsCountdownAndHidesItWhenItEnds()
     {
-        GameManager gm = StartWith(("Buff_AtkSpeed.on_state_savename", 1), ("Buff_AtkSpeed.left_time_savename", 30f));
+        GameManager gm = TestWorld.StartField(("Buff_AtkSpeed.on_state_savename", 1), ("Buff_AtkSpeed.left_time_savename", 30f));
         InstantStat shown = gm.instant_stat_mgr.actived_stat[(int)EInstantStatType.potion_auto];
         Assert.NotNull(shown);
         Assert.True(shown.img_icon.gameObject.activeSelf);

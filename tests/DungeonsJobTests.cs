@@ -12,7 +12,7 @@ public class DungeonsJobTests
     [Fact]
     public void Rift_EnterAndFiftyKillsPayShardsKeepTheRecordAndNextGoesOneStageOn()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetInt("highest_lv", 130);
             PlayerPrefs.SetInt("Stat_Atk.savename", 200);
@@ -45,7 +45,7 @@ public class DungeonsJobTests
     [Fact]
     public void Rift_QuickRunsPayTheRecordPerTicketForRubiesAndFieldKillsDropTickets()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetInt("highest_lv", 130);
             PlayerPrefs.SetInt("ruby", 400);
@@ -90,7 +90,7 @@ public class DungeonsJobTests
     [Fact]
     public void RpDungeon_TenKillsPayTheStagesRpAndAQuickRunPaysTheSame()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetInt("highest_lv", 130);
             PlayerPrefs.SetInt("ruby", 100);
@@ -119,7 +119,7 @@ public class DungeonsJobTests
     [Fact]
     public void Bounty_KillPaysJoinAndKillRewardsAndUnlocksEscapePaysTheJoinRewardAndKeepsTheDamage()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetInt("highest_lv", 300);
             PlayerPrefs.SetInt("BountyHuntManager.ticket_lv_savename", 2);
@@ -162,7 +162,7 @@ public class DungeonsJobTests
     [Fact]
     public void BountyBadges_BuyAndLevelUpCostHunterCoinsAndAResetRefundsThem()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetString("BountyHuntManager.bp_savename", "40000");
             PlayerPrefs.SetInt("ruby", 600);
@@ -225,7 +225,7 @@ public class DungeonsJobTests
     [Fact]
     public void Tower_FirstClearPaysTheFloorsRewardARepeatPaysExpAndTheClockFailsARun()
     {
-        GameManager gm = StartWithSave(() => PlayerPrefs.SetInt("Stat_Atk.savename", 200));
+        GameManager gm = TestWorld.StartField(() => PlayerPrefs.SetInt("Stat_Atk.savename", 200));
         TowerDungeonManager tower = TowerDungeonManager.instance;
         DataTowerDungeonReward floor1 = gm.ep.data_TowerDungeonReward[1];
         Assert.Equal("exp", floor1.rewardKind);
@@ -258,7 +258,7 @@ public class DungeonsJobTests
     [Fact]
     public void DungeonLoop_ForVipRepeatsARunWhileTicketsLastThenAutoExitReturnsToTheField()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetInt("highest_lv", 300);
             PlayerPrefs.SetInt("total_cash", 400000);
@@ -291,7 +291,7 @@ public class DungeonsJobTests
     [Fact]
     public void Dungeons_BelowTheirStageOrWithoutVipNothingOpens()
     {
-        GameManager gm = StartWithSave(() => PlayerPrefs.SetInt("highest_lv", 74));
+        GameManager gm = TestWorld.StartField(() => PlayerPrefs.SetInt("highest_lv", 74));
 
         Commands.Press("RiftDungeonManager.Enter_Rift_Dungeon", null);
         Assert.Equal("75 " + gm.lm.stage_require, gm.mm.txt_instance_message.text);
@@ -316,7 +316,7 @@ public class DungeonsJobTests
     [Fact]
     public void Dungeons_WithoutTicketsRubiesBuyMoreUpToTheirCapsAndLimits()
     {
-        GameManager gm = StartWithSave(() =>
+        GameManager gm = TestWorld.StartField(() =>
         {
             PlayerPrefs.SetInt("highest_lv", 300);
             PlayerPrefs.SetInt("ruby", 1000);
@@ -359,7 +359,7 @@ public class DungeonsJobTests
     [Fact]
     public void Ranking_ShowsTheServersTopListAndThePlayersOwnRank()
     {
-        GameManager gm = StartWithSave(() => PlayerPrefs.SetInt("highest_lv", 130));
+        GameManager gm = TestWorld.StartField(() => PlayerPrefs.SetInt("highest_lv", 130));
         RankingManager rank = UnityEngine.Object.FindObjectOfType<RankingManager>();
 
         Commands.Press("RankingManager.Open_Stage_Ranker", null);
@@ -390,12 +390,6 @@ public class DungeonsJobTests
         EngineHost.Run(2);
         Assert.Equal(SpawnManager.game_type.field, gm.sm.gt);
         Assert.Equal(stage, gm.sm.monster_lv);
-    }
-
-    // The start into the field of a returning player whose save holds what save() writes.
-    static GameManager StartWithSave(Action save)
-    {
-        return TestWorld.StartField(save);
     }
 
     // Taps as fast as the touch cap lets a finger until done.

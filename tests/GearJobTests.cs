@@ -8,18 +8,6 @@ using Xunit;
 // perks, jobs and epic swords, each through the buttons the scene gives them.
 public class GearJobTests
 {
-    // A returning player's save as it stands before the start (PlayerPrefs as a save holds
-    // them), then the title into the field.
-    static GameManager StartWith(Dictionary<string, object> save)
-    {
-        var pairs = new List<(string, object)>();
-        foreach (KeyValuePair<string, object> pair in save)
-        {
-            pairs.Add((pair.Key, pair.Value));
-        }
-        return TestWorld.StartField(pairs.ToArray());
-    }
-
     static void Press(string target, object arg = null)
     {
         Commands.Press(target, arg == null ? null : arg.ToString());
@@ -31,24 +19,14 @@ public class GearJobTests
         Commands.Tap("btn_buymsg_buy");
     }
 
-    static void WaitForBattle()
-    {
-        for (int i = 0; i < 100 && GameManager.instance.player.ps != player_state.battle; i++)
-        {
-            EngineHost.Run(0.1f);
-        }
-    }
-
     [Fact]
     public void Potions_RunForTheirTimeGiveTheirEffectAndResumeAfterARestart()
     {
         // A save whose time potion has 8 s left, and an ogre potion: the time potion goes on at
         // double speed through the start, then ends.
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "ruby", 150 }, { "Buff_Time100.on_state_savename", 1 }, { "Buff_Time100.time_savename", 8f },
-            { "Buff_PowerUp.save_name", 1 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("ruby", 150), ("Buff_Time100.on_state_savename", 1), ("Buff_Time100.time_savename", 8f),
+            ("Buff_PowerUp.save_name", 1));
         Assert.True(gm.buff_tm100.is_on);
         Assert.Equal(2f, Time.timeScale);
         Assert.Equal(2f, gm.time_mult);
@@ -98,7 +76,7 @@ public class GearJobTests
     [Fact]
     public void Sword_UpgradesForSoulRaiseLevelGradeAndAttackAndStopWhenSoulRunsShort()
     {
-        GameManager gm = StartWith(new Dictionary<string, object> { { "soul", "300000" } });
+        GameManager gm = TestWorld.StartField(("soul", "300000"));
         Press("SwordManager.Open");
         Assert.Equal(1, gm.swm.ego_sword_lv);
         BigInteger atk = gm.Attack_power;
@@ -139,7 +117,7 @@ public class GearJobTests
     [Fact]
     public void SwordSkins_ARiftSkinIsBoughtWithRiftPowerEquippedAndKeptAfterARestart()
     {
-        GameManager gm = StartWith(new Dictionary<string, object> { { "RiftDungeonManager.rfp_savename", 1500 } });
+        GameManager gm = TestWorld.StartField(("RiftDungeonManager.rfp_savename", 1500));
         SwordSkin rift = gm.skm.rift_skin[0];
         Press(rift.gameObject.name + ".Select");
         Assert.Equal(0, rift.have);
@@ -174,10 +152,8 @@ public class GearJobTests
     {
         // A save whose deal skill has 8 s of its cooldown left: pressed during the cooldown it
         // does nothing, then it is ready again.
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "ruby", 350 }, { "SkillManager.cool_time_savename", 8f }, { "RiftDungeonManager.rfp_savename", 150 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("ruby", 350), ("SkillManager.cool_time_savename", 8f), ("RiftDungeonManager.rfp_savename", 150));
         Assert.Equal(skill_State.cool, gm.skill_mgr.ss);
         BigInteger hp = gm.player.mob.hp;
         Press("SkillManager.Do_Skill");
@@ -204,7 +180,7 @@ public class GearJobTests
         // counts as a use.
         Press("SkillManager.Chance_Rfp_Skill_State");
         Assert.Equal(1, PlayerPrefs.GetInt(gm.skill_mgr.rfp_skill_savename));
-        WaitForBattle();
+        TestWorld.WaitForBattle(GameManager.instance);
         int uses = gm.info.total_skill;
         Press("SkillManager.Do_Skill");
         Assert.Equal(skill_State.run, gm.skill_mgr.ss);
@@ -213,7 +189,7 @@ public class GearJobTests
         Assert.True(gm.skill_mgr.rfp_skill_use);
 
         // The attack buff skill, pressed in battle, doubles the attack power for its run time.
-        WaitForBattle();
+        TestWorld.WaitForBattle(GameManager.instance);
         BigInteger atk = gm.Attack_power;
         Press("SkillManager#2.Do_Skill");
         Assert.True(gm.Attack_power > atk);
@@ -235,7 +211,7 @@ public class GearJobTests
     [Fact]
     public void HelperBox_OpensForRubyIntoTwoDrawsOfPiecesAndRefusesWithoutRuby()
     {
-        GameManager gm = StartWith(new Dictionary<string, object> { { "ruby", 700 } });
+        GameManager gm = TestWorld.StartField(("ruby", 700));
         HelperBox box = gm.helper_box_mgr.box[0];
         int pieces = Pieces(gm.melee_helper_mgr) + Pieces(gm.range_helper_mgr);
         Press("HelperBox.Ask_Open_Box");
@@ -260,12 +236,10 @@ public class GearJobTests
     [Fact]
     public void Helpers_UnlockEquipGradeAndLevelForPiecesExpAndStagePointsThenFightAlone()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "GameManager.exp_savename", 100000 }, { "stage_point", 1000 }, { "melee_helper_piece_1", 15 },
-            { "melee_helper_piece_3", 5 }, { "melee_helper_piece_2", 200 }, { "melee_helper_grade_2", 3 },
-            { "melee_helper_lv_2", 29 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("GameManager.exp_savename", 100000), ("stage_point", 1000), ("melee_helper_piece_1", 15),
+            ("melee_helper_piece_3", 5), ("melee_helper_piece_2", 200), ("melee_helper_grade_2", 3),
+            ("melee_helper_lv_2", 29));
         HelperManager mgr = gm.melee_helper_mgr;
 
         // Helper 1 is unlocked for its 10 pieces (grade 1, Lv 1); helper 3 lacks them.
@@ -318,7 +292,7 @@ public class GearJobTests
     [Fact]
     public void Pets_AreBoughtAndLevelledWithTheirElementThenEquippedToAttack()
     {
-        GameManager gm = StartWith(new Dictionary<string, object> { { "water_element", 100 }, { "earth_element", 5 } });
+        GameManager gm = TestWorld.StartField(("water_element", 100), ("earth_element", 5));
         PetManager pm = gm.pm;
         Pet pet = pm.pet[1];
         Assert.Equal(pet_element.water, pet.pe);
@@ -356,10 +330,8 @@ public class GearJobTests
     [Fact]
     public void Perks_OpenAtStage100LevelWithFreePointsEquipForRubyAndGainExpFromKills()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "highest_lv", 150 }, { "ruby", 700 }, { "perk_mgr_2_lv", 2 }, { "perk_2_0_lv", 1 }, { "kill_count", 10 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("highest_lv", 150), ("ruby", 700), ("perk_mgr_2_lv", 2), ("perk_2_0_lv", 1), ("kill_count", 10));
         PerkSuperManager psm = gm.perkSuperMgr;
         PerkManager global = psm.global_perk_mgr;
         PerkManager rage = psm.perk_rage;
@@ -434,7 +406,7 @@ public class GearJobTests
     [Fact]
     public void Jobs_HoldingInvestLevelsTheJobItemsTakePointsAndTheNextStartRefundsIt()
     {
-        GameManager gm = StartWith(new Dictionary<string, object> { { "rp", "1000000" }, { "ruby", 300 } });
+        GameManager gm = TestWorld.StartField(("rp", "1000000"), ("ruby", 300));
         JobManager jm = gm.jm;
         BigInteger rp = gm.rm.rp;
         BigInteger need = new BigInteger(gm.ep.data_job[0].job_exp);
@@ -478,7 +450,7 @@ public class GearJobTests
     [Fact]
     public void Food_IsEatenForIngredientsOrRubyLevelledAndItsBuffLastsAcrossARestart()
     {
-        GameManager gm = StartWith(new Dictionary<string, object> { { "food_material", 500 }, { "ruby", 250 } });
+        GameManager gm = TestWorld.StartField(("food_material", 500), ("ruby", 250));
         FoodManager fm = gm.food_mgr;
         Food atk = fm.food[3];
         string name = atk.gameObject.name;
@@ -530,10 +502,8 @@ public class GearJobTests
     {
         // Below stage 500 the elemental rift stays shut; the sixth food dungeon of the day costs
         // 100 ruby and reloads the field as that dungeon.
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "highest_lv", 400 }, { "food_dungeon_enter_count", 5 }, { "ruby", 150 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("highest_lv", 400), ("food_dungeon_enter_count", 5), ("ruby", 150));
         Press("Pet_Dungeon.set_select_dungeon", 1);
         Press("Pet_Dungeon.Ask_Enter_Dungeon");
         Assert.Equal("500 " + gm.lm.stage_require, gm.mm.txt_instance_message.text);
@@ -547,10 +517,8 @@ public class GearJobTests
 
         // After the tenth food dungeon none is left; with the last ticket the water rift is
         // entered.
-        gm = StartWith(new Dictionary<string, object>
-        {
-            { "highest_lv", 600 }, { "ruby", 60 }, { "pet_ticket_ea", 1 }, { "food_dungeon_enter_count", 10 }
-        });
+        gm = TestWorld.StartField(
+            ("highest_lv", 600), ("ruby", 60), ("pet_ticket_ea", 1), ("food_dungeon_enter_count", 10));
         Press("FoodManager.Ask_Enter_Food_Dungeon");
         Assert.False(gm.mm.win_buymsg.activeSelf);
         Assert.Equal(gm.lm.not_enough_expedition, gm.mm.txt_instance_message.text);
@@ -586,10 +554,8 @@ public class GearJobTests
     public void EpicSwords_SealedSwordsBoughtForRubyDrawShardsThatCraftAndEquipASword()
     {
         // The draws' saved random state: this one rolls 1.88 of 100 first, in the S band (0-5).
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "ruby", 2500 }, { "epic_sword_normal_gacha_seed", "{\"seed\":58,\"draws\":0}" }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("ruby", 2500), ("epic_sword_normal_gacha_seed", "{\"seed\":58,\"draws\":0}"));
         EpicSwordGachaManager gacha = EpicSwordGachaManager.instance;
         EpicSwordManager esm = EpicSwordManager.instance;
 
@@ -646,14 +612,12 @@ public class GearJobTests
     [Fact]
     public void EpicSwords_LevelEvolveUpgradeMasterAndInvestPerksWithShardsExpElementsAndRuby()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "ruby", 150 }, { "GameManager.exp_savename", 1000000 }, { "fire_element", 1000 }, { "water_element", 1000 },
-            { "earth_element", 1000 }, { "RiftDungeonManager.rfp_savename", 100000 },
-            { "user_epicsword_inventory", "[{\"Id\":\"0_c\",\"RankType\":\"C\",\"Mastery\":0,\"Perk_Level\":[],"
+        GameManager gm = TestWorld.StartField(
+            ("ruby", 150), ("GameManager.exp_savename", 1000000), ("fire_element", 1000), ("water_element", 1000),
+            ("earth_element", 1000), ("RiftDungeonManager.rfp_savename", 100000),
+            ("user_epicsword_inventory", "[{\"Id\":\"0_c\",\"RankType\":\"C\",\"Mastery\":0,\"Perk_Level\":[],"
                 + "\"UpgradeCount\":0,\"Level\":8,\"Hon\":4,\"IsHave\":true},{\"Id\":\"1_c\",\"RankType\":\"C\","
-                + "\"Mastery\":0,\"Perk_Level\":[],\"UpgradeCount\":0,\"Level\":1,\"Hon\":3,\"IsHave\":false}]" }
-        });
+                + "\"Mastery\":0,\"Perk_Level\":[],\"UpgradeCount\":0,\"Level\":1,\"Hon\":3,\"IsHave\":false}]"));
         EpicSwordManager esm = EpicSwordManager.instance;
         EpicSword sword = esm.GetSwordOnInven("0_c");
         Press("EpicSwordUISystem.OnClick_Button_Open_Main");
@@ -730,11 +694,9 @@ public class GearJobTests
     [Fact]
     public void HelperExchange_Trades100PiecesFor50FreeThreeTimesADayThenForRisingRuby()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "GameManager.exp_savename", 200000 }, { "ruby", 150 }, { "melee_helper_piece_1", 350 },
-            { "range_helper_piece_2", 1 }, { "HelperExchange.exchange_count_savename", 2 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("GameManager.exp_savename", 200000), ("ruby", 150), ("melee_helper_piece_1", 350),
+            ("range_helper_piece_2", 1), ("HelperExchange.exchange_count_savename", 2));
         HelperExchange ex = gm.helper_ex;
         Helper give = gm.melee_helper_mgr.helper[1];
         Helper get = gm.range_helper_mgr.helper[2];
@@ -786,11 +748,9 @@ public class GearJobTests
     [Fact]
     public void Skins_AreBoughtInTheirOwnCurrencyEquippedAndUpgradedForRiftPower()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "soul", "1500" }, { "ruby", 100 }, { "RiftDungeonManager.rfp_savename", 8000 },
-            { "skin_upgrade_lv_helmet", 49 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("soul", "1500"), ("ruby", 100), ("RiftDungeonManager.rfp_savename", 8000),
+            ("skin_upgrade_lv_helmet", 49));
         SkinManager helmets = gm.skin_helmet;
         Skin skin = helmets.skin[1];
         int repeat = helmets.skin_stat_repeat;
@@ -835,10 +795,8 @@ public class GearJobTests
     [Fact]
     public void EpicSwords_OpenPastStage750WithFiveFreeSwordsListTheOddsAndKeepABonusDraw()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "highest_lv", 800 }, { "epic_sword_bonus_gacha_point", 500 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("highest_lv", 800), ("epic_sword_bonus_gacha_point", 500));
         EpicSwordGachaManager gacha = EpicSwordGachaManager.instance;
 
         // Past stage 750 the menu opens once, with five sealed swords.
@@ -873,10 +831,8 @@ public class GearJobTests
     {
         // A range helper 1 at grade 10, equipped: its skill comes every 30 s (counted from the
         // start) and pays souls.
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "range_helper_grade_1", 10 }, { "range_helper_lv_1", 1 }, { "current_helper_range", 1 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("range_helper_grade_1", 10), ("range_helper_lv_1", 1), ("current_helper_range", 1));
         HelperManager mgr = gm.range_helper_mgr;
         HelperSkill skill = mgr.helper[1].skill;
         Assert.Equal(30f, mgr.helper[1].skill_cool);
@@ -902,7 +858,7 @@ public class GearJobTests
     [Fact]
     public void ShopNpcs_TalkAndSendThePlayerOutWhenTouched()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>());
+        GameManager gm = TestWorld.StartField();
 
         // The sword shop's keeper: a line on entering; touched, a line, then the shop closes.
         EpicSwordNpc npc = EpicSwordNpc.instance;
@@ -943,18 +899,16 @@ public class GearJobTests
     [Fact]
     public void DuelBladeTree_RiftBladeStrikesStacksAndCoolsDown()
     {
-        GameManager gm = StartWith(new Dictionary<string, object>
-        {
-            { "current_perk_manager", (int)EPerkType.DuelBlade }, { "perk_mgr_6_lv", 5 }, { "perk_6_0_lv", 1 },
-            { "perk_6_1_lv", 1 }, { "perk_6_2_lv", 1 }, { "perk_6_3_lv", 1 }, { "perk_6_4_lv", 1 }
-        });
+        GameManager gm = TestWorld.StartField(
+            ("current_perk_manager", (int)EPerkType.DuelBlade), ("perk_mgr_6_lv", 5), ("perk_6_0_lv", 1),
+            ("perk_6_1_lv", 1), ("perk_6_2_lv", 1), ("perk_6_3_lv", 1), ("perk_6_4_lv", 1));
         Perk_DuelBlade duel = gm.perkSuperMgr.perk_DuelBlade;
         Assert.Same(duel, gm.perkSuperMgr.current_perk_mgr);
         Assert.True(duel.objRiftBlade.activeSelf);
 
         // The rift blade counts as a skill, adds a stack (its attack multiplier) and cools down;
         // pressed again meanwhile, nothing.
-        WaitForBattle();
+        TestWorld.WaitForBattle(GameManager.instance);
         int uses = gm.info.total_skill;
         Press("Perk_DuelBlade.ActiveRiftBlade");
         Assert.Equal(uses + 1, gm.info.total_skill);

@@ -101,7 +101,7 @@ public class MetaJobTests
     [Fact]
     public void Cloud_SaveUploadsTheGameAndLoadRestoresIt()
     {
-        GameManager gm = StartWith("ruby", 500, "monster_lv", 5, "highest_lv", 60);
+        GameManager gm = TestWorld.StartField(("ruby", 500), ("monster_lv", 5), ("highest_lv", 60));
         Assert.True(gm.gpgs.is_gpgs_login);
         // Nothing saved yet: the restore gives up and the field reloads as it was 12 s later.
         Commands.Press("CloudButton.LoadData", null);
@@ -130,7 +130,7 @@ public class MetaJobTests
     [Fact]
     public void Rebirth_BotCheckRefusesAWrongCodeThenTheRightOnePaysAndRebirths()
     {
-        GameManager gm = StartWith("monster_lv", 25, "highest_lv", 25, "swordsmanship_lv", 5);
+        GameManager gm = TestWorld.StartField(("monster_lv", 25), ("highest_lv", 25), ("swordsmanship_lv", 5));
         Commands.Press("RebirthManager.Open", null);
         Assert.Equal("STAGE 100.00%", gm.rebirth_mgr.txt_stage_percent.text);
         string reward = gm.rebirth_mgr.txt_reward.text;
@@ -175,7 +175,7 @@ public class MetaJobTests
     [Fact]
     public void Artifacts_UnlockPastTheirStageAndLevelUpForRubiesWhileAffordable()
     {
-        GameManager gm = StartWith("monster_lv", 60, "highest_lv", 60, "ruby", 60);
+        GameManager gm = TestWorld.StartField(("monster_lv", 60), ("highest_lv", 60), ("ruby", 60));
         // Past stage 50 the belt is found (level 1, with its dialog); the book waits for 100.
         Arti_SlavePower belt = gm.arti_slavepower;
         Assert.Equal(1, belt.lv);
@@ -217,7 +217,7 @@ public class MetaJobTests
     [Fact]
     public void Relics_BoxGivesAStoneThatUpgradesSellsAndSlotsOpenForRubies()
     {
-        GameManager gm = StartWith("ruby", 1000, "ms", 400);
+        GameManager gm = TestWorld.StartField(("ruby", 1000), ("ms", 400));
         RelicManager rm = gm.rm;
         Commands.Press("RelicManager.Open", null);
         Assert.True(rm.obj_shop.activeSelf);
@@ -264,9 +264,10 @@ public class MetaJobTests
     public void QuestBoard_ProgressPaysOnceAndARefreshUsesACharge()
     {
         // A saved board: slot 0 is a monster hunt one kill short, paying ultimate stones.
-        GameManager gm = StartWith("new_quest_tutorial", 1, "new_quest_type_0", 1, "new_quest_goal_0", 299,
-            "new_quest_reward_type_0", 3, "new_quest_type_1", 2, "new_quest_reward_type_1", 1, "new_quest_type_2", 5,
-            "new_quest_reward_type_2", 4, "new_quest_reward_type_num_2", 1);
+        GameManager gm = TestWorld.StartField(("new_quest_tutorial", 1), ("new_quest_type_0", 1),
+            ("new_quest_goal_0", 299), ("new_quest_reward_type_0", 3), ("new_quest_type_1", 2),
+            ("new_quest_reward_type_1", 1), ("new_quest_type_2", 5), ("new_quest_reward_type_2", 4),
+            ("new_quest_reward_type_num_2", 1));
         QuestControl qc = gm.qc;
         Quest hunt = qc.quest[0];
         Assert.Equal(300, hunt.goal_origin);
@@ -274,7 +275,7 @@ public class MetaJobTests
         Commands.Press("Quest.Get_Reward", null);
         Assert.False(hunt.clear_state);
 
-        KillOne(gm);
+        TestWorld.KillOne(gm);
         Assert.Equal(300, hunt.goal);
         Assert.True(qc.obj_alert.activeSelf);
         int stones = gm.ultimate_stone;
@@ -298,11 +299,11 @@ public class MetaJobTests
     public void DailyQuests_CountPlayPayOncePerSlotAndAClaimCountsAsAQuestClear()
     {
         // Today's saved quests: kill monsters (499 of 500), attack, clear quests (2 of 3).
-        GameManager gm = StartWith("daily_quest_type_0", 1, "daily_quest_count_0", 499, "daily_quest_type_1", 0,
-            "daily_quest_type_2", 3, "daily_quest_count_2", 2, "ruby", 0);
+        GameManager gm = TestWorld.StartField(("daily_quest_type_0", 1), ("daily_quest_count_0", 499),
+            ("daily_quest_type_1", 0), ("daily_quest_type_2", 3), ("daily_quest_count_2", 2), ("ruby", 0));
         DailyQuest dq = gm.daily_quest;
         Assert.Equal("499 / 500", dq.txt_count[0].text);
-        KillOne(gm);
+        TestWorld.KillOne(gm);
         Commands.Press("DailyQuest.Refresh", null);
         Assert.Equal("500 / 500", dq.txt_count[0].text);
         Assert.True(dq.btn_get_reward[0].activeSelf);
@@ -330,14 +331,14 @@ public class MetaJobTests
     [Fact]
     public void Achievements_ReachingALevelPaysItsRubiesOnceAndSetsTheNextGoal()
     {
-        GameManager gm = StartWith("total_mob_kill", 99, "ruby", 0);
+        GameManager gm = TestWorld.StartField(("total_mob_kill", 99), ("ruby", 0));
         PlayReward kills = gm.pr_mgr.playreward[(int)playreward_type.mob_kill];
         Commands.Press("PlayRewardManager.Open", null);
         Assert.False(kills.clear);
         Commands.Press("PlayReward#2.Get_Reward", null);
         Assert.Equal(0, gm.ruby);
 
-        KillOne(gm);
+        TestWorld.KillOne(gm);
         Commands.Press("PlayRewardManager.Open", null);
         Assert.True(kills.clear);
         Assert.Equal("100", kills.txt_current_amount.text);
@@ -354,7 +355,8 @@ public class MetaJobTests
     public void Attendance_PaysOncePerServerDayWithTheBlessingAndRefillsTheDay()
     {
         // Two days of blessing left and three quest refreshes.
-        GameManager gm = StartWith("ruby", 0, "new_quest_refresh_count", 3, "DailyReward.daily_reward_count_savename", 2);
+        GameManager gm = TestWorld.StartField(("ruby", 0), ("new_quest_refresh_count", 3),
+            ("DailyReward.daily_reward_count_savename", 2));
         Commands.Press("DailyCheck.Ask_Daily_Check", null);
         Commands.Press("DailyCheck.Start_Daily_Check", null);
         EngineHost.Run(1);
@@ -381,7 +383,7 @@ public class MetaJobTests
     public void CashShop_UnpaidGrantsNothingPaidPacksGrantAndSpendingRaisesTheVipTier()
     {
         GameServer.ServerStore.Reset();
-        GameManager gm = StartWith("ruby", 0);
+        GameManager gm = TestWorld.StartField(("ruby", 0));
         CashManager cash = gm.cash_mgr;
         Assert.False(cash.newbie_pack_locker.activeSelf);
         Commands.Press("CompleteProject.Purchaser.BuyProductID", "newbie_pack");
@@ -427,8 +429,8 @@ public class MetaJobTests
     public void KingsReward_PaysForANewWorldButNotForOneRewardedBefore()
     {
         // A strong sword at stage 10's boss: beating it enters world 2 for the first time.
-        GameManager gm = StartWith("monster_lv", 10, "highest_lv", 10, "kill_count", 10, "swordsmanship_lv", 300,
-            "kings_reward_highest_rewarded_stage", 10, "ruby", 0);
+        GameManager gm = TestWorld.StartField(("monster_lv", 10), ("highest_lv", 10), ("kill_count", 10),
+            ("swordsmanship_lv", 300), ("kings_reward_highest_rewarded_stage", 10), ("ruby", 0));
         Assert.True(gm.player.mob.is_boss);
         KillBoss(gm);
         Assert.Equal(100, gm.ruby);
@@ -436,8 +438,8 @@ public class MetaJobTests
         Assert.Equal(12, PlayerPrefs.GetInt("kings_reward_highest_rewarded_stage"));
 
         // After a rebirth the worlds up to 30 were rewarded already.
-        gm = StartWith("monster_lv", 10, "highest_lv", 30, "kill_count", 10, "swordsmanship_lv", 300,
-            "kings_reward_highest_rewarded_stage", 31, "ruby", 0);
+        gm = TestWorld.StartField(("monster_lv", 10), ("highest_lv", 30), ("kill_count", 10),
+            ("swordsmanship_lv", 300), ("kings_reward_highest_rewarded_stage", 31), ("ruby", 0));
         KillBoss(gm);
         Assert.Equal(11, gm.sm.monster_lv);
         Assert.Equal(0, gm.ruby);
@@ -447,7 +449,7 @@ public class MetaJobTests
     public void FieldGifts_ARoyalLetterPaysByAdAPlainOneSoulsAndTheFlyingGemRubies()
     {
         // The royal letter's cooldown ran out: the next letter is royal; its ad plays through.
-        GameManager gm = StartWith("MailManager.ad_timer_savename", 0f, "ruby", 0);
+        GameManager gm = TestWorld.StartField(("MailManager.ad_timer_savename", 0f), ("ruby", 0));
         MailManager mail = gm.mail_mgr;
         EngineHost.Run(21);
         Assert.True(mail.obj_mail.activeSelf);
@@ -499,8 +501,8 @@ public class MetaJobTests
     [Fact]
     public void RubyShop_TicketsUpToTheirCapAndHourglassSoulsWhileRubiesLast()
     {
-        GameManager gm = StartWith("ruby", 450, "RiftDungeonManager.rift_ticket_savename", 0,
-            "RpDungeonManager.rp_ticket_savename", 0, "rp_ticket_buy_count", 1);
+        GameManager gm = TestWorld.StartField(("ruby", 450), ("RiftDungeonManager.rift_ticket_savename", 0),
+            ("RpDungeonManager.rp_ticket_savename", 0), ("rp_ticket_buy_count", 1));
         ShopManager shop = gm.shop_mgr;
         Commands.Press("ShopManager.Ask_Buy_Rift_Ticket", null);
         Commands.Tap("btn_buymsg_buy");
@@ -544,7 +546,7 @@ public class MetaJobTests
     public void ServerGifts_ItemsWaitingAreReceivedOnceAndGemChangesAreClaimed()
     {
         GameServer.ServerStore.Reset();
-        GameManager gm = StartWith("ruby", 100);
+        GameManager gm = TestWorld.StartField(("ruby", 100));
         string id = PlayerPrefs.GetString("id");
         GameServer.ServerStore.AddItem(id, "ruby", 300);
         GameServer.ServerStore.AddItem(id, "us", 20);
@@ -596,7 +598,8 @@ public class MetaJobTests
     public void Services_VersionCheckPlayTimeTapCapAndPushSwitch()
     {
         // At a boss (long-lived), with an hour, two minutes and five seconds played.
-        GameManager gm = StartWith("monster_lv", 10, "highest_lv", 10, "kill_count", 10, "DevManager.play_time_savename", 3725);
+        GameManager gm = TestWorld.StartField(("monster_lv", 10), ("highest_lv", 10), ("kill_count", 10),
+            ("DevManager.play_time_savename", 3725));
         Assert.True(gm.gpgs.is_gpgs_login);
         // The server's version is this app's: play goes on.
         Commands.Press("Version_Check.CheckVersion", null);
@@ -633,7 +636,8 @@ public class MetaJobTests
     [Fact]
     public void EventShop_SpendsEventItemsWithinEachItemsBuyLimit()
     {
-        GameManager gm = StartWith("event201903_eventitem", 150, "ruby", 0, "event201903_buycount_7", 4);
+        GameManager gm = TestWorld.StartField(("event201903_eventitem", 150), ("ruby", 0),
+            ("event201903_buycount_7", 4));
         Event201902 ev = Object.FindObjectOfType<Event201902>();
         Commands.Press("Event201902.BuyReward", "4");
         Assert.Equal(200, gm.ruby);
@@ -655,7 +659,8 @@ public class MetaJobTests
     public void OldQuest_PlayTimeGoalPaysAndRubiesChangeTheQuest()
     {
         // The one-quest board: play 600 s (grade 0), 590 s done.
-        GameManager gm = StartWith("quest_kind_num", 4, "quest_grade", 0, "QuestManager.play_time_save", 590f, "ruby", 25);
+        GameManager gm = TestWorld.StartField(("quest_kind_num", 4), ("quest_grade", 0),
+            ("QuestManager.play_time_save", 590f), ("ruby", 25));
         QuestManager qm = gm.qm;
         Assert.False(qm.obj_reward.activeSelf);
         EngineHost.Run(6);
@@ -706,27 +711,5 @@ public class MetaJobTests
             Commands.Tap("Attack");
             EngineHost.Run(0.1f);
         }
-    }
-
-    // Taps until the monster fought dies.
-    static void KillOne(GameManager gm)
-    {
-        Monster mob = gm.player.mob;
-        while (gm.player.mob == mob)
-        {
-            Commands.Tap("Attack");
-            EngineHost.Run(0.1f);
-        }
-    }
-
-    // A returning player's start on a saved game holding these keys (name, value pairs).
-    static GameManager StartWith(params object[] save)
-    {
-        var pairs = new (string, object)[save.Length / 2];
-        for (int i = 0; i < pairs.Length; i++)
-        {
-            pairs[i] = ((string)save[2 * i], save[2 * i + 1]);
-        }
-        return TestWorld.StartField(pairs);
     }
 }

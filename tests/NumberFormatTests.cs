@@ -11,24 +11,14 @@ public class NumberFormatTests
         return head + new string('0', zeros);
     }
 
-    // A NumberChanger as the scene holds it: 26 entries per built tier, and the inspector tails
-    // of the tiers C to K.
+    // A NumberChanger with the tails the main scene sets.
     static NumberChanger MakeNumberChanger()
     {
         EngineHost.Reset();
         var obj = new GameObject("NumberChanger");
         obj.SetActive(false);
         var nc = obj.AddComponent<NumberChanger>();
-        var tiers = new[] { "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O" };
-        foreach (string tier in tiers)
-        {
-            var nums = new BIG_NUM[26];
-            for (int i = 0; i < 26; i++)
-            {
-                nums[i] = new BIG_NUM { tail = tier + (char)('A' + i) };
-            }
-            typeof(NumberChanger).GetField("NUM_" + tier).SetValue(nc, nums);
-        }
+        Scenes.SetNumberTails(nc);
         obj.SetActive(true);
         return nc;
     }

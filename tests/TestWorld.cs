@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Xunit;
 
 // A fresh engine world for each test, with its own save folder.
 static class TestWorld
@@ -61,6 +62,27 @@ static class TestWorld
         EngineHost.Quit();
         Restart();
         return EnterField();
+    }
+
+    // Taps until the player's monster is another one (the dash to the next is under way).
+    public static void KillOne(GameManager gm)
+    {
+        Monster mob = gm.player.mob;
+        for (int i = 0; i < 200 && gm.player.mob == mob; i++)
+        {
+            Commands.Tap("Attack");
+            EngineHost.Run(0.1f);
+        }
+        Assert.NotSame(mob, gm.player.mob);
+    }
+
+    // Runs until the player stands in battle with the next monster.
+    public static void WaitForBattle(GameManager gm)
+    {
+        for (int i = 0; i < 100 && gm.player.ps != player_state.battle; i++)
+        {
+            EngineHost.Run(0.1f);
+        }
     }
 
     static GameManager EnterField()

@@ -37,9 +37,6 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        /// <summary>No store to ask for prices, so every product shows this one.</summary>
-        const string PlainPrice = "$0.99";
-
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             if (builder.products.Count == 0)
@@ -48,9 +45,10 @@ namespace UnityEngine.Purchasing
                 return;
             }
             var products = new List<Product>();
+            // No store quotes a price here: each price is left empty.
             foreach (var definition in builder.products)
             {
-                products.Add(new Product(definition, new ProductMetadata(PlainPrice)));
+                products.Add(new Product(definition, new ProductMetadata("")));
             }
             listener.OnInitialized(new StoreController(listener, new ProductCollection(products)), new ExtensionProvider());
         }
