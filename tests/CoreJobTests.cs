@@ -154,6 +154,24 @@ public class CoreJobTests
     }
 
     [Fact]
+    public void TreasureMonster_TakesThePlaceOfABossBelowTheBestStageAndPaysWhenKilled()
+    {
+        GameManager gm = TestWorld.StartField(("monster_lv", 1), ("highest_lv", 3000));
+        // Bosses called and killed one after another until one turns into it (1 in 100 each).
+        for (int i = 0; i < 3000 && gm.player.mob.kind != mob_list.mimic_rp; i++)
+        {
+            Commands.Press("SpawnManager.Make_Boss", null);
+        }
+        Assert.Equal(mob_list.mimic_rp, gm.player.mob.kind);
+        Assert.True(gm.player.mob.is_boss);
+        Assert.Equal(1, PlayerPrefs.GetInt("event_mob_appear_count"));
+        int points = gm.stage_point_mgr.stage_point;
+        BigInteger rp = gm.rm.rp;
+        Commands.Press("SpawnManager.Make_Boss", null);
+        Assert.True(gm.stage_point_mgr.stage_point == points + 300 || gm.rm.rp > rp);
+    }
+
+    [Fact]
     public void SleepScreen_HidesTheFieldAndShowsTheStageUntilWoken()
     {
         GameManager gm = TestWorld.StartField(("monster_lv", 7), ("highest_lv", 7));

@@ -793,6 +793,20 @@ public class GearJobTests
     }
 
     [Fact]
+    public void Cheat_UnlockAllSkinsLeavesEverySkinOwned()
+    {
+        GameManager gm = TestWorld.StartField();
+        Press("Cheat.Unlock_All_Skins");
+        foreach (SkinManager skins in new[] { gm.skin_helmet, gm.skin_costume, gm.skin_back })
+        {
+            Assert.All(skins.skin, skin => Assert.Equal(1, PlayerPrefs.GetInt(skin.have_savename)));
+        }
+        Assert.All(gm.skm.rift_skin, skin => Assert.Equal(1, skin.have));
+        gm = TestWorld.RestartField();
+        Assert.Equal(gm.info.total_costume_skin + " / " + gm.info.total_costume_skin, gm.info.txt_costume_skin_have.text);
+    }
+
+    [Fact]
     public void EpicSwords_OpenPastStage750WithFiveFreeSwordsListTheOddsAndKeepABonusDraw()
     {
         GameManager gm = TestWorld.StartField(

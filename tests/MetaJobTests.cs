@@ -296,6 +296,31 @@ public class MetaJobTests
     }
 
     [Fact]
+    public void QuestBoard_SizeContractsCountTheKillsOfTheirSize()
+    {
+        // Slot 0: small monsters one kill short, paying stones; slot 1: medium, slot 2: big. The
+        // stage's boss, the first world's, comes after the next kill.
+        GameManager gm = TestWorld.StartField(("new_quest_tutorial", 1), ("new_quest_type_0", 8),
+            ("new_quest_goal_0", 99), ("new_quest_reward_type_0", 3), ("new_quest_type_1", 9),
+            ("new_quest_reward_type_1", 1), ("new_quest_type_2", 10), ("new_quest_reward_type_2", 2),
+            ("monster_lv", 10), ("highest_lv", 10), ("kill_count", 9), ("swordsmanship_lv", 15));
+        Quest small = gm.qc.quest[0], medium = gm.qc.quest[1], big = gm.qc.quest[2];
+        TestWorld.KillOne(gm);
+        Assert.Equal(100, small.goal);
+        int stones = gm.ultimate_stone;
+        Commands.Press("Quest.Get_Reward", null);
+        Assert.Equal(stones + gm.qc.data_reward[(int)Reward_Type.us], gm.ultimate_stone);
+
+        // The world's boss is medium, as its BossInfo says.
+        TestWorld.WaitForBattle(gm);
+        Assert.True(gm.player.mob.is_boss);
+        Assert.Equal(0, medium.goal);
+        TestWorld.KillOne(gm);
+        Assert.Equal(1, medium.goal);
+        Assert.Equal(0, big.goal);
+    }
+
+    [Fact]
     public void DailyQuests_CountPlayPayOncePerSlotAndAClaimCountsAsAQuestClear()
     {
         // Today's saved quests: kill monsters (499 of 500), attack, clear quests (2 of 3).
@@ -653,6 +678,22 @@ public class MetaJobTests
         Commands.Press("Event201902.BuyReward", "4");
         Assert.Equal(200, gm.ruby);
         Assert.Equal(gm.lm.not_enough_metarial, gm.mm.txt_instance_message.text);
+    }
+
+    [Fact]
+    public void SpecialEvent_TheDataEventShowsItsIconAndItsQuestPaysOnce()
+    {
+        // The shipped dump: one running event whose quest asks the 10 event coins held.
+        GameManager gm = TestWorld.StartField(("ruby", 0));
+        SpecialEventManager sem = SpecialEventManager.instance;
+        Assert.Equal(1, sem.EventIconLayoutGroupParent.childCount);
+        Commands.Tap("icon_prefab(Clone)");
+        Assert.True(sem.EventPanel.activeSelf);
+        Assert.Equal("X 10", Commands.Show("cur_item_count"));
+        Commands.Tap("reward_btn");
+        Assert.Equal(100, gm.ruby);
+        Assert.True(sem.curEventDump.EventQuestArray[0].EventQuestContentArray[0].isCompleted);
+        Assert.Null(GameObject.Find("reward_btn"));
     }
 
     [Fact]
