@@ -1,5 +1,5 @@
 // Stand-in for the game's web server (the *.example hosts in src/): answers its paths in process
-// from what it is sent, the store and the machine's clock.
+// from what it is sent, the store (ServerStore, a file a user can edit) and the machine's clock.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,7 +57,8 @@ namespace GameServer
             }
             if (get && Is(parts, "api", "current_version"))
             {
-                return Ok(Json("version", Application.version));
+                // The store file's current_version, else this program's own.
+                return Ok(Json("version", ServerStore.CurrentVersion ?? Application.version));
             }
 
             // api/ruby/{id} (look) and api/ruby_change/{id} (claim)

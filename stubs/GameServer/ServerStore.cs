@@ -1,15 +1,25 @@
-// Stand-in for the game's web server data: the one in-memory store behind GameServer.Server.
+// Stand-in for the game's web server data: the one store behind GameServer.Server, kept in
+// persistentDataPath/gameserver.json (read on first use, written on each change), so it lasts
+// between runs and a user can put entries in by editing that file.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace GameServer
 {
     /// <summary>
     /// Everything the server keeps: ruby logs, items waiting to be received and saved data per
-    /// user id, the stage ranking and the purchase log. Tests may put entries in and Reset it.
+    /// user id, the stage ranking, the purchase log and the current version. Tests may put
+    /// entries in and Reset it.
     /// </summary>
     public static class ServerStore
     {
+        /// <summary>The store's file in persistentDataPath.</summary>
+        public const string FileName = "gameserver.json";
+
         public class RubyLog
         {
             public int amount;
@@ -32,39 +42,74 @@ namespace GameServer
             public string agent;
         }
 
-        static readonly Dictionary<string, List<RubyLog>> rubyLogs = new Dictionary<string, List<RubyLog>>();
-        static readonly Dictionary<string, List<string>> items = new Dictionary<string, List<string>>();
-        static readonly Dictionary<string, Dictionary<string, string>> userData = new Dictionary<string, Dictionary<string, string>>();
-        static readonly List<RankEntry> ranks = new List<RankEntry>();
-        static readonly List<Purchase> purchases = new List<Purchase>();
+        // The file's content: user ids map to their entries; a saved value is text or JSON.
+        class Data
+        {
+            public string current_version;
+            public Dictionary<string, List<string>> items = new Dictionary<string, List<string>>();
+            public Dictionary<string, List<RubyLog>> ruby_changes = new Dictionary<string, List<RubyLog>>();
+            public Dictionary<string, Dictionary<string, JToken>> user_data = new Dictionary<string, Dictionary<string, JToken>>();
+            public List<RankEntry> ranks = new List<RankEntry>();
+            public List<Purchase> purchases = new List<Purchase>();
+        }
 
-        public static IReadOnlyList<Purchase> Purchases { get { return purchases; } }
+        static Data data;
+        static string loadedFrom;
 
+        static string FilePath
+        {
+            get { return Path.Combine(Application.PersistentPath, FileName); }
+        }
+
+        // Reads the file on first use, and again when persistentDataPath has changed.
+        static Data Store
+        {
+            get
+            {
+                string path = FilePath;
+                if (loadedFrom != path)
+                {
+                    data = (File.Exists(path) ? JsonConvert.DeserializeObject<Data>(File.ReadAllText(path)) : null) ?? new Data();
+                    loadedFrom = path;
+                }
+                return data;
+            }
+        }
+
+        static void Save()
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, FileName), JsonConvert.SerializeObject(Store, Formatting.Indented));
+        }
+
+        public static IReadOnlyList<Purchase> Purchases { get { return Store.purchases; } }
+
+        /// <summary>The version the server names as current, or null when the file sets none.</summary>
+        public static string CurrentVersion { get { return Store.current_version; } }
+
+        /// <summary>Empties the store in memory; the file follows on the next change.</summary>
         public static void Reset()
         {
-            rubyLogs.Clear();
-            items.Clear();
-            userData.Clear();
-            ranks.Clear();
-            purchases.Clear();
+            data = new Data();
+            loadedFrom = FilePath;
         }
 
         // ----- ruby logs: a positive amount is a grant, a negative one a deduction
 
         public static void AddRubyChange(string userId, int amount)
         {
-            if (!rubyLogs.TryGetValue(userId, out var logs))
+            if (!Store.ruby_changes.TryGetValue(userId, out var logs))
             {
                 logs = new List<RubyLog>();
-                rubyLogs[userId] = logs;
+                Store.ruby_changes[userId] = logs;
             }
             logs.Add(new RubyLog { amount = amount });
+            Save();
         }
 
         /// <summary>Sum of the changes not claimed yet.</summary>
         public static int PendingRuby(string userId)
         {
-            if (!rubyLogs.TryGetValue(userId, out var logs))
+            if (!Store.ruby_changes.TryGetValue(userId, out var logs))
             {
                 return 0;
             }
@@ -75,12 +120,13 @@ namespace GameServer
         public static int ClaimRuby(string userId)
         {
             int sum = PendingRuby(userId);
-            if (rubyLogs.TryGetValue(userId, out var logs))
+            if (Store.ruby_changes.TryGetValue(userId, out var logs))
             {
                 foreach (var log in logs)
                 {
                     log.claimed = true;
                 }
+                Save();
             }
             return sum;
         }
@@ -89,24 +135,26 @@ namespace GameServer
 
         public static void AddItem(string userId, string code, long amount)
         {
-            if (!items.TryGetValue(userId, out var list))
+            if (!Store.items.TryGetValue(userId, out var list))
             {
                 list = new List<string>();
-                items[userId] = list;
+                Store.items[userId] = list;
             }
             list.Add(code + amount);
+            Save();
         }
 
         public static List<string> ItemsFor(string userId, bool take)
         {
-            if (!items.TryGetValue(userId, out var list))
+            if (!Store.items.TryGetValue(userId, out var list))
             {
                 return new List<string>();
             }
             var copy = new List<string>(list);
-            if (take)
+            if (take && list.Count > 0)
             {
                 list.Clear();
+                Save();
             }
             return copy;
         }
@@ -115,20 +163,22 @@ namespace GameServer
 
         public static void SaveUserData(string userId, string key, string value)
         {
-            if (!userData.TryGetValue(userId, out var data))
+            if (!Store.user_data.TryGetValue(userId, out var saved))
             {
-                data = new Dictionary<string, string>();
-                userData[userId] = data;
+                saved = new Dictionary<string, JToken>();
+                Store.user_data[userId] = saved;
             }
-            data[key] = value;
+            saved[key] = value;
+            Save();
         }
 
-        /// <summary>The saved value, or null when nothing was saved under that key.</summary>
+        /// <summary>The saved value (JSON put in the file comes back as its text), or null when
+        /// nothing was saved under that key.</summary>
         public static string LoadUserData(string userId, string key)
         {
-            if (userData.TryGetValue(userId, out var data) && data.TryGetValue(key, out var value))
+            if (Store.user_data.TryGetValue(userId, out var saved) && saved.TryGetValue(key, out var value) && value != null)
             {
-                return value;
+                return value.Type == JTokenType.String ? (string)value : value.ToString(Formatting.None);
             }
             return null;
         }
@@ -137,37 +187,39 @@ namespace GameServer
 
         public static void SubmitScore(string playerId, string nickName, int score)
         {
-            var entry = ranks.FirstOrDefault(r => r.player_id == playerId);
+            var entry = Store.ranks.FirstOrDefault(r => r.player_id == playerId);
             if (entry == null)
             {
                 entry = new RankEntry { player_id = playerId, score = score };
-                ranks.Add(entry);
+                Store.ranks.Add(entry);
             }
             entry.nick_name = nickName;
             if (score > entry.score)
             {
                 entry.score = score;
             }
+            Save();
         }
 
         /// <summary>1 + the number of players with a higher score.</summary>
         public static int RankOf(int score)
         {
-            return 1 + ranks.Count(r => r.score > score);
+            return 1 + Store.ranks.Count(r => r.score > score);
         }
 
-        public static int RankCount { get { return ranks.Count; } }
+        public static int RankCount { get { return Store.ranks.Count; } }
 
         public static List<RankEntry> Top(int count)
         {
-            return ranks.OrderByDescending(r => r.score).Take(count).ToList();
+            return Store.ranks.OrderByDescending(r => r.score).Take(count).ToList();
         }
 
         // ----- purchase log
 
         public static void AddPurchase(Purchase purchase)
         {
-            purchases.Add(purchase);
+            Store.purchases.Add(purchase);
+            Save();
         }
     }
 }
