@@ -38,6 +38,9 @@ public static class Commands
             case "show":
                 output.WriteLine(Show(words[1]));
                 break;
+            case "push":
+                Push(line.Trim().Substring(words[0].Length));
+                break;
             case "scene":
                 SceneManager.LoadScene(words[1]);
                 break;
@@ -109,6 +112,20 @@ public static class Commands
             }
         }
         throw new ArgumentException("no method " + target);
+    }
+
+    /// <summary>
+    /// One push message whose data are the KEY=VALUE pairs, handed to the Firebase stand-in.
+    /// </summary>
+    public static void Push(string data)
+    {
+        var message = new Firebase.Messaging.FirebaseMessage();
+        foreach (string pair in data.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            int eq = pair.IndexOf('=');
+            message.Data[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+        }
+        Firebase.Messaging.FirebaseMessaging.Deliver(message);
     }
 
     /// <summary>

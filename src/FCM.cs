@@ -82,7 +82,8 @@ public class FCM : MonoBehaviour
 
     public void OnMessageReceived(object sender, MessageReceivedEventArgs e)
     {
-        StartCoroutine(WaitUntillServerTimeReady(e));
+        // The handlers are added once per run, so the message goes to the current scene's FCM.
+        instance.StartCoroutine(instance.WaitUntillServerTimeReady(e));
     }
 
     IEnumerator WaitUntillServerTimeReady(MessageReceivedEventArgs e)

@@ -1,5 +1,5 @@
-// Stand-in for Firebase.Messaging's FirebaseMessaging: handlers can be added, but no token or
-// message ever arrives here.
+// Stand-in for Firebase.Messaging's FirebaseMessaging: handlers can be added; no token arrives,
+// and a message arrives only when the start hands one in (Deliver).
 using System;
 
 namespace Firebase.Messaging
@@ -8,10 +8,16 @@ namespace Firebase.Messaging
     {
         public static bool TokenRegistrationOnInitEnabled { get; set; }
 
-#pragma warning disable CS0067 // never raised: nothing sends messages here
+#pragma warning disable CS0067 // never raised: no token is issued here
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
-        public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
 #pragma warning restore CS0067
+        public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
+
+        /// <summary>Raises MessageReceived with the message, as the service does when one arrives.</summary>
+        public static void Deliver(FirebaseMessage message)
+        {
+            MessageReceived?.Invoke(null, new MessageReceivedEventArgs(message));
+        }
     }
 
     public class TokenReceivedEventArgs : EventArgs
