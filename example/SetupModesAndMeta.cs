@@ -374,13 +374,16 @@ public static partial class Scenes
             "rpdun_3", "rpdun_4", "gemdun_1", "gemdun_2", "gemdun_3", "gemdun_4", "gemdun_5", "petdun_0",
             "petdun_1", "petdun_2", "petdun_3", "bless", "resetpackage", "hon" };
 
-        // The scene's other managers, reached by its buttons: town, PvP, the version check, the
-        // temple counter, VIP.
+        // The scene's other managers, reached by its buttons: town, PvP, the temple counter, VIP.
         SceneWiring.Get<TownManager>();
         SceneWiring.Get<PvpManager>();
-        SceneWiring.Get<Version_Check>();
         SceneWiring.Get<TempleManager>();
         SceneWiring.Get<VipManager>();
+
+        // Version_Check: the update window hidden until the server names a newer version.
+        Version_Check version = SceneWiring.Get<Version_Check>();
+        version.win_version = SceneWiring.Child(version.gameObject, "win_version");
+        version.win_version.SetActive(false);
 
         // RubyChanger: the gem correction's claim button and window hidden until the server has
         // one.
