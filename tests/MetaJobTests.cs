@@ -623,11 +623,42 @@ public class MetaJobTests
         Commands.Tap("Attack");
         Assert.Equal((touches + 21).ToString(), gm.info.total_touch.ToString());
 
-        // Push messages switched off stay off on the next start (none arrive here).
+        // Push messages switched off stay off on the next start.
         Commands.Press("FCM.SetPushActive", "false");
         gm = TestWorld.RestartField();
         Assert.Equal(0, PlayerPrefs.GetInt("push_permission"));
         Assert.False(Firebase.Messaging.FirebaseMessaging.TokenRegistrationOnInitEnabled);
+    }
+
+    [Fact]
+    public void VersionCheck_ANewerServerVersionStopsPlay()
+    {
+        GameManager gm = TestWorld.StartField(() => System.IO.File.WriteAllText(System.IO.Path.Combine(
+            Application.persistentDataPath, GameServer.ServerStore.FileName), "{\"current_version\": \"2.0\"}"));
+        Assert.Equal(player_state.stop, gm.player.ps);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Object.FindObjectOfType<Version_Check>().win_version.activeSelf);
+    }
+
+    [Fact]
+    public void Push_RubyPaysOnceAndStillPaysAfterTheFieldReloads()
+    {
+        GameManager gm = TestWorld.StartField(("ruby", 0));
+        Commands.Push("push_id=gift1 push_type=Unique receive_cooltime=1 ruby=100");
+        EngineHost.Run(1);
+        Assert.Equal(100, gm.ruby);
+        Commands.Push("push_id=gift1 push_type=Unique receive_cooltime=1 ruby=100");
+        EngineHost.Run(1);
+        Assert.Equal(100, gm.ruby);
+        Assert.Equal("이미 사용된 푸시 알림이거나 , 해당 푸시 알림이 유효하지 않습니다. ", gm.mm.txt_message_info.text);
+
+        // A language change reloads the field; the next push still pays.
+        Commands.Press("GameManager.Change_Language", null);
+        EngineHost.Run(6);
+        gm = GameManager.instance;
+        Commands.Push("push_id=gift2 push_type=Unique receive_cooltime=1 ruby=50");
+        EngineHost.Run(1);
+        Assert.Equal(150, gm.ruby);
     }
 
     [Fact]
