@@ -32,6 +32,9 @@ public static class Commands
             case "tap":
                 Tap(words[1]);
                 break;
+            case "hold":
+                Hold(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+                break;
             case "press":
                 Press(words[1], words.Length > 2 ? words[2] : null);
                 break;
@@ -55,6 +58,14 @@ public static class Commands
     /// </summary>
     public static void Tap(string name)
     {
+        Hold(name, 0f);
+    }
+
+    /// <summary>
+    /// A finger down on the object, that many seconds of game time, then up.
+    /// </summary>
+    public static void Hold(string name, float seconds)
+    {
         GameObject obj = GameObject.Find(name);
         if (obj == null)
         {
@@ -69,6 +80,7 @@ public static class Commands
                 down.OnPointerDown(data);
             }
         }
+        EngineHost.Run(seconds);
         foreach (Component c in obj.GetComponents<Component>())
         {
             var up = c as IPointerUpHandler;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI's Selectable, Button and Toggle: values and the click event are
-// kept; the host invokes onClick itself.
+// kept; the host invokes onClick itself, and a click on a Toggle flips isOn.
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -32,8 +33,13 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Selectable, IPointerClickHandler
     {
         public bool isOn;
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            isOn = !isOn;
+        }
     }
 }
