@@ -239,9 +239,11 @@ public static class SceneWiring
             || type.IsDefined(typeof(SerializableAttribute));
     }
 
+    // A save key is named after saving; a "*_string" (HelperBox.seed_save_string) is the text
+    // saved, which the scene leaves empty.
     static bool IsSaveKey(string name)
     {
-        return name.Contains("save");
+        return name.Contains("save") && !name.EndsWith("_string");
     }
 
     // Unity's null: a destroyed object counts as empty too.

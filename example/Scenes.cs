@@ -115,6 +115,9 @@ public static partial class Scenes
         {
             window.SetActive(false);
         }
+        // MainManager: the got-message window's own timer closes it, and drops its Escape close.
+        mm.timer_get_msg = mm.win_get_msg.AddComponent<ObjectTimer>();
+        mm.timer_get_msg.Stacked = true;
 
         // Player: the dash speed and the two dash slash effects.
         player.dash_speed = 10f;

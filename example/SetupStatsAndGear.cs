@@ -95,8 +95,10 @@ public static partial class Scenes
         gm.st_swordsmanship.savename = "swordsmanship_lv";
         gm.st_autosoul.savename = "stat_auto_soul_lv";
 
-        // Stat_Swordsmanship: the skip window's text is its third child.
+        // Stat_Swordsmanship: the skip window's text is its third child; the window is closed
+        // until a skip opens it.
         GameObject loading = gm.st_swordsmanship.win_LvUpLoading;
+        loading.SetActive(false);
         SceneWiring.Child(loading, "Image_Back", typeof(Image));
         SceneWiring.Child(loading, "Image_Loading", typeof(Image));
         SceneWiring.Child(loading, "Text_Loading", typeof(Text));
@@ -204,6 +206,14 @@ public static partial class Scenes
         // HelperExchange: a button per helper (6 melee, 5 range) and their piece counts; nothing
         // picked to give or get at first.
         gm.helper_ex.btn_select_helper = GearArray<Button>(gm.helper_ex.gameObject, "btn_select_helper", 11);
+        // Each button's own listener, set in the scene, names its helper (melee 1-6, then range
+        // 1-5) before the pick the window adds runs; RemoveAllListeners leaves it.
+        for (int i = 0; i < 11; i++)
+        {
+            HelperManager mgr = i < 6 ? gm.melee_helper_mgr : gm.range_helper_mgr;
+            int num = i < 6 ? i + 1 : i - 5;
+            gm.helper_ex.btn_select_helper[i].onClick.AddPersistentListener(() => gm.helper_ex.current_helper = mgr.helper[num]);
+        }
         gm.helper_ex.txt_melee_piece = GearArray<Text>(gm.helper_ex.gameObject, "txt_melee_piece", 6);
         gm.helper_ex.txt_range_piece = GearArray<Text>(gm.helper_ex.gameObject, "txt_range_piece", 5);
         gm.helper_ex.input_helper = null;
@@ -576,11 +586,18 @@ public static partial class Scenes
         SceneWiring.Get<ElementManager>();
 
         // Components whose selection starts empty (JobKind selects its first item when none is
-        // set): wired now, then cleared as the scene has them.
+        // set; HelperManager picks its helper when its info window opens): wired now, then cleared
+        // as the scene has them.
         SceneWiring.WireAll();
         foreach (JobKind kind in kinds)
         {
             kind.current_item = null;
+        }
+        // HelperManager: its info window is closed until a card opens it.
+        foreach (HelperManager mgr in new[] { gm.melee_helper_mgr, gm.range_helper_mgr })
+        {
+            mgr.select_helper = null;
+            mgr.win_info.SetActive(false);
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Events: the UnityAction delegate and UnityEvent with listeners added
-// at run time (AddListener, RemoveAllListeners, Invoke).
+// at run time (AddListener, RemoveAllListeners, Invoke). The listeners a scene file sets are
+// persistent, as in Unity: RemoveAllListeners leaves them, and they run before the others.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -12,7 +13,14 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
+        private readonly List<UnityAction> persistentListeners = new List<UnityAction>();
         private readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        // A listener set in the scene file (the editor's UnityEventTools.AddPersistentListener).
+        public void AddPersistentListener(UnityAction call)
+        {
+            persistentListeners.Add(call);
+        }
 
         public void AddListener(UnityAction call)
         {
@@ -26,6 +34,10 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            foreach (UnityAction call in persistentListeners.ToArray())
+            {
+                call();
+            }
             foreach (UnityAction call in listeners.ToArray())
             {
                 call();
