@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Keiwando.BigInteger;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -59,10 +58,7 @@ public class CoreJobTests
         Assert.Equal(1, PlayerPrefs.GetInt("push_atk_state"));
 
         BigInteger touches = gm.info.total_touch;
-        var finger = new PointerEventData(null);
-        gm.am.OnPointerDown(finger);
-        EngineHost.Run(0.5f);
-        gm.am.OnPointerUp(finger);
+        Commands.Hold("Attack", 0.5f);
         BigInteger held = gm.info.total_touch - touches;
         Assert.True(held > 5, "hits while held: " + held);
         EngineHost.Run(0.5f);
@@ -80,14 +76,14 @@ public class CoreJobTests
         TestWorld.WaitForBattle(gm);
         BigInteger hp = gm.player.mob.hp;
         BigInteger touches = gm.info.total_touch;
-        gm.tgl_auto_atk.isOn = true;
+        Commands.Tap("tgl_auto_atk");
         Commands.Press("GameManager.Auto_Atk_Control", null);
         EngineHost.Run(gm.atk_speed + 0.2f);
         Assert.Equal((touches + 1).ToString(), gm.info.total_touch.ToString());
         Assert.Equal((hp - gm.Attack_power).ToString(), gm.player.mob.hp.ToString());
         Assert.Equal(0, gm.dev_mgr.touch_count);
 
-        gm.tgl_auto_atk.isOn = false;
+        Commands.Tap("tgl_auto_atk");
         Commands.Press("GameManager.Auto_Atk_Control", null);
         EngineHost.Run(gm.atk_speed + 0.2f);
         Assert.Equal((touches + 1).ToString(), gm.info.total_touch.ToString());
@@ -389,6 +385,28 @@ public class CoreJobTests
     }
 
     [Fact]
+    public void Swordsmanship_SkipLvUpBuysWhatTheSoulReachesOnTheFirstPress()
+    {
+        GameManager gm = TestWorld.StartField(("soul", "1000000000"));
+        Commands.Press("Stat_Swordsmanship.StartSkipLvUp", null);
+        EngineHost.Run(1);
+        Assert.True(gm.st_swordsmanship.lv > 100, "levels bought: " + gm.st_swordsmanship.lv);
+        Assert.False(gm.st_swordsmanship.win_LvUpLoading.activeSelf);
+    }
+
+    [Fact]
+    public void TimedMessage_ClosesByItself()
+    {
+        GameManager gm = TestWorld.StartField(("ruby", 100));
+        Commands.Press("ShopManager.SandWatch_Refresh", null);
+        Commands.Press("ShopManager.Ask_Buy_SandWatch", null);
+        Commands.Tap("btn_buymsg_buy");
+        Assert.True(gm.mm.win_get_msg.activeSelf);
+        EngineHost.Run(3.5f);
+        Assert.False(gm.mm.win_get_msg.activeSelf);
+    }
+
+    [Fact]
     public void AutoSoul_EachLevelPaysItsSoulEverySecond()
     {
         GameManager gm = TestWorld.StartField(("soul", "1000"));
@@ -474,6 +492,21 @@ public class CoreJobTests
         Assert.Equal(1, gm.stage_point_mgr.sp_boost);
         Assert.Equal(1, gm.st_swordsmanship.lv);
         Assert.Equal(0, gm.st_autosoul.lv);
+    }
+
+    [Fact]
+    public void StagePoints_TheBoostSwitchedOffBeforeARebirthIsKept()
+    {
+        GameManager gm = TestWorld.StartField(("monster_lv", 2000), ("highest_lv", 2000), ("sp_boost", 2),
+            ("sp_boost_state", 1));
+        Commands.Press("RebirthManager.Open", null);
+        Commands.Tap("toggle_sp_boost");
+        Commands.Press("StagePointManager.Switch_Sp_Boost", null);
+        Assert.Equal("200+(100)", gm.stage_point_mgr.txt_get_stage_point.text);
+        Commands.Press("RebirthManager.Do_Rebirth", null);
+        EngineHost.Run(3);
+        Assert.Equal(300, GameManager.instance.stage_point_mgr.stage_point);
+        Assert.Equal(2, GameManager.instance.stage_point_mgr.sp_boost);
     }
 
     [Fact]

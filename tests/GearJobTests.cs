@@ -231,6 +231,10 @@ public class GearJobTests
         Assert.Equal(700 - 2 * box.cost, gm.ruby);
         Assert.Equal(pieces, Pieces(gm.melee_helper_mgr) + Pieces(gm.range_helper_mgr));
         Assert.Equal(gm.lm.not_enough_ruby, gm.mm.txt_instance_message.text);
+
+        // After a restart the box goes on from the saved seed index.
+        gm = TestWorld.RestartField();
+        Assert.Equal(2, gm.helper_box_mgr.box[0].current_seed);
     }
 
     [Fact]
@@ -287,6 +291,9 @@ public class GearJobTests
         Assert.Equal(2, gm.melee_helper_mgr.current_helper_num);
         Assert.Equal(4, gm.melee_helper_mgr.helper[2].grade);
         Assert.Equal(31, gm.melee_helper_mgr.helper[2].lv);
+        kills = gm.info.total_mob_kill;
+        EngineHost.Run(8);
+        Assert.True(gm.info.total_mob_kill > kills);
     }
 
     [Fact]
@@ -682,13 +689,11 @@ public class GearJobTests
         Assert.Equal(3, sword.Hon);
     }
 
-    // A helper picked in the exchange's list: its button's own listener names the helper, then
-    // the pick the window added runs.
-    static void PickHelper(int button, Helper helper)
+    // A helper picked in the exchange's list (buttons 0-5 melee 1-6, 6-10 range 1-5): its
+    // button's own listener names the helper, then the pick the window added runs.
+    static void PickHelper(int button)
     {
-        HelperExchange ex = GameManager.instance.helper_ex;
-        ex.current_helper = helper;
-        ex.btn_select_helper[button].onClick.Invoke();
+        Commands.Tap("btn_select_helper" + button);
     }
 
     [Fact]
@@ -707,13 +712,13 @@ public class GearJobTests
 
         // The same helper can't be given and got; a helper with no piece can't be got.
         Press("HelperExchange.Open_Select_Input_Piece");
-        PickHelper(0, give);
+        PickHelper(0);
         Press("HelperExchange.Open_Select_Output_Piece");
-        PickHelper(0, give);
+        PickHelper(0);
         Assert.Null(ex.output_helper);
-        PickHelper(7, gm.range_helper_mgr.helper[3]);
+        PickHelper(8);
         Assert.Null(ex.output_helper);
-        PickHelper(6, get);
+        PickHelper(7);
         Assert.Same(get, ex.output_helper);
 
         // The day's third trade is free: 100 pieces and 50000 exp for 50 pieces.
@@ -728,17 +733,17 @@ public class GearJobTests
 
         // The fourth costs 100 ruby; the fifth's 200 is more than is left.
         Press("HelperExchange.Open_Select_Input_Piece");
-        PickHelper(0, give);
+        PickHelper(0);
         Press("HelperExchange.Open_Select_Output_Piece");
-        PickHelper(6, get);
+        PickHelper(7);
         Press("HelperExchange.Exchange_Helper_Piece");
         EngineHost.Run(1);
         Assert.Equal(150, give.piece);
         Assert.Equal(50, gm.ruby);
         Press("HelperExchange.Open_Select_Input_Piece");
-        PickHelper(0, give);
+        PickHelper(0);
         Press("HelperExchange.Open_Select_Output_Piece");
-        PickHelper(6, get);
+        PickHelper(7);
         Press("HelperExchange.Exchange_Helper_Piece");
         EngineHost.Run(1);
         Assert.Equal(150, give.piece);
