@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The typed commands of the start, one a line: wait, tap, press, show, scene and quit.
+/// The typed commands of the start, one a line: wait, tap, hold, press, show, push, scene and quit.
 /// </summary>
 public static class Commands
 {

@@ -14,6 +14,9 @@ public class CoreJobTests
         GameManager gm = TestWorld.StartField(("monster_lv", 50), ("highest_lv", 50), ("kill_count", 3));
         BigInteger hp = gm.player.mob.hp;
         BigInteger touches = gm.info.total_touch;
+        // A fixed draw sequence: on a roll of 0 in 100 the soul attack leaves the gauge full (a free
+        // soul attack), which this seed doesn't roll.
+        UnityEngine.Random.InitState(1);
 
         // Each tap charges the gauge 5%; the tap that fills it adds the soul attack and empties it.
         for (int i = 0; i < 19; i++)
