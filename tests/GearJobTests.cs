@@ -696,6 +696,17 @@ public class GearJobTests
         Commands.Tap("btn_select_helper" + button);
     }
 
+    // One trade through the window: the helper given, the helper got, then the exchange.
+    static void Trade(int give_button, int get_button)
+    {
+        Press("HelperExchange.Open_Select_Input_Piece");
+        PickHelper(give_button);
+        Press("HelperExchange.Open_Select_Output_Piece");
+        PickHelper(get_button);
+        Press("HelperExchange.Exchange_Helper_Piece");
+        EngineHost.Run(1);
+    }
+
     [Fact]
     public void HelperExchange_Trades100PiecesFor50FreeThreeTimesADayThenForRisingRuby()
     {
@@ -732,20 +743,10 @@ public class GearJobTests
         Assert.Null(ex.input_helper);
 
         // The fourth costs 100 ruby; the fifth's 200 is more than is left.
-        Press("HelperExchange.Open_Select_Input_Piece");
-        PickHelper(0);
-        Press("HelperExchange.Open_Select_Output_Piece");
-        PickHelper(7);
-        Press("HelperExchange.Exchange_Helper_Piece");
-        EngineHost.Run(1);
+        Trade(0, 7);
         Assert.Equal(150, give.piece);
         Assert.Equal(50, gm.ruby);
-        Press("HelperExchange.Open_Select_Input_Piece");
-        PickHelper(0);
-        Press("HelperExchange.Open_Select_Output_Piece");
-        PickHelper(7);
-        Press("HelperExchange.Exchange_Helper_Piece");
-        EngineHost.Run(1);
+        Trade(0, 7);
         Assert.Equal(150, give.piece);
         Assert.Equal(gm.lm.not_enough_ruby, gm.mm.txt_instance_message.text);
     }
