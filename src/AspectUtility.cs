@@ -11,6 +11,7 @@ public class AspectUtility : MonoBehaviour
     private Camera backgroundCam;
     private int lastScreenWidth;
     private int lastScreenHeight;
+    private Coroutine resizeWaiter;
 
     private void Awake()
     {
@@ -23,13 +24,16 @@ public class AspectUtility : MonoBehaviour
     /// </summary>
     public void SetScreenViaMode()
     {
+        if (resizeWaiter != null)
+            this.StopCoroutine(resizeWaiter);
+
         if (PlayerPrefs.HasKey("ScreenMode") == false)
         {
             SetFullScreenMode();
             lastScreenWidth = Screen.width;
             lastScreenHeight = Screen.height;
             
-            this.StartCoroutine(ScreenResizeWaiter());
+            resizeWaiter = this.StartCoroutine(ScreenResizeWaiter());
             
             return;
         }
@@ -53,7 +57,7 @@ public class AspectUtility : MonoBehaviour
         lastScreenWidth = Screen.width;
         lastScreenHeight = Screen.height;
 
-        this.StartCoroutine(ScreenResizeWaiter());
+        resizeWaiter = this.StartCoroutine(ScreenResizeWaiter());
     }
 
 
@@ -80,6 +84,7 @@ public class AspectUtility : MonoBehaviour
             PlayerPrefs.SetInt("OriginWidth", width_origin);
             PlayerPrefs.SetInt("OriginHeight", height_origin);
         }
+        ResetCameras();
         Screen.SetResolution(1920, 1080, true);
     }
 
@@ -92,7 +97,22 @@ public class AspectUtility : MonoBehaviour
             PlayerPrefs.SetInt("OriginWidth", width_origin);
             PlayerPrefs.SetInt("OriginHeight", height_origin);
         }
+        ResetCameras();
         Screen.SetResolution(1920, 1080, false);
+    }
+
+    private void ResetCameras()
+    {
+        if (cams != null)
+        {
+            foreach (var cam in cams)
+            {
+                if (cam)
+                    cam.rect = new Rect(0f, 0f, 1f, 1f);
+            }
+        }
+        if (backgroundCam)
+            Destroy(backgroundCam.gameObject);
     }
 
     private void SetScreenLetterBoxMode()
