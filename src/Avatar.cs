@@ -36,14 +36,14 @@ public class Avatar
         Vector3 realRectPosition = rect.transform.position;
         RectTransform rectdoc = rect;
 
-        // These are the rect corners in the rect's local space, which are then passed to the
-        // camera as screen points.
+        // These are the rect corners in the rect's local space, which are then transformed into
+        // world space.
         var anchorMin = rectdoc.rect.center + new Vector2(-rectdoc.rect.width / 2, -rectdoc.rect.height / 2);
         var anchorMax = rectdoc.rect.center + new Vector2(rectdoc.rect.width / 2, rectdoc.rect.height / 2);
         var cam = rect.GetComponentInParent<Canvas>().worldCamera;
-        Vector2 worldMin = cam.ScreenToWorldPoint(anchorMin);
-        Vector2 worldMax = cam.ScreenToWorldPoint(anchorMax);
-        Vector2 worldSize = cam.ScreenToWorldPoint(rect.rect.size);
+        Vector2 worldMin = rectdoc.TransformPoint(anchorMin);
+        Vector2 worldMax = rectdoc.TransformPoint(anchorMax);
+        Vector2 worldSize = worldMax - worldMin;
         Debug.Log(" wordld dddasdadas + " + worldSize.x + "<" + worldSize.y);
         float sb = (worldMax.y - worldMin.y);
         float sa = (worldMax.x - worldMin.x);

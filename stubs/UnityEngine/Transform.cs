@@ -83,6 +83,12 @@ namespace UnityEngine
             Runtime.Refresh(gameObject);
         }
 
+        // A local point in world space; like position, scale and turn are left out.
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            return position + p;
+        }
+
         public Transform GetChild(int index)
         {
             return children[index];

@@ -20,6 +20,11 @@ namespace UnityEngine
             return new Vector2(a.x + b.x, a.y + b.y);
         }
 
+        public static Vector2 operator -(Vector2 a, Vector2 b)
+        {
+            return new Vector2(a.x - b.x, a.y - b.y);
+        }
+
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
