@@ -253,7 +253,7 @@ public class BigIntTest : MonoBehaviour
 
     /// <summary>
     /// Runs C, A and B in turn as nested coroutines, then writes one row per step index. Missing C
-    /// entries become empty strings; A and B entries are looked up without that guard.
+    /// and A entries become empty strings; B entries are looked up without that guard.
     /// </summary>
     IEnumerator TotalTestSave()
     {
@@ -288,9 +288,9 @@ public class BigIntTest : MonoBehaviour
             new DataForExperiment()
             {
                 lengthOfBigInt = i +string.Empty,
-                a_sample_result = a_dict_r[i + string.Empty],
+                a_sample_result = a_dict_r.ContainsKey(i + string.Empty) ? a_dict_r[i + string.Empty] : string.Empty,
                 b_sample_result = b_dict_r[i + string.Empty],
-                a_sample_value = a_dict[i+string.Empty],
+                a_sample_value = a_dict.ContainsKey(i + string.Empty) ? a_dict[i + string.Empty] : string.Empty,
                 b_sample_value = b_dict[i+string.Empty],
                 c_sample_value = c,
                 c_sample_result = c_r
@@ -309,7 +309,7 @@ public class BigIntTest : MonoBehaviour
     /// Abbreviates with one letter per factor of 1000. Up to 30 bits the value is exact, and below
     /// 1000 it is returned unchanged. Larger values keep only their top 30 bits so the long
     /// conversion cannot overflow; the dropped bits are added back through log2. Example: 2^40 (41
-    /// bits) shifts by 11 to 2^29, giving log10 = 8.730 + 3.311 = 12.041. That rounds to exponent
+    /// bits) shifts by 11 to 2^29, giving log10 = 8.730 + 3.311 = 12.041. Its floor is exponent
     /// 12 with mantissa 1100, index 3 gives "D", the head is "1.1", and the result is "1.1D".
     /// </summary>
     public string ToStringBitly(BigInteger val)
@@ -331,7 +331,7 @@ public class BigIntTest : MonoBehaviour
         BigInteger shrinkBig = BigInteger.RightShift(val, shrinkLength);
         long shrinkLong = BigInteger.ToInt64(shrinkBig);
         float log10ValFloat = Mathf.Log10(shrinkLong) + shrinkLength * log2;
-        int f20_0 = Mathf.RoundToInt(log10ValFloat);
+        int f20_0 = Mathf.FloorToInt(log10ValFloat);
         float back = log10ValFloat - f20_0;
         float f50 = Mathf.Pow(10, back);
         int f50_3 = Mathf.RoundToInt(f50 * 1000);
