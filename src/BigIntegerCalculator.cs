@@ -112,7 +112,10 @@ public class BigIntegerCalculator : IStatCalculator<BigInteger>
                     ResultTemp *= PercentList[i];
                     break;
                 case CalculationType.AddCalculation:
-                    ResultTemp += PercentList[i];
+                    BigInteger addValue = PercentList[i];
+                    for (int j = 0; j < addCount; j++)
+                        addValue *= 100;
+                    ResultTemp += addValue;
                     break;
                 case CalculationType.DivideCalculation:
                     ResultTemp /= PercentList[i];
