@@ -153,9 +153,9 @@ public class CloudButton : MonoBehaviour
 		PlayerPrefs.SetInt(gm.swm.ego_sword_lv_savename, temp.sword_lv);
 		PlayerPrefs.SetInt("current_sword_skin", temp.current_sword_skin);
 		PlayerPrefs.SetInt("current_sword_skin_type", temp.current_sword_skin_type);
-		// The loop length comes from this build's skin list, not from the record. A record with
-		// fewer entries than gm.skm.rift_skin would index past the end of rift_skin_have.
-		for (int i = 0; i < gm.skm.rift_skin.Length; i++)
+		// The loop length comes from this build's skin list, capped by the record's length. A record
+		// with fewer entries than gm.skm.rift_skin leaves the remaining skin keys as they were.
+		for (int i = 0; i < gm.skm.rift_skin.Length && i < temp.rift_skin_have.Length; i++)
 		{
 			PlayerPrefs.SetInt("rift_sword_skin_" + i, temp.rift_skin_have[i]);
 		}
@@ -949,9 +949,9 @@ public class CloudButton : MonoBehaviour
 			PlayerPrefs.SetInt(gm.ssm.stat_drop_soul[13].savename, temp.stat_dropsoul_14);
 			PlayerPrefs.SetInt(gm.ssm.stat_drop_soul[14].savename, temp.stat_dropsoul_15);
 
-			// The loop uses the local package count, so the record must carry at least that many
-			// buy counts.
-			for (int i = 0; i < gm.cash_mgr.package_savename.Length; i++)
+			// The loop uses the local package count, capped by the number of buy counts the record
+			// carries.
+			for (int i = 0; i < gm.cash_mgr.package_savename.Length && i < temp.pack_2019_03_buy_count.Length; i++)
 			{
 				PlayerPrefs.SetInt(gm.cash_mgr.package_savename[i], temp.pack_2019_03_buy_count[i]);
 			}
