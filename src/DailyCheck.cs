@@ -111,6 +111,7 @@ public class DailyCheck : MonoBehaviour {
 
         if (www.isNetworkError || www.isHttpError) { // 서버 시간 불러오기 실패
             
+            icon_loading.SetActive(false);
             gm.mm.Pop_Message(gm.lm.can_not_get_time_from_server);
         } else {
             // Takes characters 9–18 of the response as the date key, so the response must be at
