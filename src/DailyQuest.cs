@@ -125,6 +125,8 @@ public class DailyQuest : MonoBehaviour {
                 if (count[current_type_num[i]] >= data_quest_goal[current_type_num[i]]) {
                     // The button is only ever shown here; claiming hides it.
                     btn_get_reward[i].SetActive(true);
+                } else {
+                    btn_get_reward[i].SetActive(false);
                 }
             } else {
                 txt_count[i].text = "CLEAR";
