@@ -202,8 +202,9 @@ public class DialogManager : MonoBehaviour
 			EscapeKeyHandler.instance.AddEscDelgate(onEsc);
 		}
 		this.obj_dialog.SetActive(true);
+		this.current_callback = callback;
 		this.Do_Event(select_event);
-		// The callback is stored only after Do_Event has run, and only when it is non-null.
+		// The callback is stored before Do_Event runs, so a null callback clears any earlier one.
 		if (callback != null)
 		{
 			this.current_callback = callback;
