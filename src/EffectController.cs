@@ -275,9 +275,8 @@ public class EffectObjectPool
     {
         if (sowrdKind_0or_1 == 0)
         {
-            // Loops over the active count but indexes AllObjects, so which objects change depends
-            // on how many are active right now.
-            for (int i = 0; i < ActiveObjects.Count; i++)
+            // Loops over every object in the pool, active or not.
+            for (int i = 0; i < AllObjects.Count; i++)
             {
                 if(Key == "sword_line_0")
                 {
@@ -296,7 +295,7 @@ public class EffectObjectPool
         }
         else if (sowrdKind_0or_1 == 1)
         {
-            for (int i = 0; i < ActiveObjects.Count; i++)
+            for (int i = 0; i < AllObjects.Count; i++)
             {
                 if(Key == "sword_line_0")
                 {
@@ -326,11 +325,13 @@ public class EffectObjectPool
         }
         else
         {
-            // Oldest active object is restarted and handed out again; it is added to ActiveObjects
-            // a second time.
+            // Oldest active object is restarted and handed out again; it moves to the end of
+            // ActiveObjects, listed once per hand-out.
             GameObject tempObject = ActiveObjects[0];
+            ActiveObjects.RemoveAt(0);
             tempObject.SetActive(false);
             tempObject.SetActive(true);
+            ActiveObjects.Add(tempObject);
             ActiveObjects.Add(tempObject);
             AllObjects.Add(tempObject); // 경우에 따라 풀의 길이를 늘리고 싶을때를 대비한 코드
             retObject = tempObject;
@@ -341,12 +342,13 @@ public class EffectObjectPool
     }
 
     /// <summary>
-    /// The object is not checked for membership; retiring it twice pushes it onto the stack twice.
+    /// An object handed out more than once returns to the stack only when its last hand-out is retired.
     /// </summary>
     public void RetireObject(GameObject obj)
     {
+        if (!ActiveObjects.Remove(obj) || ActiveObjects.Contains(obj))
+            return;
         obj.SetActive(false);
         InactiveObjects.Push(obj);
-        ActiveObjects.Remove(obj);
     }
 }
