@@ -541,10 +541,6 @@ public class EpicSwordManager : MonoBehaviour
                 StatFactor factor1 = ExportSwordPassiveStatFactor(userEpicSwordInventory[i]);
                 if (factor1 != null)
                     result.Add(factor1);
-
-                StatFactor factor2 = ExportSwordPassiveStatFactor(userEpicSwordInventory[i]);
-                if (factor2 != null)
-                    result.Add(factor2);
             }
         }
 
