@@ -58,9 +58,10 @@ public class EpicSwordTester : MonoBehaviour
         style.alignment = TextAnchor.MiddleCenter;
         style.margin = new RectOffset(10, 10, 10, 10);
         style.border = new RectOffset(5, 5, 5, 5);
-        // OnGUI can run several times per frame, and this creates a new 600x1 texture on every
-        // call without destroying the old one.
-        style.normal.background = MakeTex(600, 1, Color.white);
+        // OnGUI can run several times per frame, so the 600x1 background texture is created once
+        // and reused.
+        if (style.normal.background == null)
+            style.normal.background = MakeTex(600, 1, Color.white);
         style.normal.textColor = Color.black;
         style.wordWrap = true;
 
