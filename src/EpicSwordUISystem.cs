@@ -1072,9 +1072,16 @@ public class EpicSwordUISystem : MonoBehaviour
         }
         else
         {
-            // Unowned swords come from the current UI list, so a sword hidden by the filters
-            // returns null.
+            // Unowned swords come from the current UI list first. A sword hidden by the filters
+            // is looked up in the manager's unfiltered lists.
             foreach(EpicSword sword in Sword_Inventory)
+            {
+                if(curSwordId == sword.Id)
+                {
+                    return sword;
+                }
+            }
+            foreach(EpicSword sword in epicSwordManager. GetSwordUserOnlyHonHave(). Concat(epicSwordManager. GetTotalSwordNotHaveOrHonHaveAsDefault()))
             {
                 if(curSwordId == sword.Id)
                 {
