@@ -73,7 +73,7 @@ public class GameEventDetector
         }
         Dictionary<string, OnGameEvent> curEvent = GameEventSet[eventType];
 
-        foreach (OnGameEvent eventExecute in curEvent.Values)
+        foreach (OnGameEvent eventExecute in new List<OnGameEvent>(curEvent.Values))
         {
             Debug.Log("이벤트 발생 적용 ~~~~");
             eventExecute.Invoke(eventType);
