@@ -661,6 +661,7 @@ public class HelperManager : MonoBehaviour {
 
 			} else {
 				Unlock_Helper ();
+				return;
 			}
 		} else { //장착중인 헬퍼일 때
 			current_helper.txt_equip.text = gm.lm.summon;
