@@ -149,12 +149,12 @@ public class HelperSkill_Range_5 : HelperSkill
 
         // Recomputing the stats with skill_on false removes the doubling and the fixed attack
         // speed.
-        GameManager.instance.melee_helper_mgr.Count_Stat(helper);
-        GameManager.instance.melee_helper_mgr.Count_Dmg(helper);
+        helper.helper_mgr.Count_Stat(helper);
+        helper.helper_mgr.Count_Dmg(helper);
 
-        if (GameManager.instance.melee_helper_mgr.win_info.activeSelf)
+        if (helper.helper_mgr.win_info.activeSelf)
         {
-            GameManager.instance.melee_helper_mgr.Refresh_Info_Page();
+            helper.helper_mgr.Refresh_Info_Page();
         }
     }
 
