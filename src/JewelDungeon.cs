@@ -225,9 +225,9 @@ public class JewelDungeon : MonoBehaviour
 
 	public void LvUp_Pickaxe()
 	{
-		if (pickaxe_lv < pickaxe_lv_max)
+		if (pickaxe_lv < pickaxe_lv_max && gm.rift_mgr.rfp >= pickaxe_lvup_cost)
 		{
-			// The cost is taken from rfp without checking that enough remains.
+			// The cost is taken from rfp only when enough remains.
 			gm.rift_mgr.rfp -= pickaxe_lvup_cost;
 			pickaxe_lv++;
 			PlayerPrefs.SetInt(pickaxe_lv_savename, pickaxe_lv);
