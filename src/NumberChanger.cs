@@ -1754,12 +1754,11 @@ public class NumberChanger : MonoBehaviour
     /// <param name="persent">百分比</param>
     public void Persent_Counter(BigInteger num, int persent)
     {
-        // The divisor is 100/persent, worked out with integer division. For example, persent 25
-        // gives num/4, persent 30 gives num/3 (100/30 = 3), and persent 60 gives num/1 (100/60 =
-        // 1).
+        // The share is num*persent/100, worked out with integer division. For example, persent 25
+        // gives num/4 and persent 30 gives 30% of num.
         if (persent <= 100 && persent > 0)
         {
-            persent_result = num / (100 / persent);
+            persent_result = num * persent / 100;
         }
         else if (persent <= 0)
         {
@@ -1769,9 +1768,9 @@ public class NumberChanger : MonoBehaviour
         }
         else
         {
-            // Above 100, the multiplier is persent/100 with integer division. For example, 150
-            // gives num*1 and 250 gives num*2.
-            persent_result = num * (persent / 100);
+            // Above 100, the result is num*persent/100 with integer division. For example, 150
+            // gives one and a half times num.
+            persent_result = num * persent / 100;
         }
     }
 
@@ -1783,9 +1782,8 @@ public class NumberChanger : MonoBehaviour
     /// <param name="lv">乘等級常數</param>
     public void Percent_Counter(BigInteger num, int amount, int lv)
     {
-        // amount must be between 1 and 100. An amount of 0, or one above 100 (where 100/amount is
-        // 0), makes this a division by zero. For example, amount 5 gives num/20.
-        percent_answer = num / (100 / amount);
+        // The share is num*amount/100 with integer division. For example, amount 5 gives num/20.
+        percent_answer = num * amount / 100;
         // Scales the percentage share by lv. For example, num 1000, amount 10 and lv 3 give 100*3
         // = 300.
         percent_answer *= lv;        //觸發時等次積+
@@ -1799,8 +1797,8 @@ public class NumberChanger : MonoBehaviour
     /// <param name="repeat">一般常數</param>
     public void Percent_Counter_v3(BigInteger num, int amount, ulong repeat)
     {
-        // Uses the same divisor rule as Percent_Counter, so amount must be between 1 and 100.
-        percent_answer = num / (100 / amount);
+        // Works out the share the same way as Percent_Counter.
+        percent_answer = num * amount / 100;
         percent_answer *= repeat;        //固定值+
     }
 
@@ -1813,7 +1811,7 @@ public class NumberChanger : MonoBehaviour
     public void Percent_Counter_v4(BigInteger num, int amount, BigInteger repeat)
     {
         // Same as v3, but repeat is a BigInteger, so the multiplier is not limited to ulong.
-        percent_answer = num / (100 / amount);
+        percent_answer = num * amount / 100;
         percent_answer *= repeat;        //固定值+
     }
 
@@ -1860,8 +1858,8 @@ public class NumberChanger : MonoBehaviour
     public BigInteger BigIntPercent(BigInteger num, int amount, BigInteger repeat)
     {
         // This also overwrites the shared percent_answer field with the share before it is
-        // multiplied by repeat, and it has the same limit of amount between 1 and 100.
-        percent_answer = num / (100 / amount);
+        // multiplied by repeat.
+        percent_answer = num * amount / 100;
 
         // The returned value is the share times repeat. percent_answer itself keeps only the
         // unmultiplied share.
