@@ -134,6 +134,9 @@ public class ObjectPoolManager : MonoBehaviour
     private void OnDestroy()
     {
         slash_pool.Dispose();
-        singleton = null;
+        if (singleton == this)
+        {
+            singleton = null;
+        }
     }
 }
