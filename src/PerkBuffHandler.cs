@@ -177,9 +177,15 @@ public class PerkBuffHandler
 
     public void Clear()
     {
-        // Drops every buff and marks the stat system for a resync.
+        // Drops every buff, hides its effect objects and resyncs the stat system.
+        foreach (Buff buff in ActiveBuffList)
+        {
+            EpicSwordManager.instance.perkHandler.Add_NotYetCalcStats(buff.buffStatFactor.GetStatType());
+            buff.CurActiveTime = buff.Duration;
+            Draw(buff);
+        }
         ActiveBuffList.Clear();
-        isSync = false;
+        Sync();
     }
     void Sync()
     {
