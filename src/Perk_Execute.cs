@@ -28,6 +28,11 @@ public class Perk_Execute : PerkManager
 
     public override void Off_Perk()
     {
+        if (Cor_Current_Execute_Timer != null)
+        {
+            StopCoroutine(Cor_Current_Execute_Timer);
+            Cor_Current_Execute_Timer = null;
+        }
         Disable_Execute();
     }
 
