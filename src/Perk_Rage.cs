@@ -203,9 +203,8 @@ public class Perk_Rage : PerkManager
         if (perkSuperMgr.IsPerkActive(EPerkType.Rage, 1))
         {
             int rate = perkSuperMgr.GetAmount<int>(EPerkType.Rage, 1);
-            // rate and rage_gauge_max are both ints, so this division yields 0 whenever rate is
-            // below 100.
-            nc.Percent_Counter(GameManager.instance.player_crit_dmg, rage_gauge_max, rate / rage_gauge_max);
+            // rate is the percentage itself, so a rate below 100 still gives its share.
+            nc.Percent_Counter(GameManager.instance.player_crit_dmg, rate, 1);
             BigInteger final_damage = nc.percent_answer;
 
             GameManager.instance.Draw_Damage(final_damage, false, Color.red);
@@ -225,7 +224,7 @@ public class Perk_Rage : PerkManager
             if (perkSuperMgr.IsPerkActive(EPerkType.Rage, 5))
             {
                 int rate = perkSuperMgr.GetAmount<int>(EPerkType.Rage, 5);
-                nc.Percent_Counter(GameManager.instance.player_crit_dmg, rage_gauge_max, rate / rage_gauge_max);
+                nc.Percent_Counter(GameManager.instance.player_crit_dmg, rate, 1);
                 BigInteger final_damage = nc.percent_answer;
 
                 GameManager.instance.Draw_Damage(final_damage, false, Color.red);
@@ -272,7 +271,7 @@ public class Perk_Rage : PerkManager
     /// </summary>
     public bool Is_Activated_Sub_Perk_EgoSwordTrick()
     {
-        if (perkSuperMgr.IsPerkActive(EPerkType.Rage, 4) && is_rage_active)
+        if (perkSuperMgr.IsPerkActive(EPerkType.Rage, 3) && is_rage_active)
         {
             int perk_amount = perkSuperMgr.GetAmount<int>(EPerkType.Rage, 3);
             // The roll is 1 to 100 and the test is strict, so an amount of n succeeds n-1 times in
@@ -288,7 +287,7 @@ public class Perk_Rage : PerkManager
 
     public int GetCurEgoSwordTrickChance()
     {
-        if (perkSuperMgr.IsPerkActive(EPerkType.Rage, 4) && is_rage_active)
+        if (perkSuperMgr.IsPerkActive(EPerkType.Rage, 3) && is_rage_active)
         {
             int perk_amount = perkSuperMgr.GetAmount<int>(EPerkType.Rage, 3);
             return perk_amount;
