@@ -57,6 +57,8 @@ public class PlayCloudDataManager : MonoBehaviour {
 
     public string loadedData { get; private set; }
 
+    private string dataToCommit;
+
 
 
     public bool isAuthenticated {
@@ -154,7 +156,7 @@ public class PlayCloudDataManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The coroutine waits on isProcessing, which only OnGameLoad clears.
+    /// The coroutine waits on isProcessing, which OnGameLoad or a failed open in OnFileOpenToLoad clears.
     /// </summary>
     private IEnumerator LoadFromCloudRoutin(Action<string> loadAction) {
 
@@ -168,8 +170,8 @@ public class PlayCloudDataManager : MonoBehaviour {
 
 
 
-        // If the open fails, OnFileOpenToLoad never clears isProcessing, so this loop keeps
-        // waiting and loadAction is not called.
+        // If the open fails, OnFileOpenToLoad clears isProcessing, so this loop ends and
+        // loadAction is still called.
         while (isProcessing) {
             yield return null;
         }
@@ -181,12 +183,13 @@ public class PlayCloudDataManager : MonoBehaviour {
 
 
     /// <summary>
-    /// The string is parked in loadedData because the open callback takes no payload; a load
-    /// finishing later may overwrite it.
+    /// The string is parked in dataToCommit because the open callback takes no payload; a load
+    /// finishing later only changes loadedData.
     /// </summary>
     public void SaveToCloud(string dataToSave) {
         if(isAuthenticated) {
             loadedData = dataToSave;
+            dataToCommit = dataToSave;
             isProcessing = true;
             PlayGamesPlatform playgames = ((PlayGamesPlatform)Social.Active);
 
@@ -200,7 +203,7 @@ public class PlayCloudDataManager : MonoBehaviour {
     {
         if(status == SavedGameRequestStatus.Success) {
             // UTF-8 is used on both save and load, so any text survives the round trip unchanged.
-            byte[] dataByteToSave = StringToBytes(loadedData);
+            byte[] dataByteToSave = StringToBytes(dataToCommit);
 
             SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
 
@@ -213,6 +216,8 @@ public class PlayCloudDataManager : MonoBehaviour {
         }
         else {
             Debug.LogWarning("Error opening Saved Game" + status);
+            isProcessing = false;
+            GameManager.instance.cloud.obj_save_icon.SetActive(false);
         }
     }
 
@@ -231,6 +236,7 @@ public class PlayCloudDataManager : MonoBehaviour {
         }
 
         else {
+            isProcessing = false;
 
             Debug.LogWarning("Error opening Saved Game" + status); 
 
@@ -269,8 +275,8 @@ public class PlayCloudDataManager : MonoBehaviour {
 
 
 
-        // Reached only after a commit callback; a failed open leaves isProcessing true and the
-        // save icon showing.
+        // Reached only after a commit callback; a failed open clears isProcessing and the
+        // save icon in OnFileOpenToSave.
         isProcessing = false;
         GameManager.instance.cloud.obj_save_icon.SetActive(false);
 
