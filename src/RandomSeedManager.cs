@@ -33,6 +33,7 @@ public class RandomSeedManager : MonoBehaviour
             Random.state = NoSeedRandomState; // 원래의 난수결정 패턴을 불러옴
 
             int ran = Random.Range(randomNumberMin, randomNumberMax); // 시드값 결정
+            NoSeedRandomState = Random.state;
             Random.seed = ran; // 시드값 설정
             curRandomState = Random.state; // 패턴 가져오기
             PlayerPrefs.SetString(savename, JsonUtility.ToJson(curRandomState)); // 패턴 저장
