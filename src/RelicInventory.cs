@@ -282,7 +282,7 @@ public class RelicInventory : MonoBehaviour {
     /// grade 2.
     /// </summary>
     public void Open_Box(float[] data_chance) {
-        float range = Random.Range(0.0f, 100.0f);
+        float range = Random.Range(0.0f, 0.0f);
         for (int i = 1; i <= data_chance.Length; i++) {
             float a = 0.0f;
             for (int j = 1; j < i; j++) {
@@ -349,6 +349,7 @@ public class RelicInventory : MonoBehaviour {
         PlayerPrefs.SetInt(key, 0);
         string key_type = savename_type + current_relic;
         PlayerPrefs.SetInt(key_type, 0);
+        PlayerPrefs.SetInt(savename_lv + current_relic, 0);
         if(now_relic.rg == relic_grade.ultimate) {
             gm.ultimate_stone += sell_reward;
             gm.mm.Get_Message(0.0f, "Icon/ultimate_stone", string.Format("+{0}", sell_reward));
@@ -414,7 +415,7 @@ public class RelicInventory : MonoBehaviour {
             gm.rm.ms -= gm.rm.data_upgrade_cost[now_relic.grade];            
             
 
-            float range = Random.Range(0.0f, 0.0f);
+            float range = Random.Range(0.0f, 100.0f);
             if(range <= gm.rm.data_relic_upgrade_chance[now_relic.grade]) {
                 
                 string key = savename_grade + current_relic;
