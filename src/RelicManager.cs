@@ -352,7 +352,7 @@ public class RelicManager : MonoBehaviour {
                 switch (relic[i].rt) {
                     // BigInteger division truncates: a table value of 25 adds 2 to atk_mult.
                     case relic_type.atk_mult: atk_mult += data_atk_mult[relic[i].grade] / 10; break;
-                    case relic_type.atk_bonus: soul_atk_charge += data_atk_bonus[relic[i].grade]; crit_mult += data_atk_bonus[relic[i].grade]; break;
+                    case relic_type.atk_bonus: soul_atk_charge += data_atk_bonus[relic[i].grade]; crit_mult += data_atk_bonus[relic[i].grade] / 10; break;
                     case relic_type.crit_chance: crit_chance += data_crit_chance[relic[i].grade]; break;
                     case relic_type.soul_mult: soul_mult += data_soul_mult[relic[i].grade]; break;
                     case relic_type.soul_atk_charge: soul_atk_charge += data_soul_atk_charge[relic[i].grade]; break;
@@ -547,14 +547,14 @@ public class RelicManager : MonoBehaviour {
     }
 
     public void Do_Reforge() {
-        if(gm.ruby >= data_reforge_cost[now_relic.grade]) {
+        if(gm.ruby >= reforge_cost) {
             StartCoroutine(Cor_Shake_Relic(win_reforge, Reforge_Relic));
         }
     }
 
     public void Reforge_Relic() {
-        if (gm.ruby >= data_reforge_cost[now_relic.grade]) {
-            gm.ruby -= data_reforge_cost[now_relic.grade];
+        if (gm.ruby >= reforge_cost) {
+            gm.ruby -= reforge_cost;
 
             string savename_type = "relic_type_" + current_relic;
             // Random.Range with ints excludes the upper bound, so types are 1 to 6; the loop
