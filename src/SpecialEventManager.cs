@@ -122,15 +122,15 @@ public class SpecialEventManager : MonoBehaviour
         DateTime targetDate = TimeUtility.ConvertValsalinTimeStringToDateTime(curDate);
         foreach (EventInfo eInfo in preDump.EventInfoArray)
         {
-            // This reads TimeEnded, not TimeStarted. The test below compares the server time
-            // against the end time.
-            string start = eInfo.TimeEnded;
+            // This reads TimeStarted. The test below compares the server time against the start
+            // time.
+            string start = eInfo.TimeStarted;
             DateTime startTime = TimeUtility.ConvertValsalinTimeStringToDateTime(start);
 
             Debug.Log(targetDate + "," + startTime);
-            // An event qualifies when startTime is the same as or later than the server time, as
+            // An event qualifies when the server time is the same as or later than startTime, as
             // judged by TimeUtility.
-            bool isStartTimeNow = TimeUtility.IsSameOrLaterThan(startTime, targetDate);
+            bool isStartTimeNow = TimeUtility.IsSameOrLaterThan(targetDate, startTime);
 
             if (!isStartTimeNow)
             {
