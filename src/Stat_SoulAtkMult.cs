@@ -43,7 +43,7 @@ public class Stat_SoulAtkMult : StatManager
         // The helper factor is applied only when the helper's grade is above zero.
         if (gm.range_helper_mgr.helper[2].grade > 0)
         {
-            repeat_count *= (1 + gm.range_helper_mgr.helper[2].global_skill / 100);
+            repeat_count = repeat_count * (100 + gm.range_helper_mgr.helper[2].global_skill) / 100;
         }
 
         // Counting is skipped during Awake's first Refresh, because active_counter becomes true
