@@ -76,9 +76,8 @@ public class UlongCalculator : IStatCalculator<ulong>
             Calculate();
         }
 
-        // If a multiply or divide leaves Result below Base, this unsigned subtraction wraps around
-        // in the default unchecked context.
-        IncrementTemp = ResultTemp - BaseNumber;
+        // If a multiply or divide leaves Result below Base, the increment is reported as 0.
+        IncrementTemp = ResultTemp > BaseNumber ? ResultTemp - BaseNumber : 0;
         isIncrementUpToDate = true;
     }
 
