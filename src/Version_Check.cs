@@ -10,8 +10,8 @@ public class Version_Check : MonoBehaviour
     /// </summary>
     public GameObject win_version;
     /// <summary>
-    /// Versions are read as floats, so only a value like 2.0 parses. A three-part value such as
-    /// 2.0.6 makes float.Parse throw.
+    /// Versions are compared part by part as integers, so a three-part value such as
+    /// 2.0.6 is handled.
     /// </summary>
     float current_ver;
     float local_ver;
@@ -60,13 +60,12 @@ public class Version_Check : MonoBehaviour
             string logMessage = www.downloadHandler.text;
             Debug.Log(logMessage);
             JsonData data = JsonMapper.ToObject(logMessage);
-            current_ver = float.Parse(data["version"].ToString());
-            Debug.Log(current_ver);
-            local_ver = float.Parse(Application.version);
+            string server_ver = data["version"].ToString();
+            Debug.Log(server_ver);
 
             // Stops play and freezes time until the user goes to the store or quits. A failed
             // request leaves play running.
-            if (local_ver < current_ver)
+            if (CompareVersions(Application.version, server_ver) < 0)
             {
                 Player.instace.ps = player_state.stop;
                 Time.timeScale = 0f;
@@ -99,5 +98,20 @@ public class Version_Check : MonoBehaviour
     public void Exit()
     {
         NativeUtility.instance.QuitApp();
+    }
+
+    private static int CompareVersions(string a, string b)
+    {
+        string[] pa = a.Split('.');
+        string[] pb = b.Split('.');
+        int n = Mathf.Max(pa.Length, pb.Length);
+        for (int i = 0; i < n; i++)
+        {
+            int va = 0, vb = 0;
+            if (i < pa.Length) int.TryParse(pa[i], out va);
+            if (i < pb.Length) int.TryParse(pb[i], out vb);
+            if (va != vb) return va.CompareTo(vb);
+        }
+        return 0;
     }
 }

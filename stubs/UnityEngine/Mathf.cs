@@ -17,6 +17,11 @@ namespace UnityEngine
             return value < min ? min : (value > max ? max : value);
         }
 
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
+
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
