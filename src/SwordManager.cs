@@ -134,9 +134,8 @@ public class SwordManager : MonoBehaviour
 
         if (gm.melee_helper_mgr.helper[(int)Helper_Melee.helper_4].grade > 0)
         {
-            // global_skill / 100 is worked out before the cast, so a skill of 150 gives a
-            // multiplier of 2 and values under 100 leave atk as it is.
-            atk *= (int)(1 + (gm.melee_helper_mgr.helper[(int)Helper_Melee.helper_4].global_skill / 100));
+            // global_skill is a percentage, so a skill of 150 gives two and a half times atk.
+            atk = atk * (100 + gm.melee_helper_mgr.helper[(int)Helper_Melee.helper_4].global_skill) / 100;
         }
 
         // Integer division: an atk of 57 gives 5.

@@ -202,9 +202,8 @@ public class SwordSkinManager : MonoBehaviour
 
     public void Refresh_Stat()
     {
-        // Whole-number division: a global_skill under 100 adds nothing, and 250 gives 2, which
-        // triples the stat.
-        var helper_skill_value = gm.melee_helper_mgr.helper[2].global_skill / 100;
+        // global_skill is a percentage: 250 adds two and a half times the stat.
+        var helper_skill_value = gm.melee_helper_mgr.helper[2].global_skill;
 
         for (int i = 0; i < rift_skin.Length; i++)
         {
@@ -220,7 +219,7 @@ public class SwordSkinManager : MonoBehaviour
 
             if (gm.melee_helper_mgr.IsPassiveSkill_On(2))
             {
-                rift_skin[i].stat += rift_skin[i].stat * helper_skill_value;
+                rift_skin[i].stat += rift_skin[i].stat * helper_skill_value / 100;
             }
         }
     }
