@@ -191,9 +191,9 @@ public class ServerBehaviour : MonoBehaviour
         
         PlayerPrefs.SetInt("current_sword_skin", loaded_data.current_sword_skin);
         PlayerPrefs.SetInt("current_sword_skin_type", loaded_data.current_sword_skin_type);
-        // The bound comes from the scene's array, not the save. A save array shorter than
-        // rift_skin throws and stops every write after this point.
-        for (int i = 0; i < data.skm.rift_skin.Length; i++)
+        // The bound comes from the scene's array, capped by the save's. A save array shorter than
+        // rift_skin leaves the remaining skin keys as they were.
+        for (int i = 0; i < data.skm.rift_skin.Length && i < loaded_data.rift_skin_have.Length; i++)
         {
             PlayerPrefs.SetInt("rift_sword_skin_" + i, loaded_data.rift_skin_have[i]);
         }
@@ -1025,10 +1025,10 @@ public class ServerBehaviour : MonoBehaviour
             PlayerPrefs.SetInt(data.ssm.stat_drop_soul[13].savename, loaded_data.stat_dropsoul_14);
             PlayerPrefs.SetInt(data.ssm.stat_drop_soul[14].savename, loaded_data.stat_dropsoul_15);
             // 패키지 정보 불러오기
-            for(int i = 0; i < data.cash_mgr.package_savename.Length; i++)
+            for(int i = 0; i < data.cash_mgr.package_savename.Length && i < loaded_data.pack_2019_03_buy_count.Length; i++)
             {
-                // One purchase count is read per package savename, so the save's array must be at
-                // least that long.
+                // One purchase count is read per package savename, as far as the save's array
+                // reaches.
                 PlayerPrefs.SetInt(data.cash_mgr.package_savename[i], loaded_data.pack_2019_03_buy_count[i]);
             }
         }
