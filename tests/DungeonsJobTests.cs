@@ -220,6 +220,10 @@ public class DungeonsJobTests
         Assert.Equal(10, gm.ultimate_stone);
         Assert.Equal(1, PlayerPrefs.GetInt(jd.boss_kill_savename));
         Assert.Equal(10, PlayerPrefs.GetInt("ultimate_stone"));
+
+        // The pickaxe costs rift points: with none it stays at its level.
+        Commands.Press("JewelDungeon.LvUp_Pickaxe", null);
+        Assert.Equal(1, jd.pickaxe_lv);
     }
 
     [Fact]

@@ -125,6 +125,15 @@ public class MetaJobTests
         Assert.Equal(1, gm.arti_slavepower.lv);
         Assert.Equal(5, gm.sm.monster_lv);
         Assert.False(gm.cloud.id_data_load);
+
+        // A record from an older build, with fewer rift skins than this one, still restores in full.
+        string record = System.IO.Path.Combine(Application.persistentDataPath, "SavedGames", "game_save_data");
+        System.IO.File.WriteAllText(record, System.Text.RegularExpressions.Regex.Replace(
+            System.IO.File.ReadAllText(record), "\"rift_skin_have\":\\[[^\\]]*\\]", "\"rift_skin_have\":[0]"));
+        Commands.Press("Arti_SlavePower.LvUp", null);
+        Commands.Press("CloudButton.LoadData", null);
+        EngineHost.Run(6);
+        Assert.Equal(1, GameManager.instance.arti_slavepower.lv);
     }
 
     [Fact]
@@ -351,6 +360,16 @@ public class MetaJobTests
         gm = TestWorld.RestartField();
         Assert.Equal("CLEAR", gm.daily_quest.txt_count[0].text);
         Assert.Equal("CLEAR", gm.daily_quest.txt_count[2].text);
+    }
+
+    [Fact]
+    public void DailyQuests_ARerollHidesTheButtonOfAnUnclaimedGoal()
+    {
+        GameManager gm = TestWorld.StartField(("daily_quest_type_0", 1), ("daily_quest_count_0", 500),
+            ("daily_quest_type_1", 0), ("daily_quest_type_2", 3));
+        Assert.True(gm.daily_quest.btn_get_reward[0].activeSelf);
+        Commands.Press("DailyQuest.Reset_Quest", null);
+        Assert.False(gm.daily_quest.btn_get_reward[0].activeSelf);
     }
 
     [Fact]
@@ -658,11 +677,13 @@ public class MetaJobTests
         Assert.False(Firebase.Messaging.FirebaseMessaging.TokenRegistrationOnInitEnabled);
     }
 
-    [Fact]
-    public void VersionCheck_ANewerServerVersionStopsPlay()
+    [Theory]
+    [InlineData("2.0")]
+    [InlineData("2.0.6")]
+    public void VersionCheck_ANewerServerVersionStopsPlay(string version)
     {
         GameManager gm = TestWorld.StartField(() => System.IO.File.WriteAllText(System.IO.Path.Combine(
-            Application.persistentDataPath, GameServer.ServerStore.FileName), "{\"current_version\": \"2.0\"}"));
+            Application.persistentDataPath, GameServer.ServerStore.FileName), "{\"current_version\": \"" + version + "\"}"));
         Assert.Equal(player_state.stop, gm.player.ps);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Object.FindObjectOfType<Version_Check>().win_version.activeSelf);
