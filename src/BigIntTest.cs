@@ -331,16 +331,15 @@ public class BigIntTest : MonoBehaviour
         BigInteger shrinkBig = BigInteger.RightShift(val, shrinkLength);
         long shrinkLong = BigInteger.ToInt64(shrinkBig);
         float log10ValFloat = Mathf.Log10(shrinkLong) + shrinkLength * log2;
-        int f20_0 = Mathf.FloorToInt(log10ValFloat);
-        float back = log10ValFloat - f20_0;
-        float f50 = Mathf.Pow(10, back);
-        int f50_3 = Mathf.RoundToInt(f50 * 1000);
-        int bitly_20_0 = f20_0;
-        int bitly_10 = bitly_20_0 + 1;
-        int alphabetIndex = (bitly_10 - 1) / 3 - 1;
-        int lengthBeforeDot = (bitly_10 - 1) % 3;
+        int tempNumOfDigit = Mathf.FloorToInt(log10ValFloat);
+        float tempNumberFract = log10ValFloat - tempNumOfDigit;
+        float headerTemp = Mathf.Pow(10, tempNumberFract);
+        int resultHeader = Mathf.RoundToInt(headerTemp * 1000);
+        int numOfDigit = tempNumOfDigit + 1;
+        int alphabetIndex = (numOfDigit - 1) / 3 - 1;
+        int lengthBeforeDot = (numOfDigit - 1) % 3;
         string alphabet = NumToAlphabet(alphabetIndex);
-        string head = GetHeadString(f50_3 + string.Empty, lengthBeforeDot);
+        string head = GetHeadString(resultHeader + string.Empty, lengthBeforeDot);
         return head + alphabet;
     }
 
