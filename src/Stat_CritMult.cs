@@ -36,7 +36,7 @@ public class Stat_CritMult : StatManager
             gm.crit_mult_lv *= (BigInteger)gm.ep.data_bounty[gm.bhm.store.badge[1].badge_lv].bounty_badge_stat_1;
 
         if (gm.range_helper_mgr.helper[3].grade > 0)
-            gm.crit_mult_lv = gm.crit_mult_lv * (BigInteger)(100 + gm.range_helper_mgr.helper[3].global_skill) / (BigInteger)100;
+            gm.crit_mult_lv = gm.crit_mult_lv * (100 + gm.range_helper_mgr.helper[3].global_skill) / 100;
 
         if (active_counter == true)
         {

@@ -137,13 +137,13 @@ public class BigIntStringfier
 
             float tempLog = Mathf.Log10(header) + shiftValue * log2;
             Debug.Log(header + " ,로그템프  :  " + tempLog);
-            int tempNumOfDigit = (int)Mathf.FloorToInt(tempLog);
+            int tempNumOfDigit = Mathf.FloorToInt(tempLog);
             float tempNumberFract = tempLog - tempNumOfDigit ;
 
             float headerTemp = Mathf.Pow(10,tempNumberFract);
             // The fractional part of the log gives the mantissa in [1,10); multiplied by 1000 it
             // gives a 4-digit head for GetHeadString.
-            int resultHeader= (int)Mathf.RoundToInt(headerTemp * 1000);
+            int resultHeader= Mathf.RoundToInt(headerTemp * 1000);
 
             int resultLog = tempNumOfDigit;
             int numOfDigit = resultLog + 1;
