@@ -282,7 +282,7 @@ public class RelicInventory : MonoBehaviour {
     /// grade 2.
     /// </summary>
     public void Open_Box(float[] data_chance) {
-        float range = Random.Range(0.0f, 0.0f);
+        float range = Random.Range(0.0f, 100.0f);
         for (int i = 1; i <= data_chance.Length; i++) {
             float a = 0.0f;
             for (int j = 1; j < i; j++) {

@@ -267,6 +267,20 @@ public class MetaJobTests
         EngineHost.Run(1.5f);
         Assert.Equal(400, gm.ruby);
         Assert.Equal(relic_state.empty, rm.relic[2].rs);
+
+        // The inventory's ruby box rolls the same odds: 21 boxes all of one grade come less than
+        // once in a million runs.
+        Commands.Press("Cheat.Cheat_Ruby", null);
+        Commands.Press("Relic#8.On_Select", null);
+        System.Collections.Generic.HashSet<int> grades = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 21; i++)
+        {
+            Commands.Press("RelicInventory.Do_RubyBox_0", null);
+            EngineHost.Run(1.5f);
+            grades.Add(gm.ri.relic[0].grade);
+        }
+        Assert.Equal(100400 - 21 * rm.ruby_box_0_cost, gm.ruby);
+        Assert.True(grades.Count > 1);
     }
 
     [Fact]
