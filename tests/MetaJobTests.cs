@@ -1,6 +1,7 @@
 using DateTime = System.DateTime;
 using DayOfWeek = System.DayOfWeek;
 using System.Globalization;
+using System.Collections.Generic;
 using Keiwando.BigInteger;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -272,7 +273,7 @@ public class MetaJobTests
         // once in a million runs.
         Commands.Press("Cheat.Cheat_Ruby", null);
         Commands.Press("Relic#8.On_Select", null);
-        System.Collections.Generic.HashSet<int> grades = new System.Collections.Generic.HashSet<int>();
+        var grades = new HashSet<int>();
         for (int i = 0; i < 21; i++)
         {
             Commands.Press("RelicInventory.Do_RubyBox_0", null);
