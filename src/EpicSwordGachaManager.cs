@@ -248,8 +248,8 @@ public class EpicSwordGachaManager : MonoBehaviour
             }
 
             int selectedSwordIndex = 0;
-            // chance is an integer from 0 to totalChance minus 1, checked with <= against a
-            // running sum. For weights 3 and 5, chance 0 to 3 picks index 0 and 4 to 7 picks index
+            // chance is an integer from 0 to totalChance minus 1, checked with < against a
+            // running sum. For weights 3 and 5, chance 0 to 2 picks index 0 and 3 to 7 picks index
             // 1.
             int chance = UnityEngine.Random.Range(0, totalChance);
 
@@ -258,7 +258,7 @@ public class EpicSwordGachaManager : MonoBehaviour
             for (int i = 0; i < totalSwordCount; i++)
             {
                 chanceAcc += int.Parse(info[i].sword_chance);
-                if (chance <= chanceAcc)
+                if (chance < chanceAcc)
                 {
                     selectedSwordIndex = i;
                     break;

@@ -136,15 +136,15 @@ public class PvpBattleManager : MonoBehaviour
 
             yield return null;
         }
-        // Only the player dead gives Player to EndBattle, both dead gives Enemy, and any other
-        // case stops with no winner.
-        if(IsMyDead == true && IsEnemyDead != true)
-        {
-            EndBattle(PvpTeamType.Player);
-        }
-        else if(IsEnemyDead == true && IsMyDead == true)
+        // The player dead (alone or with the enemy) makes Enemy the winner, only the enemy dead
+        // makes Player the winner, and no death stops with no winner.
+        if(IsMyDead == true)
         {
             EndBattle(PvpTeamType.Enemy);
+        }
+        else if(IsEnemyDead == true)
+        {
+            EndBattle(PvpTeamType.Player);
         }
         else
         {

@@ -37,7 +37,7 @@ public class Stage_Stat_Soul : StatManager  //Soul
     public override void Refresh()
     {
         // Read at index lv, so rows 0 to max_lv must exist.
-        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_drop);
 
         menu.txt_head.text = string.Format("Lv{0:N0} {1}", lv, item_name);
 

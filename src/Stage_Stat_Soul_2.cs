@@ -37,7 +37,7 @@ public class Stage_Stat_Soul_2 : StatManager  //Soul default
     public override void Refresh()
     {
         // lv is the table index, so entries 0 through max_lv are required.
-        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_drop);
 
         menu.txt_head.text = string.Format("Lv{0:N0} {1} 2", lv, item_name);
 

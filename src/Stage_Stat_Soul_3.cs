@@ -88,9 +88,9 @@ public class Stage_Stat_Soul_3 : StatManager
 
     public override void Refresh()
     {
-        // The bonus is read from the stg_atk column of the stage point table at index lv, so that
-        // table needs at least max_lv + 1 rows (501).
-        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        // The bonus is read from the stg_soul_drop column of the stage point table at index lv, so
+        // that table needs at least max_lv + 1 rows (501).
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_drop);
         menu.txt_head.text = string.Format("Lv{0:N0} {1} 3", lv, item_name);
         gm.nc.Changer(item_info + " +", total_amount, menu.txt_info);
         menu.txt_info.text += "%";

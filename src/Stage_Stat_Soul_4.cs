@@ -89,9 +89,9 @@ public class Stage_Stat_Soul_4 : StatManager
 
     public override void Refresh()
     {
-        // Reads stg_atk at index lv; lv must stay within 0..max_lv so the table lookup stays in
-        // range.
-        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        // Reads stg_soul_drop at index lv; lv must stay within 0..max_lv so the table lookup stays
+        // in range.
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_drop);
         menu.txt_head.text = string.Format("Lv{0:N0} {1} {2}", lv, item_name, num);
         gm.nc.Changer(item_info + " +", total_amount, menu.txt_info);
         menu.txt_info.text += "%";

@@ -89,9 +89,9 @@ public class Stage_Stat_Soul_5 : StatManager
 
     public override void Refresh()
     {
-        // The stg_atk value at index lv is shown as a percentage; the array must have a row for lv
-        // 500.
-        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        // The stg_soul_drop value at index lv is shown as a percentage; the array must have a row
+        // for lv 500.
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_drop);
         menu.txt_head.text = string.Format("Lv{0:N0} {1} {2}", lv, item_name, num);
         gm.nc.Changer(item_info + " +", total_amount, menu.txt_info);
         menu.txt_info.text += "%";

@@ -88,8 +88,8 @@ public class Stage_Stat_Soul_6 : StatManager
 
     public override void Refresh()
     {
-        // Display uses stg_atk at index lv.
-        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_atk);
+        // Display uses stg_soul_drop at index lv.
+        total_amount = new BigInteger(gm.ep.data_stage_point[lv].stg_soul_drop);
         menu.txt_head.text = string.Format("Lv{0:N0} {1} {2}", lv, item_name, num);
         gm.nc.Changer(item_info + " +", total_amount, menu.txt_info);
         menu.txt_info.text += "%";

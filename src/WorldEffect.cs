@@ -22,11 +22,11 @@ public class WorldEffect : MonoBehaviour {
         // Turning the effect off and on again restarts it if it is already playing.
         effect[(int)type].SetActive(false);
         effect[(int)type].SetActive(true);
-        Vector3 pos = Player.instace.transform.position;
-        effect[(int)type].transform.position = new Vector3(pos.x + position.x, pos.y + position.y);
-
         // Scales this whole object, so every effect under it changes size too.
         transform.localScale = new Vector3(size, size);
+
+        Vector3 pos = Player.instace.transform.position;
+        effect[(int)type].transform.position = new Vector3(pos.x + position.x, pos.y + position.y);
     }
 
     public void ActiveUiEffect(EWorldEffectType type, Vector3 position, float size = 1f)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using Keiwando.BigInteger;
 
 /// <summary>
@@ -215,7 +216,7 @@ public class BigIntStringfier
         }
         string frontValueStr = abridgedBigintStr.Substring(0, divIndex);
         string backValueStr = abridgedBigintStr.Substring(divIndex);
-        float frontFloat = float.Parse(frontValueStr) * 100;
+        float frontFloat = float.Parse(frontValueStr, CultureInfo.InvariantCulture) * 100;
         BigInteger frontInt = AlphabetToNum(backValueStr);
 
         BigInteger front = (BigInteger)(int)frontFloat;

@@ -560,7 +560,8 @@ public class GearJobTests
     [Fact]
     public void EpicSwords_SealedSwordsBoughtForRubyDrawShardsThatCraftAndEquipASword()
     {
-        // The draws' saved random state: this one rolls 1.88 of 100 first, in the S band (0-5).
+        // The draws' saved random state: this one rolls 1.88 of 100 first, in the S band (0-5),
+        // then 30 of 100 for the sword, the first of the second S sword's 25 (weights 30, 25, ...).
         GameManager gm = TestWorld.StartField(
             ("ruby", 2500), ("epic_sword_normal_gacha_seed", "{\"seed\":58,\"draws\":0}"));
         EpicSwordGachaManager gacha = EpicSwordGachaManager.instance;
@@ -584,6 +585,7 @@ public class GearJobTests
         Assert.False(sword.IsHave);
         Assert.Equal(EpicSwordRankType.S, sword.RankType);
         Assert.EndsWith("_s", sword.Id);
+        Assert.Equal("1_s", sword.Id);
         Press("EpicSwordGachaManager.CloseGachaWindow");
         Press("EpicSwordGachaManager.OpenGachaX1");
         Assert.Equal(gm.lm.not_enough_metarial, gm.mm.txt_instance_message.text);

@@ -640,16 +640,28 @@ public class MetaJobTests
         Assert.Equal(500, gm.ruby);
 
         // A record the server keeps for this player is applied after the items, and the field
-        // reloads with it.
+        // reloads with it; its abridged souls are read with a dot, also where a comma marks
+        // decimals.
         PlayerData record = gm.cloud.GetCurrentPlayerData();
         record.ruby = 777;
         record.stage = 3;
+        record.soul = "1.5B";
         GameServer.ServerStore.SaveUserData(id, "user_status", JsonUtility.ToJson(record));
-        Commands.Press("Send_Item.Get_Item", null);
-        EngineHost.Run(6);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Commands.Press("Send_Item.Get_Item", null);
+            EngineHost.Run(6);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         gm = GameManager.instance;
         Assert.Equal(777, gm.ruby);
         Assert.Equal(3, gm.sm.monster_lv);
+        Assert.Equal("1500000", gm.soul.ToString());
         GameServer.ServerStore.Reset();
     }
 
